@@ -1,0 +1,207 @@
+using System;
+using Shooting.Data;
+using Shooting.Planes.MyPlane;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Token: 0x0200006A RID: 106
+namespace Shooting.Menu
+{
+	// Token: 0x0200006A RID: 106
+	public class MenuMainBXMTutorial : BaseMenu
+	{
+		/// <summary>
+		/// Cleared while a submenu opened from the main menu is showing and set back when that
+		/// submenu returns.
+		/// </summary>
+		public static bool OnMainMenu = true;
+
+		// Token: 0x06000323 RID: 803 RVA: 0x0000A618 File Offset: 0x00008818
+		private void Awake()
+		{
+			MenuMainBXMTutorial.OnMainMenu = true;
+			// Items start offset to the left and lower down, then slide to x = 0. For example,
+			// item 2 starts at (-300, -110) and moves to (0, -110).
+			float num = -200f;
+			float num2 = 0f;
+			for (int i = 0; i < this.MenuItemObjList.Count; i++)
+			{
+				((RectTransform)this.MenuItemObjList[i].GetComponent<RectTransform>()).localPosition = new Vector3(num, num2);
+				this.MenuItemObjList[i].GetComponent<MoveToPoint>().DestPoint = new Vector2(0f, num2);
+				num -= 50f;
+				num2 -= 55f;
+				// Sound names repeat every 8 items, so SoundNames needs at least 8 entries, or as
+				// many as there are items if fewer.
+				this.MenuItemObjList[i].GetComponent<MenuSoundPlay>().SoundName = this.SoundNames[i % 8];
+			}
+			// On the first visit the player data is loaded or created. On a later return to the
+			// menu it is saved instead.
+			if (GlobalDataPackage.PData == null)
+			{
+				GlobalDataPackage.PData = PlayerData_Touhou.LoadORCreate();
+			}
+			else
+			{
+				GlobalDataPackage.PData.Save();
+			}
+			// A replay left over from the last stage is released here so that the next run starts
+			// without one.
+			if (GlobalDataPackage.Rep != null)
+			{
+				GlobalDataPackage.Rep.Dispose();
+				GlobalDataPackage.Rep = null;
+			}
+			SteamStatsAndAchievements.Instance.SetAchievement(BXM_Achi.BXM_EnterTheGame);
+		}
+
+		// Token: 0x06000324 RID: 804 RVA: 0x0000A6F9 File Offset: 0x000088F9
+		private void Start()
+		{
+			// A pending replay takes precedence over a pending stage selection. Either one reopens
+			// its submenu straight away instead of selecting the first item.
+			if (ReplayModeData.OnReplay)
+			{
+				this.Replay();
+				return;
+			}
+			if (StageSelectData.StageName != string.Empty)
+			{
+				this.StageSelect();
+				return;
+			}
+			if (this.MenuItemObjList.Count > 0)
+			{
+				this.MenuItemObjList[0].GetComponent<Button>().Select();
+			}
+		}
+
+		// Token: 0x06000325 RID: 805 RVA: 0x0000A738 File Offset: 0x00008938
+		private void Update()
+		{
+			if (!Input.GetButtonDown("Pause") && !Input.GetButtonDown("Cancel"))
+			{
+				return;
+			}
+			// Pause and Cancel move the selection to the last item. This assumes the list is not
+			// empty.
+			Button component = this.MenuItemObjList[this.MenuItemObjList.Count - 1].GetComponent<Button>();
+			if (component.interactable)
+			{
+				component.Select();
+			}
+		}
+
+		// Token: 0x06000326 RID: 806 RVA: 0x0000A77A File Offset: 0x0000897A
+		public void StageSelect()
+		{
+			// Every submenu action disables the items first, then runs its Task after an 18-frame
+			// delay so the menu animation can play.
+			this.DisableMenuItems();
+			base.Task = delegate()
+			{
+				BaseMenu component = UnityEngine.Object.Instantiate<GameObject>(this.StageSelectMenu).GetComponent<BaseMenu>();
+				component.gameObject.SetActive(true);
+				component.ParentMenu = base.gameObject;
+				// Each submenu is given the button at a fixed index, which it reselects on return.
+				// This index must match the item's order in MenuItemObjList.
+				component.ParentButton = this.MenuItemObjList[0];
+				base.gameObject.SetActive(false);
+			};
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x06000327 RID: 807 RVA: 0x0000A79A File Offset: 0x0000899A
+		public void Replay()
+		{
+			this.DisableMenuItems();
+			base.Task = delegate()
+			{
+				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ReplayMenu);
+				gameObject.GetComponent<MenuReplayLoad>().ParentMenu = base.gameObject;
+				gameObject.GetComponent<MenuReplayLoad>().ParentButton = this.MenuItemObjList[1];
+				base.gameObject.SetActive(false);
+			};
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x06000328 RID: 808 RVA: 0x0000A7BA File Offset: 0x000089BA
+		public void PlayerData()
+		{
+			this.DisableMenuItems();
+			base.Task = delegate()
+			{
+				BaseMenu component = UnityEngine.Object.Instantiate<GameObject>(this.PlayerDataMenu).GetComponent<BaseMenu>();
+				component.ParentMenu = base.gameObject;
+				component.ParentButton = this.MenuItemObjList[2];
+				base.gameObject.SetActive(false);
+			};
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x06000329 RID: 809 RVA: 0x0000A7DA File Offset: 0x000089DA
+		public void MusicRoom()
+		{
+			this.DisableMenuItems();
+			base.Task = delegate()
+			{
+				MenuMusicRoom component = UnityEngine.Object.Instantiate<MenuMusicRoom>(this.MusicRoomMenu);
+				component.ParentMenu = base.gameObject;
+				component.ParentButton = this.MenuItemObjList[3];
+				base.gameObject.SetActive(false);
+			};
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x0600032A RID: 810 RVA: 0x0000A7FA File Offset: 0x000089FA
+		public void Option()
+		{
+			this.DisableMenuItems();
+			// Unlike the other actions, this one leaves the main menu active while options are
+			// open.
+			base.Task = delegate()
+			{
+				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.OptionMenu);
+				gameObject.GetComponent<MenuOptionBeril>().ParentMenu = base.gameObject;
+				gameObject.GetComponent<MenuOptionBeril>().ParentButton = this.MenuItemObjList[4];
+			};
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x0600032B RID: 811 RVA: 0x0000A81A File Offset: 0x00008A1A
+		public void Exit()
+		{
+			this.DisableMenuItems();
+			base.Task = delegate()
+			{
+				Application.Quit();
+			};
+			this.WaitToStart(18);
+		}
+		// Token: 0x04000335 RID: 821
+		public GameObject ReplayMenu;
+
+		// Token: 0x04000336 RID: 822
+		public GameObject OptionMenu;
+
+		// Token: 0x04000338 RID: 824
+		public GameObject InterfaceFadeOut;
+
+		// Token: 0x04000339 RID: 825
+		public GameObject BGM_FadeOut;
+
+		// Token: 0x0400033A RID: 826
+		public MenuMusicRoom MusicRoomMenu;
+
+		// Token: 0x0400033B RID: 827
+		public GameObject PlayerDataMenu;
+
+		// Token: 0x0400033C RID: 828
+		public GameObject LeaderBoardMenu;
+
+		// Token: 0x0400033D RID: 829
+		public GameObject SCPracticeMenu;
+
+		// Token: 0x0400033E RID: 830
+		public GameObject StageSelectMenu;
+	}
+}

@@ -1,0 +1,255 @@
+using System;
+using Shooting.Planes.MyPlane;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Shooting.Menu // Token: 0x02000048 RID: 72
+{
+	// Token: 0x02000048 RID: 72
+	public class MenuPause : BaseMenu
+	{
+		public GameObject ReplayMenu;
+
+		public MenuPause.MenuMode Mode = MenuPause.MenuMode.GamePause;
+
+		// Token: 0x06000212 RID: 530 RVA: 0x00006A84 File Offset: 0x00004C84
+		private void Awake()
+		{
+			base.SetParentInterface();
+			int count = base.MenuItemObjList.Count;
+			RectTransform component;
+			// Items drop in from y = 300 to slots 50 units apart starting at y = 80, and each
+			// keeps its own x.
+			float num = 80f;
+			for (int i = 0; i < count; i++)
+			{
+				component = base.MenuItemObjList[i].GetComponent<RectTransform>();
+				component.localPosition = new Vector3(component.localPosition.x, 300f, 0f);
+				base.MenuItemObjList[i].GetComponent<MoveToPoint>().DestPoint = new Vector2(component.localPosition.x, num);
+				num -= 50f;
+			}
+			if (MenuTitle != null)
+			{
+				Vector3 localPosition = base.MenuTitle.transform.localPosition;
+				base.MenuTitle.GetComponent<MoveToPoint2>().DestPoint = localPosition;
+				// The title starts 5 units above its placed position and eases back into it.
+				base.MenuTitle.transform.localPosition = localPosition + new Vector3(0f, 5f, 0f);
+			}
+			if (this.Mode == MenuPause.MenuMode.GamePause || this.Mode == MenuPause.MenuMode.GameOver)
+			{
+				// During a replay, or after any continue, item 1 is disabled and taken out of the
+				// list. Every later index then shifts down by one.
+				if (GlobalDataPackage.PresentStageData.OnReplay || GlobalDataPackage.PresentStageData.ContinueTimes > 0)
+				{
+					base.MenuItemObjList[1].GetComponent<Button>().interactable = false;
+					base.MenuItemObjList.RemoveAt(1);
+				}
+			}
+			// In a game-over during a replay, item 0 is also removed. That can come on top of the
+			// removal of item 1.
+			if (this.Mode == MenuPause.MenuMode.GameOver && GlobalDataPackage.PresentStageData.OnReplay)
+			{
+				base.MenuItemObjList[0].GetComponent<Button>().interactable = false;
+				base.MenuItemObjList.RemoveAt(0);
+			}
+			count = base.MenuItemObjList.Count;
+			// Navigation is rebuilt over the remaining items and wraps at both ends.
+			for (int j = 0; j < count; j++)
+			{
+				Navigation navigation = default(Navigation);
+				navigation.mode = Navigation.Mode.Explicit;
+				int index = (j - 1 < 0) ? (j - 1 + count) : (j - 1);
+				int index2 = (j + 1 >= count) ? (j + 1 - count) : (j + 1);
+				navigation.selectOnUp = base.MenuItemObjList[index].GetComponent<Button>();
+				navigation.selectOnDown = base.MenuItemObjList[index2].GetComponent<Button>();
+				base.MenuItemObjList[j].GetComponent<Button>().navigation = navigation;
+			}
+			if (count > 0)
+			{
+				base.MenuItemObjList[0].GetComponent<Button>().Select();
+			}
+		}
+
+		// Token: 0x06000213 RID: 531 RVA: 0x00006D24 File Offset: 0x00004F24
+		private void Update()
+		{
+			if (base.OnMenuSelect)
+			{
+				return;
+			}
+			// The R key starts a retry directly. OnMenuSelect stops it from firing again on later
+			// frames.
+			if (Input.GetKey(KeyCode.R))
+			{
+				SoundManager.Instance.SoundPlay("se_ok00");
+				this.Retry();
+				base.OnMenuSelect = true;
+			}
+		}
+
+		// Token: 0x06000214 RID: 532 RVA: 0x00006D5F File Offset: 0x00004F5F
+		public void TryAgain()
+		{
+			base.DisableMenuItems();
+			base.Task = delegate()
+			{
+				// Continuing adds to ContinueTimes, and the next pause menu drops item 1 because
+				// of that. An active replay recording is closed and a new one is started.
+				GlobalDataPackage.PresentStageData.ContinueTimes++;
+				GlobalDataPackage.PresentStageData.MyPlane.RetryClear();
+				if (GlobalDataPackage.Rep != null)
+				{
+					GlobalDataPackage.Rep.CloseRpy();
+					GlobalDataPackage.Rep.CreatRpy();
+				}
+				GlobalDataPackage.PresentStageData.GameUnPause();
+				UnityEngine.Object.Destroy(base.gameObject);
+			};
+			this.WaitToStart(18);
+		}
+		public void Continue()
+		{
+			base.DisableMenuItems();
+			base.Task = new BaseMenu.DelayTask(() =>
+			{
+				GlobalDataPackage.PresentStageData.GameUnPause();
+				UnityEngine.Object.Destroy(base.gameObject);
+				// Runs after the unpause and the destroy call.
+				GlobalDataPackage.PresentStageData.TimeSycn();
+			});
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x06000216 RID: 534 RVA: 0x00006DC1 File Offset: 0x00004FC1
+		public void Retry()
+		{
+			base.DisableMenuItems();
+			base.Task = delegate()
+			{
+				this.StartStage(GlobalDataPackage.PresentStageData.RepInfo.StartStage);
+			};
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x06000217 RID: 535 RVA: 0x00006DE8 File Offset: 0x00004FE8
+		public void ReturnToMainMenu()
+		{
+			base.DisableMenuItems();
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x06000218 RID: 536 RVA: 0x00006E18 File Offset: 0x00005018
+		public void SaveReplay()
+		{
+			base.DisableMenuItems();
+			base.Task = delegate()
+			{
+				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ReplayMenu);
+				gameObject.GetComponent<MenuReplaySave>().ParentMenu = base.gameObject;
+				gameObject.GetComponent<MenuReplaySave>().ParentButton = this.MenuItemObjList[1];
+				base.gameObject.SetActive(false);
+			};
+			this.WaitToStart(18);
+		}
+
+		// Token: 0x06000219 RID: 537 RVA: 0x00006E38 File Offset: 0x00005038
+		public override void EnableMenuItems()
+		{
+			base.EnableMenuItems();
+			if (GlobalDataPackage.PresentStageData.OnReplay)
+			{
+				// During a replay, item 1 stays disabled after the items are re-enabled. It uses
+				// the index as the list now stands after Awake's removals.
+				base.MenuItemObjList[1].GetComponent<Button>().interactable = false;
+			}
+		}
+
+		// Token: 0x0600021A RID: 538 RVA: 0x00006E60 File Offset: 0x00005060
+		private void StartStage(string NextStage)
+		{
+			bool onReplay = GlobalDataPackage.PresentStageData.OnReplay;
+			bool onPractice = GlobalDataPackage.PresentStageData.OnPractice;
+			ReplayInfo repInfo = GlobalDataPackage.PresentStageData.RepInfo;
+			StageDataPackage stageDataPackage = new StageDataPackage();
+			stageDataPackage.Init();
+			stageDataPackage.OnReplay = onReplay;
+			// The new stage is rebuilt from the saved replay info: difficulty, ship and the first
+			// snapshot of the ship's state.
+			stageDataPackage.Difficulty = repInfo.Rank;
+			stageDataPackage.OnPractice = onPractice;
+			int num = 0;
+			BaseMyPlane baseMyPlane;
+			string myPlaneName = repInfo.MyPlaneName;
+			string a = myPlaneName;
+			// Unknown ship names and weapon types fall back to MistyZ.
+			switch (a)
+			{
+			case "Misty":
+				string weaponType = repInfo.WeaponType;
+				string a2 = weaponType;
+				switch (a2)
+				{
+					case "Z":
+						baseMyPlane = MyPlaneManager.Instance.GenerateMyPlane(MyPlaneFullName.MistyZ);
+						break;
+					default:
+						baseMyPlane = MyPlaneManager.Instance.GenerateMyPlane(MyPlaneFullName.MistyZ);
+						break;
+				}
+				break;
+			case "Aya":
+				baseMyPlane = MyPlaneManager.Instance.GenerateMyPlane(MyPlaneFullName.AyaA);
+				break;
+			case "Beril":
+				baseMyPlane = MyPlaneManager.Instance.GenerateMyPlane(MyPlaneFullName.Beril);
+				break;
+			default:
+				baseMyPlane = MyPlaneManager.Instance.GenerateMyPlane(MyPlaneFullName.MistyZ);
+				break;
+			}
+			baseMyPlane.RepAITime = repInfo.MyPlaneData[num].RepAITime;
+			baseMyPlane.Life = repInfo.MyPlaneData[num].Life;
+			baseMyPlane.Spell = repInfo.MyPlaneData[num].Spell;
+			baseMyPlane.Power = repInfo.MyPlaneData[num].Power;
+			baseMyPlane.Score = repInfo.MyPlaneData[num].Score;
+			baseMyPlane.GamePosition = new Vector2(repInfo.MyPlaneData[num].PosX, repInfo.MyPlaneData[num].PosY);
+			stageDataPackage.MyPlane = baseMyPlane;
+			// The ship is kept across the scene load. The previous ship is disposed before the
+			// stage data is replaced.
+			DontDestroyOnLoad(baseMyPlane.gameObject);
+			GlobalDataPackage.PresentStageData.MyPlane.Dispose(-1);
+			GlobalDataPackage.PresentStageData = stageDataPackage;
+			// Assumes a replay object exists.
+			GlobalDataPackage.Rep.DataPosition = repInfo.MyPlaneData[num].DataPosition;
+			// Outside a replay, the recording restarts for the new run. During playback, reading
+			// restarts from position 0 with the same replay info.
+			if (!onReplay)
+			{
+				GlobalDataPackage.Rep.Dispose();
+				GlobalDataPackage.Rep.CreatRpy();
+				stageDataPackage.SetReplayInfo(NextStage);
+			}
+			else
+			{
+				GlobalDataPackage.Rep.DataPosition = 0L;
+				stageDataPackage.RepInfo = repInfo;
+			}
+			BGMPlayer.Instance.Stop();
+			// NextStage must be a key in StageNameDic, or the lookup throws before the scene
+			// loads.
+			SceneManager.LoadScene(GlobalDataPackage.StageNameDic[NextStage]);
+		}
+
+		// Token: 0x02000135 RID: 309
+		public enum MenuMode
+		{
+			// Token: 0x04000541 RID: 1345
+			GameOver,
+			// Token: 0x04000542 RID: 1346
+			GamePause,
+			// Token: 0x04000543 RID: 1347
+			GameSet
+		}
+	}
+}

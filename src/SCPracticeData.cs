@@ -1,0 +1,10 @@
+namespace Shooting
+{
+    public class SCPracticeData
+    {
+        /// <summary>
+        /// Static, so the value persists across scene loads until overwritten.
+        /// </summary>
+        public static string StageName = string.Empty;
+    }
+}
