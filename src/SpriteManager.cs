@@ -252,7 +252,7 @@ namespace Shooting
                 }
                 else
                 {
-                    MessageBox.Show("加载重复项", "Duplicated texture loaded." + SpMain.name);
+                    MessageBox.Show("加载重复项", "Duplicated texture loaded." + name);
                 }
 
             }

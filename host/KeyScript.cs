@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// Which keys are held on which frames. One line a range: "30 Z" holds Z on frame 30,
+    /// "40-90 LeftArrow Z" holds both on frames 40 to 90. Frames count from 1; # starts a comment.
+    /// </summary>
+    public class KeyScript
+    {
+        readonly List<(int from, int to, KeyCode[] keys)> lines = new List<(int, int, KeyCode[])>();
+
+        public static KeyScript Parse(string text)
+        {
+            var script = new KeyScript();
+            foreach (var raw in text.Split('\n'))
+            {
+                var line = raw.Split('#')[0].Trim();
+                if (line.Length == 0) continue;
+                var parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                var range = parts[0].Split('-');
+                int from = int.Parse(range[0]), to = range.Length > 1 ? int.Parse(range[1]) : from;
+                var keys = new KeyCode[parts.Length - 1];
+                for (int i = 1; i < parts.Length; i++) keys[i - 1] = Enum.Parse<KeyCode>(parts[i], true);
+                script.lines.Add((from, to, keys));
+            }
+            return script;
+        }
+
+        public static KeyScript Load(string path) => path == null ? new KeyScript() : Parse(File.ReadAllText(path));
+
+        public IEnumerable<KeyCode> HeldOn(int frame)
+        {
+            foreach (var (from, to, keys) in lines)
+                if (frame >= from && frame <= to)
+                    foreach (var key in keys) yield return key;
+        }
+    }
+}

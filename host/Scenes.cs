@@ -1,0 +1,27 @@
+using Shooting;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// The scenes a Unity project would hold, built in code: their objects, components and fields.
+    /// </summary>
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            Engine.RegisterScene("Title", Title);
+        }
+
+        // The first scene: the managers that live through every scene, the input and the title.
+        static void Title()
+        {
+            var managers = new GameObject("Managers");
+            managers.AddComponent<SpriteManager>();
+            managers.AddComponent<SoundManager>();
+            managers.AddComponent<BGMPlayer>();
+            new GameObject("InputCapture").AddComponent<InputCapture>();
+            new GameObject("Title").AddComponent<MemuTitle>();
+        }
+    }
+}

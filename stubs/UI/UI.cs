@@ -1,0 +1,69 @@
+// Stand-in for the Unity engine's UI (UnityEngine.UI): not Unity's code. Nothing is drawn; the
+// selected Selectable moves along its navigation, or in the order the selectables were made.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public void SetNativeSize()
+        {
+            if (sprite != null && transform is RectTransform rt) rt.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
+        }
+    }
+
+    public struct Navigation : IRemappable
+    {
+        public enum Mode { None, Horizontal, Vertical, Automatic, Explicit }
+        public Mode mode;
+        public Selectable selectOnUp, selectOnDown, selectOnLeft, selectOnRight;
+
+        object IRemappable.Remap(Dictionary<object, object> map) => new Navigation
+        {
+            mode = mode,
+            selectOnUp = (Selectable)Engine.Remap(selectOnUp, map),
+            selectOnDown = (Selectable)Engine.Remap(selectOnDown, map),
+            selectOnLeft = (Selectable)Engine.Remap(selectOnLeft, map),
+            selectOnRight = (Selectable)Engine.Remap(selectOnRight, map),
+        };
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+        public Navigation navigation = new Navigation { mode = Navigation.Mode.Automatic };
+
+        public void Select() => EventSystem.current.SetSelectedGameObject(gameObject);
+
+        // dx, dy: -1 or 1 for left/right or down/up.
+        internal Selectable FindSelectable(int dx, int dy)
+        {
+            var nav = navigation;
+            if (nav.mode == Navigation.Mode.Explicit)
+                return dy > 0 ? nav.selectOnUp : dy < 0 ? nav.selectOnDown : dx < 0 ? nav.selectOnLeft : nav.selectOnRight;
+            if (nav.mode == Navigation.Mode.None || (nav.mode == Navigation.Mode.Vertical && dy == 0)
+                || (nav.mode == Navigation.Mode.Horizontal && dx == 0))
+                return null;
+            var list = Engine.Live<Selectable>().Where(s => s == this || (s.interactable && s.isActiveAndEnabled)).ToList();
+            int i = list.IndexOf(this) + (dy > 0 || dx < 0 ? -1 : 1);
+            return i >= 0 && i < list.Count ? list[i] : null;
+        }
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs each test in a fresh engine, in a temporary copy of game/ that serves as the working folder.
+    /// </summary>
+    public static class Game
+    {
+        static string copy;
+
+        public static List<string> Start()
+        {
+            if (copy == null)
+            {
+                var dir = AppContext.BaseDirectory;
+                while (!Directory.Exists(Path.Combine(dir, "game", "UserImage"))) dir = Path.GetDirectoryName(dir);
+                copy = Path.Combine(Path.GetTempPath(), "shooting-tests-" + Guid.NewGuid().ToString("N"));
+                CopyTree(Path.Combine(dir, "game"), copy);
+            }
+            Directory.SetCurrentDirectory(copy);
+            Engine.Reset();
+            Engine.Rethrow = true;
+            var log = new List<string>();
+            Engine.Print = log.Add;
+            Host.Scenes.Register();
+            return log;
+        }
+
+        public static void CopyTree(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (var f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
+            foreach (var d in Directory.GetDirectories(from)) CopyTree(d, Path.Combine(to, Path.GetFileName(d)));
+        }
+
+        public static void Run(int frames, params KeyCode[] held)
+        {
+            for (int i = 0; i < frames; i++) Engine.RunFrame(held);
+        }
+    }
+}
