@@ -16,10 +16,9 @@ namespace Host
         // The first scene: the managers that live through every scene, the input and the title.
         static void Title()
         {
-            var managers = new GameObject("Managers");
-            managers.AddComponent<SpriteManager>();
-            managers.AddComponent<SoundManager>();
-            managers.AddComponent<BGMPlayer>();
+            // Woken at once, so the plane prefabs below find their sprites.
+            Engine.Build(Prefabs.Managers);
+            Prefabs.PlaneManager();
             new GameObject("InputCapture").AddComponent<InputCapture>();
             new GameObject("Title").AddComponent<MemuTitle>();
         }

@@ -12,7 +12,7 @@ namespace Shooting
 
         private void Update()
         {
-            MyPlane.BaseMyPlane myPlane = GlobalDataPackage.PresentStageData.MyPlane;
+            Planes.MyPlane.BaseMyPlane myPlane = GlobalDataPackage.PresentStageData.MyPlane;
             // Visibility follows lastC and is re-read every frame.
             if (myPlane.lastC)
             {

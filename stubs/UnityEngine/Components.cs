@@ -23,6 +23,14 @@ namespace UnityEngine
 
     public class Camera : Behaviour { }
 
+    /// <summary>Holds the parameters an animation controller would read; nothing is animated.</summary>
+    public class Animator : Behaviour
+    {
+        readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out var value) && value;
+    }
+
     public class Canvas : Behaviour
     {
         public Camera worldCamera;

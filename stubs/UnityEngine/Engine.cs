@@ -69,7 +69,8 @@ namespace UnityEngine
         }
 
         /// <summary>Runs build as a scene load does: objects made inside wake only when it returns, so
-        /// fields set after AddComponent are in place before Awake.</summary>
+        /// fields set after AddComponent are in place before Awake. A Build inside a Build wakes its
+        /// own objects when it returns.</summary>
         public static void Build(Action build)
         {
             var outer = building;
@@ -78,8 +79,9 @@ namespace UnityEngine
             finally
             {
                 var made = building;
+                building = null;
+                Awaken(made);
                 building = outer;
-                if (outer != null) outer.AddRange(made); else Awaken(made);
             }
         }
 

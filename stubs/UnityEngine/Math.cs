@@ -67,5 +67,7 @@ namespace UnityEngine
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static int Clamp(int value, int min, int max) => Math.Min(Math.Max(value, min), max);
         public static float Clamp(float value, float min, float max) => Math.Min(Math.Max(value, min), max);
+        public static int Min(int a, int b) => Math.Min(a, b);
+        public static float Min(float a, float b) => Math.Min(a, b);
     }
 }

@@ -92,6 +92,15 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponentsInChildren<T>()
+        {
+            var found = new List<T>();
+            foreach (var c in components)
+                if (c is T t && !c.destroyed) found.Add(t);
+            foreach (var child in transform.children) found.AddRange(child.gameObject.GetComponentsInChildren<T>());
+            return found.ToArray();
+        }
+
         public void SetActive(bool value)
         {
             if (activeSelf == value) return;
@@ -112,6 +121,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent)
