@@ -10,6 +10,8 @@ namespace Shooting
     {
         public static BGMPlayer Instance = null;
         public string CurrentMusicName { get; private set; } = string.Empty;
+        /// <summary>The stage clock when the track started.</summary>
+        public int StartTick { get; private set; }
         private AudioSource Source;
         private int volume = 100;
 
@@ -68,6 +70,7 @@ namespace Shooting
         {
             Source.clip = SoundManager.LoadWav(path.Replace('\\', Path.DirectorySeparatorChar) + ".wav");
             CurrentMusicName = Source.clip.name;
+            StartTick = GlobalDataPackage.PresentStageData == null ? 0 : GlobalDataPackage.PresentStageData.TimeMain;
             Volume = 100;
             Source.timeSamples = 0;
             Source.Play();

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using AYellowpaper;
 using Barrage;
-using Boss;
 namespace Shooting
 {
     /// <summary>

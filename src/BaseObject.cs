@@ -27,6 +27,8 @@ namespace Shooting
         public DifficultLevel Difficulty { get { return StageData.Difficulty; } }
         public List<BaseObject> EnemyPlaneList { get { return ObjectManager.Instance.EnemyPlaneList; } }
         public List<BaseObject> SpellList { get { return ObjectManager.Instance.SpellList; } }
+        /// <summary>The story being told, or null.</summary>
+        public Shooting.Planes.Story.BaseStory Story { get { return StageData.Story; } }
         /// <summary>The stage clock.</summary>
         public int TimeMain
         {
@@ -79,6 +81,8 @@ namespace Shooting
         public bool HiRes;
         /// <summary>Drawn with additive blending (a glow).</summary>
         public bool Active;
+        /// <summary>How many frames a change of sprite blends over.</summary>
+        public int ImageTransition;
         /// <summary>Drawn with a flash when it appears.</summary>
         public bool BeginningEffect;
         /// <summary>Hit radius; 0 never hits.</summary>

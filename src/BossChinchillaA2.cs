@@ -1,5 +1,4 @@
 using Barrage;
-using Boss;
 using Shooting.Planes.BossA;
 using Shooting.Planes.CS;
 using Shooting.Planes.Story;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Shooting.Data;
 
 namespace Shooting
 {
@@ -15,6 +16,19 @@ namespace Shooting
         /// <summary>Set by StageDataPackage.GamePause and cleared by GameUnPause.</summary>
         public static bool OnPause;
         public static AICtrlMode CtrlMode;
+        public static PlayerData_Touhou PData;
+        /// <summary>The replay being recorded or played, or null.</summary>
+        public static Replay Rep;
+        /// <summary>A tick to jump to when a stage starts, for trying a late part of it.</summary>
+        public static int TestStartTime;
+        /// <summary>The scene each stage is played in.</summary>
+        public static Dictionary<string, string> StageNameDic = new Dictionary<string, string>
+        {
+            ["A-1"] = "Section A", ["A-2"] = "Section A", ["A-3"] = "Section A", ["A-4"] = "Section A",
+            ["A-5"] = "Section A", ["A-6"] = "Section A", ["A-7"] = "Section A",
+            ["B-1"] = "Section B", ["B-2"] = "Section B", ["B-3"] = "Section B", ["B-4"] = "Section B", ["B-5"] = "Section B",
+            ["B-6"] = "Section B", ["B-7"] = "Section B", ["B-8"] = "Section B", ["B-9"] = "Section B",
+        };
 
         /// <summary>The text of every barrage script loaded, keyed by its path as the game writes it.</summary>
         public static Dictionary<string, string> BarrageCathe = new Dictionary<string, string>();

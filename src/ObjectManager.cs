@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using Shooting.Planes.Bullet;
 using Shooting.Planes.CS;
+using Shooting.Planes.Effect;
+using Shooting.Planes.Story;
+using StoryData;
 using UnityEngine;
 
 namespace Shooting
@@ -14,6 +17,16 @@ namespace Shooting
         public static ObjectManager Instance = null;
         /// <summary>Blank object prefab that object components are added to.</summary>
         public GameObject BaseObject;
+        /// <summary>Menus of a stage: pause, stage clear and game over.</summary>
+        public GameObject PauseMenu;
+        public GameObject GameSetMenu;
+        public GameObject GameOverMenu;
+        /// <summary>The banner naming the music that starts.</summary>
+        public GameObject MusicName;
+        public GameObject StageClearBonus;
+        public GameObject SpellAttackText;
+        /// <summary>The window stories are told in.</summary>
+        public GameObject Story;
 
         public List<Shooting.BaseObject> ObjectList = new List<Shooting.BaseObject>();
         /// <summary>Enemies and bosses: what the player's shots hit.</summary>
@@ -154,6 +167,53 @@ namespace Shooting
                 spark.LifeTime = 20;
                 spark.MyStart();
             }
+        }
+
+        /// <summary>The boss explodes in two colours; afterwards onEnd runs once.</summary>
+        public void Generate_EndBoss(Color color1, Color color2, EndBoss.EndActionCallBack onEnd)
+        {
+            EndBoss end = Instantiate(BaseObject).AddComponent<EndBoss>();
+            end.Color1 = color1;
+            end.Color2 = color2;
+            end.CallBack = onEnd;
+            end.MyStart();
+        }
+
+        /// <summary>The warning that a boss is coming, shown at position for 150 ticks.</summary>
+        public void GenerateBossAppear(Vector3 position)
+        {
+            BaseEffect warning = Generate_BaseEffect(position, "BossAppear", 0, 0);
+            warning.LifeTime = 150;
+            warning.MyStart();
+            SoundManager.Instance.SoundPlay("se_cat00.wav");
+        }
+
+        /// <summary>
+        /// A full-length portrait declaring a spell card: it slides in from the right (or, with
+        /// fromRight false, from the left) and fades out over 90 ticks.
+        /// </summary>
+        public void Generate_FullPic(string picName, bool fromRight)
+        {
+            BaseEffect pic = Generate_BaseEffect(new Vector2(fromRight ? 120 : -120, 0), picName, 2f, fromRight ? Mathf.PI : 0);
+            pic.AsBackground = true;
+            pic.LifeTime = 90;
+            pic.TransparentVelocity = -3f;
+            pic.MyStart();
+        }
+
+        /// <summary>Tells the story sryFile in the stage's story window.</summary>
+        public BaseStory Generate_Story(string sryFile)
+        {
+            return Generate_Story(Story, sryFile);
+        }
+
+        /// <summary>Tells the story sryFile in a window made from storyPrefab.</summary>
+        public BaseStory Generate_Story(GameObject storyPrefab, string sryFile)
+        {
+            BaseStory story = Instantiate(storyPrefab).GetComponent<BaseStory>();
+            story.SData = StoryDataPackage.Load(sryFile);
+            story.MyStart();
+            return story;
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using Shooting.Data;
-using Shooting.Planes.Boss;
 using Shooting.Planes.BossA;
-using Shooting.Planes.BossB;
 using Shooting.Planes.BossStory;
 using Shooting.Planes.MyPlane;
 using Shooting.Planes.Story;

@@ -1,5 +1,4 @@
 using Shooting.Data;
-using Shooting.Planes.BossB;
 using Shooting.Planes.MyPlane;
 using UnityEngine;
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Shooting.Data;
 using Shooting.Planes.CS;
 using Shooting.Planes.MyPlane;
+using Shooting.Planes.Story;
 
 namespace Shooting
 {
@@ -16,7 +18,18 @@ namespace Shooting
         public DifficultLevel Difficulty = DifficultLevel.Normal;
         public BaseMyPlane MyPlane;
         public BaseBoss Boss;
+        public BaseStory Story;
         public AutoPlane AI;
+        public bool OnReplay;
+        public bool OnPractice;
+        public int ContinueTimes;
+        public Language StageLang;
+        /// <summary>The header of the replay being recorded or played.</summary>
+        public ReplayInfo RepInfo;
+        /// <summary>The records of this run's rank and plane, and of this stage.</summary>
+        public ClearHistory C_History;
+        public List<ScoreHistory> S_History;
+        public StageHistory ST_History;
         /// <summary>The seed Ran was given when the run started.</summary>
         public int Seed;
         /// <summary>Whether Continue is offered while paused.</summary>
@@ -40,10 +53,14 @@ namespace Shooting
             Ran.Seed(Seed);
         }
 
-        /// <summary>The stage tick: the clock, then every object on the field.</summary>
+        /// <summary>The stage tick: the clock, the replay's record of the keys, then every object on the field.</summary>
         public void UpdateData()
         {
             TimeMain++;
+            if (!OnReplay && GlobalDataPackage.Rep != null)
+                GlobalDataPackage.Rep.Record(GlobalDataPackage.KClass, SlowMode > 0);
+            if (C_History != null)
+                C_History.PlayingTime++;
             if (VibrateTime > 0)
                 VibrateTime--;
             ObjectManager.Instance.UpdateObjects();
@@ -58,6 +75,55 @@ namespace Shooting
         public void GameUnPause()
         {
             GlobalDataPackage.OnPause = false;
+        }
+
+        /// <summary>After a pause, puts the music back in step with the stage clock.</summary>
+        public void TimeSycn()
+        {
+            BGMPlayer.Instance.ReLocate((TimeMain - BGMPlayer.Instance.StartTick) * 44100 / 60);
+        }
+
+        /// <summary>
+        /// Starts the replay's header for a run that begins on startStage: the player, the date,
+        /// the plane as it starts and where its keys begin.
+        /// </summary>
+        public void SetReplayInfo(string startStage)
+        {
+            DateTime now = DateTime.Now;
+            RepInfo = new ReplayInfo
+            {
+                PlayerName = Environment.UserName,
+                Date = now.ToString("yy/MM/dd"),
+                Time = now.ToString("HH:mm"),
+                MyPlaneName = MyPlane.Name,
+                WeaponType = MyPlane.WeaponType,
+                StartStage = startStage,
+                Rank = Difficulty,
+                Lang = StageLang,
+                Seed = Seed,
+            };
+            RepInfo.MyPlaneData.Add(PlaneData());
+        }
+
+        /// <summary>The plane as a replay keeps it, now.</summary>
+        public ReplayPlaneData PlaneData()
+        {
+            return new ReplayPlaneData
+            {
+                PosX = MyPlane.GamePosition.x,
+                PosY = MyPlane.GamePosition.y,
+                Life = MyPlane.Life,
+                Spell = MyPlane.Spell,
+                Power = MyPlane.Power,
+                Score = MyPlane.Score,
+                Graze = MyPlane.Graze,
+                BluePoint = MyPlane.BluePoint,
+                NextBluePoint = MyPlane.NextBluePoint,
+                GreenPoint = MyPlane.GreenPoint,
+                NextGreenPoint = MyPlane.NextGreenPoint,
+                RepAITime = MyPlane.RepAITime,
+                DataPosition = GlobalDataPackage.Rep == null ? 0 : GlobalDataPackage.Rep.DataPosition,
+            };
         }
 
         public void VibrateStart(int ticks)

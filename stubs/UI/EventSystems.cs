@@ -11,9 +11,42 @@ namespace UnityEngine.EventSystems
         public BaseEventData(EventSystem eventSystem) { }
     }
 
-    public interface ISelectHandler
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+    }
+
+    public interface IEventSystemHandler { }
+
+    public interface ISelectHandler : IEventSystemHandler
     {
         void OnSelect(BaseEventData eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T>(T handler, BaseEventData eventData);
+
+        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } =
+            (handler, data) => handler.OnPointerClick((PointerEventData)data);
+
+        /// <summary>Sends the event to every component of target that handles it.</summary>
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            bool handled = false;
+            foreach (var c in target.components.ToArray())
+                if (c is T handler && !c.destroyed)
+                {
+                    functor(handler, eventData);
+                    handled = true;
+                }
+            return handled;
+        }
     }
 
     public class EventSystem

@@ -39,9 +39,15 @@ namespace UnityEngine.UI
         };
     }
 
+    public struct ColorBlock
+    {
+        public Color normalColor, disabledColor;
+    }
+
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
+        public ColorBlock colors = new ColorBlock { normalColor = Color.white, disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
         public Navigation navigation = new Navigation { mode = Navigation.Mode.Automatic };
 
         public void Select() => EventSystem.current.SetSelectedGameObject(gameObject);
@@ -61,8 +67,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable
+    public class Button : Selectable, IPointerClickHandler
     {
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (interactable && isActiveAndEnabled) onClick.Invoke();
+        }
+
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }

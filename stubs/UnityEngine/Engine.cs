@@ -112,6 +112,7 @@ namespace UnityEngine
             StartPending();
             Send("Update");
             RunCoroutines();
+            Send("LateUpdate");
             foreach (var source in Live<AudioSource>()) source.Advance();
             foreach (var obj in destroyQueue.ToList())
                 if (obj is GameObject go) DestroyNow(go); else if (obj is Component c) RemoveComponent(c);

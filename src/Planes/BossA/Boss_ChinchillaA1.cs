@@ -1,5 +1,4 @@
 using Barrage;
-using Boss;
 using Shooting.Planes.Bullet;
 using UnityEngine;
 

@@ -8,7 +8,7 @@ namespace Shooting.Planes.MyPlane
     /// fires while held, a press of Bomb bombs. With C held and the autopilot allowed, the autopilot
     /// flies it. For 180 ticks after it (re)appears or bombs it cannot be hit. A hit gives it 8
     /// ticks in which a bomb still saves it; then it loses a life, and with none left the game
-    /// pauses for game over.
+    /// pauses and the game-over menu opens.
     /// </summary>
     public class BaseMyPlane : BaseObject
     {
@@ -29,6 +29,8 @@ namespace Shooting.Planes.MyPlane
         public long Score;
         public long HiScore;
         public int Graze;
+        /// <summary>Lives lost this run.</summary>
+        public int MissTimes;
         /// <summary>Blue points collected; reaching NextBluePoint gives a life.</summary>
         public int BluePoint;
         public int NextBluePoint;
@@ -68,6 +70,7 @@ namespace Shooting.Planes.MyPlane
             Spell = 3;
             Score = 0;
             Graze = 0;
+            MissTimes = 0;
             BluePoint = 0;
             GreenPoint = 0;
             NextBluePoint = PointLevel(0);
@@ -134,7 +137,7 @@ namespace Shooting.Planes.MyPlane
             {
                 Miss();
             }
-            ShootEnabled = MissTime == 0;
+            ShootEnabled = MissTime == 0 && Story == null;
             HitEnabled = MissTime == 0 && Time > InvincibleTime;
             if (k.Key_Z && ShootEnabled)
                 Shoot();
@@ -164,10 +167,12 @@ namespace Shooting.Planes.MyPlane
         public virtual void Miss()
         {
             Life--;
+            MissTimes++;
             GiveEndEffect();
             if (Life < 0)
             {
                 StageData.GamePause(true);
+                Instantiate(ObjectManager.Instance.GameOverMenu);
                 return;
             }
             GamePosition = new Vector2(0, BoundRect.yMax - 48);
