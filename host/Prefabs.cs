@@ -18,7 +18,29 @@ namespace Host
             managers.AddComponent<SpriteManager>();
             managers.AddComponent<SoundManager>();
             managers.AddComponent<BGMPlayer>();
-            managers.AddComponent<ObjectManager>().BaseObject = Engine.Prefab(new GameObject("BaseObject", typeof(SpriteRenderer)));
+            managers.AddComponent<SteamStatsAndAchievements>();
+            var objects = managers.AddComponent<ObjectManager>();
+            objects.BaseObject = Engine.Prefab(new GameObject("BaseObject", typeof(SpriteRenderer)));
+            var replayMenu = MenuPrefabs.ReplaySaveMenu();
+            objects.PauseMenu = MenuPrefabs.PauseMenu(replayMenu);
+            objects.GameSetMenu = MenuPrefabs.GameSetMenu(replayMenu);
+            objects.GameOverMenu = MenuPrefabs.GameOverMenu(replayMenu);
+            objects.MusicName = Engine.Prefab(new GameObject("MusicName", typeof(SpriteRenderer)));
+            objects.StageClearBonus = MenuPrefabs.ClearBonus();
+            objects.SpellAttackText = MenuPrefabs.Text("SpellAttackText", "Spell Attack");
+            objects.Story = MenuPrefabs.Story();
+        }
+
+        /// <summary>The Chinchilla, the boss of the practice days: its boss class is added to a clone.</summary>
+        public static GameObject Chinchilla()
+        {
+            var root = new GameObject("Chinchilla", typeof(SpriteRenderer));
+            root.AddComponent<ColorManagerAnima2d>();
+            Child(root, "HiResScaleAdjust", "BackFire").SetActive(false);
+            var body = Child(root, "Body", "Chinchilla");
+            body.AddComponent<Animator>();
+            body.AddComponent<BossAnimatorCtrl>();
+            return Engine.Prefab(root);
         }
 
         public static MyPlaneManager PlaneManager()

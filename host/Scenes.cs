@@ -1,5 +1,6 @@
 using Shooting;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -11,6 +12,22 @@ namespace Host
         public static void Register()
         {
             Engine.RegisterScene("Title", Title);
+            Engine.RegisterScene("Section A", () => Section<StageA>((stage, boss, sp) => { stage.StageBoss = boss; stage.SP = sp; }));
+            Engine.RegisterScene("Section B", () => Section<StageB>((stage, boss, sp) => stage.StageBoss = boss));
+        }
+
+        // A practice day: the interface, the input, the Misty plane tagged MyPlane and the stage
+        // with its Chinchilla prefab. The stage plays StageSelectData.StageName.
+        static void Section<T>(System.Action<T, GameObject, MySprite> fields) where T : Stage
+        {
+            new GameObject("Canvas", typeof(Canvas));
+            new GameObject("InputCapture").AddComponent<InputCapture>();
+            Object.Instantiate(MyPlaneManager.Instance.MistyZ);
+            Prefabs.Interface();
+            var hitCircles = new GameObject("HitCircles").AddComponent<MySprite>();
+            hitCircles.enabled = false;
+            var stage = new GameObject("Stage").AddComponent<T>();
+            fields(stage, Prefabs.Chinchilla(), hitCircles);
         }
 
         // The first scene: the managers that live through every scene, the input and the title.
@@ -18,7 +35,7 @@ namespace Host
         {
             // Woken at once, so the plane prefabs below find their sprites.
             Engine.Build(Prefabs.Managers);
-            Prefabs.PlaneManager();
+            Engine.Build(() => Prefabs.PlaneManager());
             new GameObject("InputCapture").AddComponent<InputCapture>();
             new GameObject("Title").AddComponent<MemuTitle>();
         }

@@ -25,11 +25,17 @@ namespace Tests
                 CopyTree(Path.Combine(dir, "game"), copy);
             }
             Directory.SetCurrentDirectory(copy);
+            File.Delete(Shooting.Data.PlayerData_Touhou.FileName);
+            Shooting.GlobalDataPackage.PresentStageData = null;
+            Shooting.GlobalDataPackage.Rep = null;
+            Shooting.GlobalDataPackage.PData = null;
+            Shooting.GlobalDataPackage.BarrageCathe.Clear();
+            Shooting.StageSelectData.StageName = string.Empty;
             Engine.Reset();
             Engine.Rethrow = true;
             var log = new List<string>();
             Engine.Print = log.Add;
-            Host.Scenes.Register();
+            global::Host.Scenes.Register();
             return log;
         }
 
@@ -38,6 +44,15 @@ namespace Tests
             Directory.CreateDirectory(to);
             foreach (var f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
             foreach (var d in Directory.GetDirectories(from)) CopyTree(d, Path.Combine(to, Path.GetFileName(d)));
+        }
+
+        /// <summary>Runs the host on the copy of game/ with the given key script; returns what it printed.</summary>
+        public static List<string> Host(string scene, string stage, string keys, int frames, List<string> log = null)
+        {
+            log = log ?? Start();
+            File.WriteAllText("test.keys", keys);
+            global::Host.Program.Run(new[] { "--scene", scene, "--stage", stage, "--keys", "test.keys", "--frames", frames.ToString(), "--game", "." }, log.Add);
+            return log;
         }
 
         public static void Run(int frames, params KeyCode[] held)

@@ -14,7 +14,7 @@ namespace TMPro
             {
                 if (current == value) return;
                 current = value;
-                if (!gameObject.isPrefab) Engine.Print($"text {name}: {value}");
+                if (!gameObject.isPrefab && !Engine.Building) Engine.Print($"text {name}: {value}");
             }
         }
         public void SetText(string sourceText) => text = sourceText;

@@ -60,6 +60,7 @@ namespace UnityEngine.EventSystems
             if (selected == target) return;
             selected = target;
             if (target == null) return;
+            Engine.Print("selected: " + target.name);
             foreach (var handler in target.components.ToArray())
                 if (handler is ISelectHandler h) h.OnSelect(new BaseEventData(this));
         }

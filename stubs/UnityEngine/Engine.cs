@@ -27,6 +27,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static List<Component> building;
+        internal static bool Building => building != null;
         static string pendingScene;
         static float fixedSteps;
 

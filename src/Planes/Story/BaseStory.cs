@@ -6,17 +6,19 @@ using UnityEngine;
 namespace Shooting.Planes.Story
 {
     /// <summary>
-    /// Tells a story (SData) on the stage: a press of Shoot shows the next line, Skip held runs
-    /// through them. While it runs it is StageData.Story; when it is done it closes, runs CloseCall
-    /// and goes. Lines are shown on its TMP text.
+    /// Tells a story (SData) on the stage: Shoot shows the next line once a line has been up for
+    /// LineTicks ticks, Skip held runs through them. While it runs it is StageData.Story; when it is
+    /// done it closes, runs CloseCall and goes. Lines are shown on its TMP text. It waits while the
+    /// game is paused.
     /// </summary>
     public class BaseStory : MonoBehaviour
     {
         public StoryDataPackage SData;
         /// <summary>Run once when the story closes.</summary>
         public Action CloseCall;
+        public const int LineTicks = 20;
         private int Index;
-        private bool LastShoot = true;
+        private int Shown;
 
         public void MyStart()
         {
@@ -30,10 +32,9 @@ namespace Shooting.Planes.Story
             if (GlobalDataPackage.OnPause || GlobalDataPackage.PresentStageData.Story != this)
                 return;
             KeyData k = GlobalDataPackage.KClass;
-            bool next = (k.Key_Z && !LastShoot) || k.Key_Ctrl;
-            LastShoot = k.Key_Z;
-            if (!next)
+            if (!(k.Key_Z && ++Shown >= LineTicks) && !k.Key_Ctrl)
                 return;
+            Shown = 0;
             Index++;
             if (Index < SData.Lines.Count)
             {

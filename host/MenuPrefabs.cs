@@ -1,0 +1,110 @@
+using Shooting.Menu;
+using Shooting.Planes.Effect;
+using Shooting.Planes.Story;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// The menus and displays of a stage, built as prefabs: items are buttons bound to the menu's
+    /// methods, in the order the menus expect.
+    /// </summary>
+    public static class MenuPrefabs
+    {
+        public static GameObject PauseMenu(GameObject replayMenu)
+        {
+            var root = Menu<MenuPause_Touhou>("PauseMenu", out var menu);
+            menu.Mode = MenuPause_Touhou.MenuMode.GamePause;
+            menu.ReplayMenu = replayMenu;
+            Item(menu, "Button_Continue", menu.Continue);
+            Item(menu, "Button_Replay", menu.SaveReplay);
+            Item(menu, "Button_Restart", menu.Retry);
+            Item(menu, "Button_Return", menu.ReturnToMainMenu);
+            return Engine.Prefab(root);
+        }
+
+        public static GameObject GameSetMenu(GameObject replayMenu)
+        {
+            var root = Menu<MenuPause_Touhou>("GameSetMenu", out var menu);
+            menu.Mode = MenuPause_Touhou.MenuMode.GameSet;
+            menu.ReplayMenu = replayMenu;
+            Item(menu, "Button_GoToNext", menu.GoToNext);
+            Item(menu, "Button_Replay", menu.SaveReplay);
+            Item(menu, "Button_Restart", menu.Retry);
+            Item(menu, "Button_TutorialRep", menu.WatchTutorialReplay);
+            Item(menu, "Button_TryAgain", menu.TryAgain);
+            Item(menu, "Button_Return", menu.ReturnToMainMenu);
+            return Engine.Prefab(root);
+        }
+
+        public static GameObject GameOverMenu(GameObject replayMenu)
+        {
+            var root = Menu<MenuPause>("GameOverMenu", out var menu);
+            menu.Mode = MenuPause.MenuMode.GameOver;
+            menu.ReplayMenu = replayMenu;
+            Item(menu, "Button_TryAgain", menu.TryAgain);
+            Item(menu, "Button_Replay", menu.SaveReplay);
+            Item(menu, "Button_Restart", menu.Retry);
+            Item(menu, "Button_Return", menu.ReturnToMainMenu);
+            return Engine.Prefab(root);
+        }
+
+        public static GameObject ReplaySaveMenu()
+        {
+            var root = new GameObject("ReplaySaveMenu", typeof(RectTransform));
+            var slot = new GameObject("Slot", typeof(RectTransform), typeof(Button), typeof(TextMeshProUGUI));
+            root.AddComponent<MenuReplaySave>().BaseButton = Engine.Prefab(slot);
+            return Engine.Prefab(root);
+        }
+
+        public static GameObject Story()
+        {
+            return Engine.Prefab(new GameObject("Story", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(BaseStory)));
+        }
+
+        public static GameObject ClearBonus()
+        {
+            var root = new GameObject("StageClearBonus", typeof(SpriteRenderer));
+            root.AddComponent<ClearBonus_Touhou>();
+            Label(root, "BonusText", "");
+            return Engine.Prefab(root);
+        }
+
+        public static GameObject Text(string name, string text)
+        {
+            var root = new GameObject(name, typeof(RectTransform));
+            Label(root, name + "Text", text);
+            return Engine.Prefab(root);
+        }
+
+        // A menu with a title that eases in.
+        static GameObject Menu<T>(string name, out T menu) where T : BaseMenu
+        {
+            var root = new GameObject(name, typeof(RectTransform));
+            menu = root.AddComponent<T>();
+            var title = new GameObject("Title", typeof(RectTransform), typeof(MoveToPoint2));
+            title.transform.SetParent(root.transform, false);
+            menu.MenuTitle = title;
+            return root;
+        }
+
+        // An item: a button bound to action, with an image and a label named after it.
+        static void Item(BaseMenu menu, string name, UnityAction action)
+        {
+            var item = new GameObject(name, typeof(RectTransform), typeof(Image), typeof(Button), typeof(MoveToPoint));
+            item.transform.SetParent(menu.transform, false);
+            item.GetComponent<Button>().onClick.AddListener(action);
+            menu.MenuItemObjList.Add(item);
+        }
+
+        static void Label(GameObject parent, string name, string text)
+        {
+            var label = new GameObject(name, typeof(RectTransform), typeof(TextMeshProUGUI));
+            label.transform.SetParent(parent.transform, false);
+            label.GetComponent<TextMeshProUGUI>().text = text;
+        }
+    }
+}
