@@ -14,6 +14,21 @@ namespace Host
             Engine.RegisterScene("Title", Title);
             Engine.RegisterScene("Section A", () => Section<StageA>((stage, boss, sp) => { stage.StageBoss = boss; stage.SP = sp; }));
             Engine.RegisterScene("Section B", () => Section<StageB>((stage, boss, sp) => stage.StageBoss = boss));
+            // The main menu, under the names the title and the pause menus give it.
+            Engine.RegisterScene("BerilMenuMain", MainMenu);
+            Engine.RegisterScene("MenuMainBXMTutorial", MainMenu);
+            Engine.RegisterScene("MenuMain", () => Menu(MainMenuPrefabs.OldMainMenu()));
+            Engine.RegisterScene("StageSelectA", () => new GameObject("StageSelectA").AddComponent<StageSelectA>());
+        }
+
+        static void MainMenu() => Menu(MainMenuPrefabs.MainMenu());
+
+        // A menu scene: the canvas, and StageMainMenu, which opens the menu after its intro.
+        static void Menu(GameObject menu)
+        {
+            new GameObject("Canvas", typeof(Canvas));
+            new GameObject("InputCapture").AddComponent<InputCapture>();
+            new GameObject("StageMainMenu").AddComponent<StageMainMenu>().MenuMain = menu;
         }
 
         // A practice day: the interface, the input, the Misty plane tagged MyPlane and the stage

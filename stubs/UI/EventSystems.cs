@@ -83,10 +83,13 @@ namespace UnityEngine.EventSystems
     public class EventTrigger : MonoBehaviour, ISelectHandler
     {
         public class TriggerEvent : UnityEvent<BaseEventData> { }
-        public class Entry
+        public class Entry : IRemappable
         {
             public EventTriggerType eventID = EventTriggerType.PointerClick;
             public TriggerEvent callback = new TriggerEvent();
+
+            object IRemappable.Remap(Dictionary<object, object> map) =>
+                new Entry { eventID = eventID, callback = (TriggerEvent)Engine.Remap(callback, map) };
         }
         public List<Entry> triggers = new List<Entry>();
 
