@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Tests
 {
     /// <summary>
-    /// The field as a stage scene sets it up: the first scene's managers, the interface, the plane
+    /// The field as a stage scene sets it up: the managers of the first scene, the interface, the plane
     /// tagged MyPlane started for a new run, and the autopilot. Tick runs one frame and one stage tick.
     /// </summary>
     public static class Field
@@ -14,8 +14,10 @@ namespace Tests
         public static BaseMyPlane Start(MyPlaneFullName name)
         {
             Game.Start();
-            Engine.LoadScene("Title");
+            Engine.Build(Prefabs.Managers);
+            Engine.Build(() => Prefabs.PlaneManager());
             Engine.Build(Prefabs.Interface);
+            new GameObject("InputCapture").AddComponent<InputCapture>();
             MyPlaneManager.Instance.GenerateMyPlane(name);
             var data = new StageDataPackage();
             data.Init();

@@ -18,7 +18,7 @@ namespace Tests
             Game.Run(1, KeyCode.Return);
             Assert.Single(log, "sound: se_ok00");
             Assert.Contains("scene \"BerilMenuMain\" requested", log);
-            Assert.Equal("Title", Engine.SceneName);
+            Assert.Equal("BerilMenuMain", Engine.SceneName);
         }
     }
 }
