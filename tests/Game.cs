@@ -51,8 +51,30 @@ namespace Tests
         {
             log = log ?? Start();
             File.WriteAllText("test.keys", keys);
-            global::Host.Program.Run(new[] { "--scene", scene, "--stage", stage, "--keys", "test.keys", "--frames", frames.ToString(), "--game", "." }, log.Add);
+            var args = new List<string> { "--scene", scene, "--keys", "test.keys", "--frames", frames.ToString(), "--game", "." };
+            if (stage != null)
+                args.AddRange(new[] { "--stage", stage });
+            global::Host.Program.Run(args.ToArray(), log.Add);
             return log;
+        }
+
+        /// <summary>Runs frames until a printed line ends with text, at most limit of them.</summary>
+        public static void RunUntil(List<string> log, string text, int limit, params KeyCode[] held)
+        {
+            for (int i = 0; i < limit && !log.Exists(l => l.EndsWith(text)); i++)
+                Engine.RunFrame(held);
+            Assert.Contains(log, l => l.EndsWith(text));
+        }
+
+        /// <summary>Presses each key for one frame, then runs the given frames.</summary>
+        public static void Press(int frames, params KeyCode[] keys)
+        {
+            foreach (var key in keys)
+            {
+                Engine.RunFrame(new[] { key });
+                Engine.RunFrame(new KeyCode[0]);
+            }
+            Run(frames);
         }
 
         public static void Run(int frames, params KeyCode[] held)
