@@ -26,6 +26,8 @@ namespace Tests
             }
             Directory.SetCurrentDirectory(copy);
             File.Delete(Shooting.Data.PlayerData_Touhou.FileName);
+            File.Delete(Shooting.Settings.FileName);
+            Shooting.GlobalDataPackage.SettingData = Shooting.Settings.LoadORCreate();
             Shooting.GlobalDataPackage.PresentStageData = null;
             Shooting.GlobalDataPackage.Rep = null;
             Shooting.GlobalDataPackage.PData = null;

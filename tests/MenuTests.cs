@@ -57,20 +57,21 @@ namespace Tests
         [Fact]
         public void TheMusicRoomPlaysTheChosenTrackAndShowsItsTextInTheChosenLanguage()
         {
+            var log = Game.Start();
             GlobalDataPackage.SettingData.Lang = Language.EN;
-            var log = Game.Host("Title", null, "30 Z\n200 DownArrow\n205 DownArrow\n210 DownArrow\n215 Z\n260 DownArrow\n265 DownArrow\n270 DownArrow\n275 Z\n300 X\n", 340);
+            Game.Host("Title", null, "30 Z\n200 DownArrow\n205 DownArrow\n210 DownArrow\n215 Z\n260 DownArrow\n265 DownArrow\n270 DownArrow\n275 Z\n300 X\n", 340, log);
             Assert.True(Printed(log, "music: 卡农"));
             Assert.Contains(log, l => l.Contains("text Text: Background music for Basic Danmaku Tutorial Stage B-9."));
             Assert.Equal("selected: MusicRoom", log.Last(l => l.Contains("selected:")).Split("] ")[1]);
-            GlobalDataPackage.SettingData.Lang = Language.CN;
         }
 
         [Fact]
         public void KeyAndPadConfigStoreWhatIsPressedOnTheSelectedRowAndQuitSavesSettings()
         {
+            var log = Game.Start();
             var settings = GlobalDataPackage.SettingData;
             // Option, key config; the rows start on Down: Shoot is three below.
-            var log = Game.Host("Title", null, "30 Z\n200 DownArrow\n202 DownArrow\n204 DownArrow\n206 DownArrow\n210 Z\n240 Z\n", 300);
+            Game.Host("Title", null, "30 Z\n200 DownArrow\n202 DownArrow\n204 DownArrow\n206 DownArrow\n210 Z\n240 Z\n", 300, log);
             Game.Press(5, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.A, KeyCode.JoystickButton4);
             Assert.Equal(KeyCode.A, settings.KeyMap.Shoot);
             Assert.True(Printed(log, "text Key: A"));
@@ -96,8 +97,6 @@ namespace Tests
             Game.Press(40, KeyCode.DownArrow, KeyCode.Z);
             Game.Press(40, KeyCode.Z);
             Assert.Equal("selected: ProgramConfig", log.Last(l => l.Contains("selected:")).Split("] ")[1]);
-            settings.JosStickMap = new MapJoyStick();
-            settings.Save();
         }
 
         [Fact]
