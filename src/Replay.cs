@@ -63,6 +63,24 @@ namespace Shooting
                 SlowTicks++;
         }
 
+        /// <summary>The keys of the next tick of a loaded replay; none once its ticks have run out.</summary>
+        public KeyData Play()
+        {
+            KeyData keys = new KeyData();
+            if (DataPosition + 2 > Data.Length)
+                return keys;
+            byte[] two = new byte[2];
+            Data.Position = DataPosition;
+            Data.Read(two, 0, 2);
+            DataPosition += 2;
+            int bits = two[0] | two[1] << 8;
+            object boxed = keys;
+            System.Reflection.FieldInfo[] fields = typeof(KeyData).GetFields();
+            for (int i = 0; i < fields.Length; i++)
+                fields[i].SetValue(boxed, (bits & 1 << i) != 0);
+            return (KeyData)boxed;
+        }
+
         /// <summary>Writes the recording to fileName with info as its header.</summary>
         public void SaveRpy(string fileName, ReplayInfo info)
         {

@@ -43,22 +43,32 @@ namespace Shooting
         /// <summary>The barrage scripts of the stage, keyed by path.</summary>
         public Dictionary<string, CS_Data> CS_Cathe = new Dictionary<string, CS_Data>();
 
-        /// <summary>A new run: the clock at zero and a new seed.</summary>
+        /// <summary>A new run: the clock at zero and a new seed, which Ran takes on the first tick.</summary>
         public void Init()
         {
             TimeMain = 0;
             SlowMode = 0;
             VibrateTime = 0;
             Seed = Environment.TickCount;
-            Ran.Seed(Seed);
         }
 
-        /// <summary>The stage tick: the clock, the replay's record of the keys, then every object on the field.</summary>
+        /// <summary>
+        /// The stage tick: the clock, the keys (recorded into the replay, or in a replay taken from
+        /// it instead of the keyboard), then every object on the field. A replay seeds Ran from its
+        /// header, so it plays out as the run did.
+        /// </summary>
         public void UpdateData()
         {
             TimeMain++;
-            if (!OnReplay && GlobalDataPackage.Rep != null)
-                GlobalDataPackage.Rep.Record(GlobalDataPackage.KClass, SlowMode > 0);
+            if (TimeMain == 1)
+                Ran.Seed(OnReplay ? RepInfo.Seed : Seed);
+            if (GlobalDataPackage.Rep != null)
+            {
+                if (OnReplay)
+                    GlobalDataPackage.KClass = GlobalDataPackage.Rep.Play();
+                else
+                    GlobalDataPackage.Rep.Record(GlobalDataPackage.KClass, SlowMode > 0);
+            }
             if (C_History != null)
                 C_History.PlayingTime++;
             if (VibrateTime > 0)

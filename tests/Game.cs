@@ -60,12 +60,14 @@ namespace Tests
             return log;
         }
 
-        /// <summary>Runs frames until a printed line ends with text, at most limit of them.</summary>
+        /// <summary>Runs frames until a line printed from now on ends with text, at most limit of them.</summary>
         public static void RunUntil(List<string> log, string text, int limit, params KeyCode[] held)
         {
-            for (int i = 0; i < limit && !log.Exists(l => l.EndsWith(text)); i++)
+            int from = log.Count;
+            bool Seen() => log.FindIndex(from, l => l.EndsWith(text)) >= 0;
+            for (int i = 0; i < limit && !Seen(); i++)
                 Engine.RunFrame(held);
-            Assert.Contains(log, l => l.EndsWith(text));
+            Assert.True(Seen(), text);
         }
 
         /// <summary>Presses each key for one frame, then runs the given frames.</summary>

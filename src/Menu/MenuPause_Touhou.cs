@@ -370,7 +370,7 @@ namespace Shooting.Menu
             // Relative path with a backslash separator; the early return leaves the menu enabled
             // when no tutorial replay exists.
             string fileName = @"TutorialRep\" + StageName + ".rpy";
-            if (!File.Exists(fileName))
+            if (!File.Exists(fileName.Replace('\\', Path.DirectorySeparatorChar)))
             {
                 return;
             }
@@ -387,7 +387,7 @@ namespace Shooting.Menu
         //指定した名前のliplayデータからステージを再生する
         private void StartRep(string fileName)
         {
-            if (!File.Exists(fileName))
+            if (!File.Exists(fileName.Replace('\\', Path.DirectorySeparatorChar)))
             {
                 return;
             }

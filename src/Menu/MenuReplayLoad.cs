@@ -59,7 +59,7 @@ namespace Shooting.Menu
                         SoundManager.Instance.SoundPlay("se_ok00.wav");
 
                         string fileName = button.name;
-                        if (File.Exists(fileName))
+                        if (File.Exists(fileName.Replace('\\', Path.DirectorySeparatorChar)))
                         {
                             ReplayInfo temp = Replay.ReadTitle(fileName);
                             if (GlobalDataPackage.Rep == null)
@@ -181,7 +181,7 @@ namespace Shooting.Menu
         /// </summary>
         public string SetDescroption(string fileName)
         {
-            if (File.Exists(fileName))
+            if (File.Exists(fileName.Replace('\\', Path.DirectorySeparatorChar)))
             {
                 try
                 {
