@@ -33,6 +33,9 @@ namespace Tests
             Shooting.GlobalDataPackage.PData = null;
             Shooting.GlobalDataPackage.BarrageCathe.Clear();
             Shooting.StageSelectData.StageName = string.Empty;
+            Shooting.ReplayModeData.OnReplay = false;
+            Shooting.Menu.SectionSelect.CurrentSection = Shooting.Menu.Section.SectionA;
+            Shooting.Menu.SectionSelect.IsStarting = false;
             Engine.Reset();
             Engine.Rethrow = true;
             var log = new List<string>();

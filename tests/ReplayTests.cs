@@ -46,5 +46,63 @@ namespace Tests
             Game.Press(60, KeyCode.X);
             Assert.Equal("selected: Replay", LastSelected(log));
         }
+
+        [Fact]
+        public void PlaybackRunsAQuarterSpeedWithSlowSixfoldWithSkipAndRetryRestartsIt()
+        {
+            var log = Game.Host("Title", null, "30 Z\n200 DownArrow\n210 Z\n", 300);
+            Directory.CreateDirectory("Replay");
+            File.Copy("TutorialRep/A-2.rpy", "Replay/bXm_01.rpy", true);
+            Game.Press(60, KeyCode.Z);
+            var data = GlobalDataPackage.PresentStageData;
+            Assert.True(data.OnReplay);
+            int tick = data.TimeMain;
+            Game.Run(40, KeyCode.LeftShift);
+            Assert.Equal(tick + 10, data.TimeMain);
+            Game.Run(10, KeyCode.LeftControl);
+            Assert.InRange(data.TimeMain, tick + 65, tick + 70);
+
+            // Escape, then Retry: the replay starts again from its first tick.
+            Game.Press(30, KeyCode.Escape);
+            Game.Press(40, KeyCode.DownArrow, KeyCode.Z);
+            Assert.True(GlobalDataPackage.PresentStageData.OnReplay);
+            Assert.InRange(GlobalDataPackage.PresentStageData.TimeMain, 1, 40);
+        }
+
+        [Fact]
+        public void AClearedDayOffersItsTutorialReplayWhichPlaysThatDay()
+        {
+            var log = Game.Host("Section A", "A-1", "1-3000 Z C\n", 3);
+            Game.RunUntil(log, "selected: Button_GoToNext", 5000, KeyCode.Z, KeyCode.C);
+            Game.Press(40, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Z);
+            var data = GlobalDataPackage.PresentStageData;
+            Assert.True(data.OnReplay);
+            Assert.Equal("Tutorial", data.RepInfo.PlayerName);
+            Game.RunUntil(log, "selected: Button_Restart", 5000);
+            Assert.Equal(data.RepInfo.MyPlaneData[1].Score, data.MyPlane.Score);
+        }
+
+        [Fact]
+        public void AReplayOfAGameOverEndsInTheGameOverMenuWithoutTryAgainOrSave()
+        {
+            var log = Game.Host("Section B", "B-9", "", 3);
+            Game.RunUntil(log, "selected: Button_TryAgain", 3000);
+            int overTick = GlobalDataPackage.PresentStageData.TimeMain;
+            Game.Press(30, KeyCode.DownArrow, KeyCode.Z);
+            Game.Press(40, KeyCode.Z);
+            var info = Replay.ReadTitle("Replay\\bXm_01.rpy");
+            Assert.Equal(-1, info.MyPlaneData[1].Life);
+
+            // Return to the main menu, which opens stage select (on page A, where the host's start
+            // left it); leave it, open the replay list and play slot 1.
+            Game.Press(0, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Z);
+            Game.RunUntil(log, "selected: A-7", 200);
+            Game.Press(40, KeyCode.X);
+            Game.Press(60, KeyCode.DownArrow, KeyCode.Z);
+            Game.Press(0, KeyCode.Z);
+            Game.RunUntil(log, "selected: Button_Restart", 4000);
+            Assert.Equal(overTick, GlobalDataPackage.PresentStageData.TimeMain);
+            Assert.DoesNotContain(log.Skip(log.FindLastIndex(l => l.Contains("scene \"Section B\" loaded"))), l => l.Contains("selected: Button_TryAgain") || l.Contains("selected: Button_Replay"));
+        }
     }
 }
