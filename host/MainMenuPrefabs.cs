@@ -18,7 +18,7 @@ namespace Host
     {
         static readonly string[] SelectSounds = { "se_select00", "se_select00", "se_select00", "se_select00", "se_select00", "se_select00", "se_select00", "se_select00" };
 
-        /// <summary>The main menu: stage select, replay, player data, music room, option, exit.</summary>
+        /// <summary>The main menu: stage select, replay, player data, music room, option, leaderboard, exit.</summary>
         public static GameObject MainMenu()
         {
             var root = Menu<MenuMainBXMTutorial>("MainMenu", out var menu);
@@ -28,10 +28,12 @@ namespace Host
             Item(menu, "PlayerData", menu.PlayerData).AddComponent<MenuSoundPlay>();
             Item(menu, "MusicRoom", menu.MusicRoom).AddComponent<MenuSoundPlay>();
             Item(menu, "Option", menu.Option).AddComponent<MenuSoundPlay>();
+            Item(menu, "LeaderBoard", menu.LeaderBoard).AddComponent<MenuSoundPlay>();
             Item(menu, "Exit", menu.Exit).AddComponent<MenuSoundPlay>();
             menu.StageSelectMenu = StageSelect();
             menu.ReplayMenu = ReplayLoad();
             menu.PlayerDataMenu = PlayerData();
+            menu.LeaderBoardMenu = LeaderBoardPrefabs.Select(menu.PlayerDataMenu);
             menu.MusicRoomMenu = MusicRoom().GetComponent<MenuMusicRoom>();
             menu.OptionMenu = Option();
             menu.InterfaceFadeOut = FadeOut();

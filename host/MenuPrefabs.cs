@@ -14,29 +14,34 @@ namespace Host
     /// </summary>
     public static class MenuPrefabs
     {
-        public static GameObject PauseMenu(GameObject replayMenu)
+        /// <summary>The pause menu; its last item opens the ranking.</summary>
+        public static GameObject PauseMenu(GameObject replayMenu, GameObject ranking)
         {
             var root = Menu<MenuPause_Touhou>("PauseMenu", out var menu);
             menu.Mode = MenuPause_Touhou.MenuMode.GamePause;
             menu.ReplayMenu = replayMenu;
+            menu.LeaderBoardMenu = ranking;
             Item(menu, "Button_Continue", menu.Continue);
             Item(menu, "Button_Replay", menu.SaveReplay);
             Item(menu, "Button_Restart", menu.Retry);
             Item(menu, "Button_Return", menu.ReturnToMainMenu);
+            Item(menu, "Button_LeaderBoard", menu.ViewLeaderboard);
             return Engine.Prefab(root);
         }
 
-        public static GameObject GameSetMenu(GameObject replayMenu)
+        public static GameObject GameSetMenu(GameObject replayMenu, GameObject ranking)
         {
             var root = Menu<MenuPause_Touhou>("GameSetMenu", out var menu);
             menu.Mode = MenuPause_Touhou.MenuMode.GameSet;
             menu.ReplayMenu = replayMenu;
+            menu.LeaderBoardMenu = ranking;
             Item(menu, "Button_GoToNext", menu.GoToNext);
             Item(menu, "Button_Replay", menu.SaveReplay);
             Item(menu, "Button_Restart", menu.Retry);
             Item(menu, "Button_TutorialRep", menu.WatchTutorialReplay);
             Item(menu, "Button_TryAgain", menu.TryAgain);
             Item(menu, "Button_Return", menu.ReturnToMainMenu);
+            Item(menu, "Button_LeaderBoard", menu.ViewLeaderboard);
             return Engine.Prefab(root);
         }
 

@@ -11,19 +11,26 @@ namespace Host
     /// </summary>
     public static class Prefabs
     {
-        /// <summary>The managers that live through every scene.</summary>
+        /// <summary>The managers that live through every scene, and the prefabs they make.</summary>
         public static void Managers()
         {
-            var managers = new GameObject("Managers");
-            managers.AddComponent<SpriteManager>();
-            managers.AddComponent<SoundManager>();
-            managers.AddComponent<BGMPlayer>();
-            managers.AddComponent<SteamStatsAndAchievements>();
-            var objects = managers.AddComponent<ObjectManager>();
+            // Woken at once, so the prefabs below find their sprites.
+            Engine.Build(() =>
+            {
+                var managers = new GameObject("Managers");
+                managers.AddComponent<SpriteManager>();
+                managers.AddComponent<SoundManager>();
+                managers.AddComponent<BGMPlayer>();
+                managers.AddComponent<SteamStatsAndAchievements>();
+                managers.AddComponent<ObjectManager>();
+                LeaderBoardPrefabs.Steam();
+            });
+            var objects = ObjectManager.Instance;
             objects.BaseObject = Engine.Prefab(new GameObject("BaseObject", typeof(SpriteRenderer)));
             var replayMenu = MenuPrefabs.ReplaySaveMenu();
-            objects.PauseMenu = MenuPrefabs.PauseMenu(replayMenu);
-            objects.GameSetMenu = MenuPrefabs.GameSetMenu(replayMenu);
+            var ranking = LeaderBoardPrefabs.ClearRanking();
+            objects.PauseMenu = MenuPrefabs.PauseMenu(replayMenu, ranking);
+            objects.GameSetMenu = MenuPrefabs.GameSetMenu(replayMenu, ranking);
             objects.GameOverMenu = MenuPrefabs.GameOverMenu(replayMenu);
             objects.MusicName = Engine.Prefab(new GameObject("MusicName", typeof(SpriteRenderer)));
             objects.StageClearBonus = MenuPrefabs.ClearBonus();

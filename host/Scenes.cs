@@ -23,9 +23,12 @@ namespace Host
 
         static void MainMenu() => Menu(MainMenuPrefabs.MainMenu());
 
-        // A menu scene: the canvas, and StageMainMenu, which opens the menu after its intro.
+        // A menu scene: the title behind the menus, the canvas, and StageMainMenu, which opens the
+        // menu after its intro.
         static void Menu(GameObject menu)
         {
+            new GameObject("GameTitle", typeof(SpriteRenderer), typeof(Shooting.Menu.ColorLerp)) { tag = "GameTitle" };
+            new GameObject("TitleBackground", typeof(Shooting.Menu.TitleBlurCtrl)) { tag = "BlurablePlane" };
             new GameObject("Canvas", typeof(Canvas));
             new GameObject("InputCapture").AddComponent<InputCapture>();
             new GameObject("StageMainMenu").AddComponent<StageMainMenu>().MenuMain = menu;

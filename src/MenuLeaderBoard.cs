@@ -1,5 +1,4 @@
 using Barrage;
-using DG.Tweening;
 using Newtonsoft.Json.Linq;
 using Steamworks;
 using System;
@@ -258,9 +257,8 @@ public class MenuLeaderBoard : Shooting.Menu.BaseMenu
                 else
                 {
                     ShowDataUI(GlobalData);
-                    // Restores paging from the cached global page; GlobalData[0] assumes that list
-                    // is not empty.
-                    CurStart = GlobalData[0].Rank;
+                    // Restores paging from the cached global page, or from rank 1 when it is empty.
+                    CurStart = GlobalData.Count > 0 ? GlobalData[0].Rank : 1;
                     CurEnd = CurStart + OnePageCount;
                 }
             }          

@@ -385,10 +385,9 @@ public class SteamLeaderBoard : MonoBehaviour
 
     private void ShowUploadResult(int responseUploadCode)
     {
-        // This reads the digits in the opposite order from how they are built, so 13 is logged as
-        // score failed and time succeeded.
-        int clearScoreUploadResult = responseUploadCode % 10;
-        int clearTimeUploadResult = responseUploadCode / 10;
+        // Tens hold the ClearScore result and ones the ClearTime result, as the code is built.
+        int clearScoreUploadResult = responseUploadCode / 10;
+        int clearTimeUploadResult = responseUploadCode % 10;
         if (clearScoreUploadResult == 1)
         {
             Debug.LogError("upload clearScore success");

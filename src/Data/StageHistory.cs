@@ -19,10 +19,13 @@ namespace Shooting.Data
 
         /// <summary>
         /// Takes in a cleared run: its score and lives lost, and the high score of its rank and plane.
+        /// A live run's score goes up to the online clear ranking, with the date of the clear.
         /// </summary>
         public void UpdateHistory(StageDataPackage data)
         {
             long score = data.MyPlane.Score;
+            if (!data.OnReplay && SteamManager.Initialized)
+                SteamManager.Instance.SteamLeaderBoard.CheckAndUploadScore((int)score, (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMinutes);
             HiScore = Math.Max(HiScore, score);
             if (MinMiss < 0 || data.MyPlane.MissTimes < MinMiss)
                 MinMiss = data.MyPlane.MissTimes;

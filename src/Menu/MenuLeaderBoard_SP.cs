@@ -1,10 +1,8 @@
 using Barrage;
-using DG.Tweening;
 using Newtonsoft.Json.Linq;
 using Steamworks;
 using System.Collections.Generic;
 using TMPro;
-using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 namespace Shooting.Menu
@@ -127,8 +125,8 @@ namespace Shooting.Menu
             Loading.SetActive(true);
             if (SteamManager.Initialized)
             {
-                // Page requests add 2 and the one own-entry request adds 1, so an odd RequestID
-                // means the reply is for the player's entry.
+                // Page requests add 2 and the one own-entry request adds 1, so one unanswered
+                // request more than the replies means the reply is for the player's entry.
                 RequestID = RequestID + 2;
                 SteamManager.Instance.SteamLeaderBoard_SP.GetLeaderBoardData(CurStart, CurEnd, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, ResponseLBData);
             }
@@ -140,9 +138,9 @@ namespace Shooting.Menu
             {
                 return;
             }
-            // Parity only tells the two kinds apart while at most one own-entry request is
-            // pending.
-            bool isMe = RequestID % 2 == 0;
+            // The requests still unanswered tell the replies apart: a page request leaves 2, the
+            // own-entry request 1.
+            bool isMe = (RequestID - ResponseID) % 2 == 0;
             if (isMe)
             {
                 ResponseID = ResponseID + 2;

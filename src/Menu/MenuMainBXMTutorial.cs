@@ -167,6 +167,19 @@ namespace Shooting.Menu
 			this.WaitToStart(18);
 		}
 
+		public void LeaderBoard()
+		{
+			this.DisableMenuItems();
+			base.Task = delegate()
+			{
+				BaseMenu component = UnityEngine.Object.Instantiate<GameObject>(this.LeaderBoardMenu).GetComponent<BaseMenu>();
+				component.ParentMenu = base.gameObject;
+				component.ParentButton = this.MenuItemObjList[5];
+				base.gameObject.SetActive(false);
+			};
+			this.WaitToStart(18);
+		}
+
 		// Token: 0x0600032B RID: 811 RVA: 0x0000A81A File Offset: 0x00008A1A
 		public void Exit()
 		{

@@ -48,7 +48,7 @@ namespace UnityEngine
             Time.timeScale = 1;
             Input.Sample(new KeyCode[0]);
             EventSystem.current.selected = null;
-            Steamworks.SteamUserStats.Achieved.Clear();
+            Steamworks.SteamStandIn.Reset();
         }
 
         public static void LoadScene(string name)
