@@ -125,7 +125,7 @@ namespace Steamworks
 
         public static SteamAPICall_t FindLeaderboard(string name)
         {
-            int index = SteamStandIn.BoardNames.IndexOf(name);
+            int index = SteamStandIn.Missing.Contains(name) ? -1 : SteamStandIn.BoardNames.IndexOf(name);
             return SteamAPI.Answer(new LeaderboardFindResult_t
             {
                 m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = (ulong)(index + 1) },
@@ -193,6 +193,7 @@ namespace Steamworks
         internal static readonly List<Dictionary<ulong, int>> Boards = BoardNames.Select(_ => new Dictionary<ulong, int>()).ToList();
         internal static readonly Dictionary<ulong, string> Names = new Dictionary<ulong, string> { [LocalUser.m_SteamID] = "Player" };
         internal static readonly HashSet<ulong> Friends = new HashSet<ulong>();
+        internal static readonly HashSet<string> Missing = new HashSet<string>();
         internal static readonly Dictionary<ulong, List<LeaderboardEntry_t>> Entries = new Dictionary<ulong, List<LeaderboardEntry_t>>();
         static ulong lastEntries;
 
@@ -204,6 +205,9 @@ namespace Steamworks
             if (friend) Friends.Add(user);
         }
 
+        /// <summary>Takes a board off the server, as if it had never been set up.</summary>
+        public static void RemoveBoard(string board) => Missing.Add(board);
+
         /// <summary>The score the local user holds on a board, or null.</summary>
         public static int? MyScore(string board) =>
             Boards[BoardNames.IndexOf(board)].TryGetValue(LocalUser.m_SteamID, out var score) ? score : (int?)null;
@@ -212,6 +216,7 @@ namespace Steamworks
         {
             foreach (var board in Boards) board.Clear();
             Friends.Clear();
+            Missing.Clear();
             Entries.Clear();
             SteamAPI.Results.Clear();
             SteamAPI.Waiting.Clear();
@@ -219,7 +224,8 @@ namespace Steamworks
         }
 
         internal static Dictionary<ulong, int> Board(SteamLeaderboard_t handle) =>
-            handle.m_SteamLeaderboard >= 1 && handle.m_SteamLeaderboard <= (ulong)Boards.Count ? Boards[(int)handle.m_SteamLeaderboard - 1] : null;
+            handle.m_SteamLeaderboard >= 1 && handle.m_SteamLeaderboard <= (ulong)Boards.Count && !Missing.Contains(BoardNames[(int)handle.m_SteamLeaderboard - 1])
+                ? Boards[(int)handle.m_SteamLeaderboard - 1] : null;
 
         // The board's scores from the highest, ranked from 1.
         internal static List<LeaderboardEntry_t> Ranked(SteamLeaderboard_t handle) =>
