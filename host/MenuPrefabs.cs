@@ -45,12 +45,21 @@ namespace Host
             return Engine.Prefab(root);
         }
 
-        public static GameObject GameOverMenu(GameObject replayMenu)
+        /// <summary>The pause menus the stage scenes choose between: the practice days', and the older one.</summary>
+        public static GameObject TouhouPauseMenu, OldPauseMenu;
+
+        public static GameObject GameOverMenu(GameObject replayMenu) => OldMenu(replayMenu, MenuPause.MenuMode.GameOver);
+
+        /// <summary>The older menu: in the game-over mode it offers Try again first, in the pause mode Continue.</summary>
+        public static GameObject OldMenu(GameObject replayMenu, MenuPause.MenuMode mode)
         {
-            var root = Menu<MenuPause>("GameOverMenu", out var menu);
-            menu.Mode = MenuPause.MenuMode.GameOver;
+            var root = Menu<MenuPause>(mode + "Menu", out var menu);
+            menu.Mode = mode;
             menu.ReplayMenu = replayMenu;
-            Item(menu, "Button_TryAgain", menu.TryAgain);
+            if (mode == MenuPause.MenuMode.GameOver)
+                Item(menu, "Button_TryAgain", menu.TryAgain);
+            else
+                Item(menu, "Button_Continue", menu.Continue);
             Item(menu, "Button_Replay", menu.SaveReplay);
             Item(menu, "Button_Restart", menu.Retry);
             Item(menu, "Button_Return", menu.ReturnToMainMenu);

@@ -1,5 +1,8 @@
 using Shooting;
 using Shooting.Interface;
+using Shooting.Menu;
+using Shooting.Planes.BossStory;
+using Shooting.Planes.Effect;
 using Shooting.Planes.MyPlane;
 using UnityEngine;
 
@@ -29,13 +32,29 @@ namespace Host
             objects.BaseObject = Engine.Prefab(new GameObject("BaseObject", typeof(SpriteRenderer)));
             var replayMenu = MenuPrefabs.ReplaySaveMenu();
             var ranking = LeaderBoardPrefabs.ClearRanking();
-            objects.PauseMenu = MenuPrefabs.PauseMenu(replayMenu, ranking);
+            objects.PauseMenu = MenuPrefabs.TouhouPauseMenu = MenuPrefabs.PauseMenu(replayMenu, ranking);
+            MenuPrefabs.OldPauseMenu = MenuPrefabs.OldMenu(replayMenu, MenuPause.MenuMode.GamePause);
             objects.GameSetMenu = MenuPrefabs.GameSetMenu(replayMenu, ranking);
             objects.GameOverMenu = MenuPrefabs.GameOverMenu(replayMenu);
             objects.MusicName = Engine.Prefab(new GameObject("MusicName", typeof(SpriteRenderer)));
             objects.StageClearBonus = MenuPrefabs.ClearBonus();
             objects.SpellAttackText = MenuPrefabs.Text("SpellAttackText", "Spell Attack");
             objects.Story = MenuPrefabs.Story();
+        }
+
+        /// <summary>Frenio, the boss of "STG", with its aura, magic circle and spell backgrounds.</summary>
+        public static BaseBoss Frenio()
+        {
+            var root = new GameObject("Frenio", typeof(SpriteRenderer));
+            var boss = root.AddComponent<BossFrenio01>();
+            boss.BackFire = Child(root, "BackFire", "BackFire");
+            boss.BackFire.SetActive(false);
+            boss.MagicCircle = Child(root, "MagicCircle", "MagicCircle");
+            boss.MagicCircle.AddComponent<MagicCircle>();
+            boss.SpellBackground = Engine.Prefab(Child(null, "SpellBackground", "SpellBackground"));
+            boss.SpellBackground1 = Engine.Prefab(Child(null, "SpellBackground1", "SpellBackground"));
+            Engine.Prefab(root);
+            return boss;
         }
 
         /// <summary>The Chinchilla, the boss of the practice days: its boss class is added to a clone.</summary>
@@ -116,7 +135,8 @@ namespace Host
         static GameObject Child(GameObject parent, string name, string sprite)
         {
             var child = new GameObject(name, typeof(SpriteRenderer));
-            child.transform.SetParent(parent.transform, false);
+            if (parent != null)
+                child.transform.SetParent(parent.transform, false);
             if (sprite != null) child.GetComponent<SpriteRenderer>().sprite = Sprite(sprite);
             return child;
         }

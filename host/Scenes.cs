@@ -19,6 +19,39 @@ namespace Host
             Engine.RegisterScene("MenuMainBXMTutorial", MainMenu);
             Engine.RegisterScene("MenuMain", () => Menu(MainMenuPrefabs.OldMainMenu()));
             Engine.RegisterScene("StageSelectA", () => new GameObject("StageSelectA").AddComponent<StageSelectA>());
+            Engine.RegisterScene("STG", STG);
+            Engine.RegisterScene("StoryStage01", () => StoryScene<StoryStage01>());
+            Engine.RegisterScene("StoryStage02", () => StoryScene<StoryStage02>());
+            Engine.RegisterScene("StoryStage03", () =>
+            {
+                var story = Object.Instantiate(ObjectManager.Instance.Story);
+                story.SetActive(false);
+                StoryScene<StoryStage03>().Story = story.GetComponent<Shooting.Planes.Story.BaseStory>();
+            });
+            Engine.RegisterScene("StoryStageTouhouCG", () => StoryScene<StoryStageTouhouCG>());
+        }
+
+        // The stage of the older build: its scripted enemies, then Frenio. The plane is the one
+        // the menu hands over, or else the scene's own (Beril's).
+        static void STG()
+        {
+            ObjectManager.Instance.PauseMenu = MenuPrefabs.OldPauseMenu;
+            new GameObject("Canvas", typeof(Canvas));
+            new GameObject("InputCapture").AddComponent<InputCapture>();
+            Object.Instantiate(MyPlaneManager.Instance.Beril);
+            Prefabs.Interface();
+            new GameObject("Background3D", typeof(Background3D_Manager));
+            var stage = new GameObject("Stage").AddComponent<Stage>();
+            typeof(Stage).GetField("FinalBoss", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, Prefabs.Frenio());
+        }
+
+        // A scene that only tells a story.
+        static T StoryScene<T>() where T : BaseStoryStage
+        {
+            ObjectManager.Instance.PauseMenu = MenuPrefabs.OldPauseMenu;
+            new GameObject("Canvas", typeof(Canvas));
+            new GameObject("InputCapture").AddComponent<InputCapture>();
+            return new GameObject("Stage").AddComponent<T>();
         }
 
         static void MainMenu() => Menu(MainMenuPrefabs.MainMenu());
@@ -38,6 +71,7 @@ namespace Host
         // with its Chinchilla prefab. The stage plays StageSelectData.StageName.
         static void Section<T>(System.Action<T, GameObject, MySprite> fields) where T : Stage
         {
+            ObjectManager.Instance.PauseMenu = MenuPrefabs.TouhouPauseMenu;
             new GameObject("Canvas", typeof(Canvas));
             new GameObject("InputCapture").AddComponent<InputCapture>();
             Object.Instantiate(MyPlaneManager.Instance.MistyZ);

@@ -1,10 +1,11 @@
 namespace Shooting
 {
     /// <summary>
-    /// How the autopilot may take over the player's plane. With PressCBerilCtrl it flies while C is held.
+    /// How the autopilot may take over the player's plane: with PressCBerilCtrl, the one mode,
+    /// Beril flies it while C is held.
     /// </summary>
     public enum AICtrlMode
     {
-        None, PressCBerilCtrl
+        PressCBerilCtrl
     }
 }

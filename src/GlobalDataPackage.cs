@@ -28,6 +28,7 @@ namespace Shooting
             ["A-5"] = "Section A", ["A-6"] = "Section A", ["A-7"] = "Section A",
             ["B-1"] = "Section B", ["B-2"] = "Section B", ["B-3"] = "Section B", ["B-4"] = "Section B", ["B-5"] = "Section B",
             ["B-6"] = "Section B", ["B-7"] = "Section B", ["B-8"] = "Section B", ["B-9"] = "Section B",
+            ["St0"] = "STG",
         };
 
         /// <summary>The text of every barrage script loaded, keyed by its path as the game writes it.</summary>

@@ -69,6 +69,11 @@ namespace Shooting
             Application.targetFrameRate = 600;
             ObjectManager.Instance.GenerateCathe();
             StageData.AI = Instantiate(ObjectManager.Instance.BaseObject).AddComponent<AutoPlane>();
+            // The plane handed over by the menu, or else the scene's own.
+            if (StageData.MyPlane == null)
+                StageData.MyPlane = GameObject.FindGameObjectWithTag("MyPlane").GetComponent<BaseMyPlane>();
+            StageData.MyPlane.ParaInit();
+            StageData.MyPlane.MyStart();
             StageName = "STG";
             StageData.CurrentStageName = StageName;
         }

@@ -1,6 +1,4 @@
 using Shooting.Planes.BossStory;
-using Shooting.Planes.Enemy;
-using Shooting.Planes.NPC;
 using Shooting.Planes.Story;
 using StoryData;
 using UnityEngine;

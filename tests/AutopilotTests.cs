@@ -39,11 +39,6 @@ namespace Tests
             Assert.Equal(60, plane.RepAITime);
             Assert.Equal(1f, mark.color.a);
             Assert.NotEqual(0f, plane.GamePosition.x);
-
-            // Not while the stage does not allow it.
-            GlobalDataPackage.CtrlMode = AICtrlMode.None;
-            Field.Tick(1, KeyCode.C);
-            Assert.False(plane.lastC);
         }
     }
 }
