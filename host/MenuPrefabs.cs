@@ -1,3 +1,4 @@
+using Shooting;
 using Shooting.Menu;
 using Shooting.Planes.Effect;
 using Shooting.Planes.Story;
@@ -14,14 +15,42 @@ namespace Host
     /// </summary>
     public static class MenuPrefabs
     {
-        /// <summary>The pause menu; its last item opens the ranking.</summary>
-        public static GameObject PauseMenu(GameObject replayMenu, GameObject ranking)
+        /// <summary>The menus the stage scenes choose from, in the stage's order: pause, stage clear, game over.</summary>
+        public static GameObject[] Touhou, Old, Survival, Cat;
+
+        public static void Build()
         {
-            var root = Menu<MenuPause_Touhou>("PauseMenu", out var menu);
-            menu.Mode = MenuPause_Touhou.MenuMode.GamePause;
+            var replayMenu = ReplaySaveMenu();
+            var ranking = LeaderBoardPrefabs.ClearRanking();
+            var survival = LeaderBoardPrefabs.SurvivalRanking();
+            var gameOver = OldMenu(replayMenu, MenuPause.MenuMode.GameOver);
+            var gameSet = OldMenu(replayMenu, MenuPause.MenuMode.GameSet);
+            Touhou = new[] { PauseMenu(replayMenu, ranking), GameSetMenu(replayMenu, ranking), gameOver };
+            Old = new[] { OldMenu(replayMenu, MenuPause.MenuMode.GamePause), gameSet, gameOver };
+            // The cat's stages are not days, so their stage clear is the older menu's.
+            Cat = new[] { Touhou[0], gameSet, gameOver };
+            Survival = new[] { PauseMenu(replayMenu, survival), gameSet, PauseMenu(replayMenu, survival, MenuPause_Touhou.MenuMode.GameOver) };
+        }
+
+        /// <summary>Hands the stage its menus.</summary>
+        public static void Use(GameObject[] menus)
+        {
+            ObjectManager.Instance.PauseMenu = menus[0];
+            ObjectManager.Instance.GameSetMenu = menus[1];
+            ObjectManager.Instance.GameOverMenu = menus[2];
+        }
+
+        /// <summary>The pause menu, or the game-over one; its last item opens the ranking.</summary>
+        public static GameObject PauseMenu(GameObject replayMenu, GameObject ranking, MenuPause_Touhou.MenuMode mode = MenuPause_Touhou.MenuMode.GamePause)
+        {
+            var root = Menu<MenuPause_Touhou>(mode + "Menu", out var menu);
+            menu.Mode = mode;
             menu.ReplayMenu = replayMenu;
             menu.LeaderBoardMenu = ranking;
-            Item(menu, "Button_Continue", menu.Continue);
+            if (mode == MenuPause_Touhou.MenuMode.GameOver)
+                Item(menu, "Button_TryAgain", menu.TryAgain);
+            else
+                Item(menu, "Button_Continue", menu.Continue);
             Item(menu, "Button_Replay", menu.SaveReplay);
             Item(menu, "Button_Restart", menu.Retry);
             Item(menu, "Button_Return", menu.ReturnToMainMenu);
@@ -45,12 +74,7 @@ namespace Host
             return Engine.Prefab(root);
         }
 
-        /// <summary>The pause menus the stage scenes choose between: the practice days', and the older one.</summary>
-        public static GameObject TouhouPauseMenu, OldPauseMenu;
-
-        public static GameObject GameOverMenu(GameObject replayMenu) => OldMenu(replayMenu, MenuPause.MenuMode.GameOver);
-
-        /// <summary>The older menu: in the game-over mode it offers Try again first, in the pause mode Continue.</summary>
+        /// <summary>The older menu: in the game-over mode it offers Try again first, in the pause mode Continue, at a stage clear neither.</summary>
         public static GameObject OldMenu(GameObject replayMenu, MenuPause.MenuMode mode)
         {
             var root = Menu<MenuPause>(mode + "Menu", out var menu);
@@ -58,7 +82,7 @@ namespace Host
             menu.ReplayMenu = replayMenu;
             if (mode == MenuPause.MenuMode.GameOver)
                 Item(menu, "Button_TryAgain", menu.TryAgain);
-            else
+            else if (mode == MenuPause.MenuMode.GamePause)
                 Item(menu, "Button_Continue", menu.Continue);
             Item(menu, "Button_Replay", menu.SaveReplay);
             Item(menu, "Button_Restart", menu.Retry);
@@ -74,9 +98,13 @@ namespace Host
             return Engine.Prefab(root);
         }
 
-        public static GameObject Story()
+        /// <summary>A story window; with StoryActionEndStage, the stage ends when it closes.</summary>
+        public static GameObject Story(bool endsStage = false)
         {
-            return Engine.Prefab(new GameObject("Story", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(BaseStory)));
+            var story = new GameObject("Story", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(BaseStory));
+            if (endsStage)
+                story.AddComponent<StoryActionEndStage>();
+            return Engine.Prefab(story);
         }
 
         public static GameObject ClearBonus()

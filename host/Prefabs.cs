@@ -30,12 +30,8 @@ namespace Host
             });
             var objects = ObjectManager.Instance;
             objects.BaseObject = Engine.Prefab(new GameObject("BaseObject", typeof(SpriteRenderer)));
-            var replayMenu = MenuPrefabs.ReplaySaveMenu();
-            var ranking = LeaderBoardPrefabs.ClearRanking();
-            objects.PauseMenu = MenuPrefabs.TouhouPauseMenu = MenuPrefabs.PauseMenu(replayMenu, ranking);
-            MenuPrefabs.OldPauseMenu = MenuPrefabs.OldMenu(replayMenu, MenuPause.MenuMode.GamePause);
-            objects.GameSetMenu = MenuPrefabs.GameSetMenu(replayMenu, ranking);
-            objects.GameOverMenu = MenuPrefabs.GameOverMenu(replayMenu);
+            MenuPrefabs.Build();
+            MenuPrefabs.Use(MenuPrefabs.Touhou);
             objects.MusicName = Engine.Prefab(new GameObject("MusicName", typeof(SpriteRenderer)));
             objects.StageClearBonus = MenuPrefabs.ClearBonus();
             objects.SpellAttackText = MenuPrefabs.Text("SpellAttackText", "Spell Attack");
@@ -45,15 +41,27 @@ namespace Host
         /// <summary>Frenio, the boss of "STG", with its aura, magic circle and spell backgrounds.</summary>
         public static BaseBoss Frenio()
         {
-            var root = new GameObject("Frenio", typeof(SpriteRenderer));
-            var boss = root.AddComponent<BossFrenio01>();
-            boss.BackFire = Child(root, "BackFire", "BackFire");
+            var boss = Rig(new GameObject("Frenio", typeof(SpriteRenderer)).AddComponent<BossFrenio01>());
+            boss.SpellBackground1 = Engine.Prefab(Child(null, "SpellBackground1", "SpellBackground"));
+            return boss;
+        }
+
+        /// <summary>The cat, a boss of "St0" and of the endurance and practice scenes, in the mode T.</summary>
+        public static T Neko<T>() where T : BossNeko
+        {
+            var root = new GameObject(typeof(T).Name, typeof(SpriteRenderer), typeof(ColorManagerAnima2d));
+            return Rig(root.AddComponent<T>());
+        }
+
+        // A boss prefab with its aura, its magic circle and its spell background.
+        static T Rig<T>(T boss) where T : BaseBoss
+        {
+            boss.BackFire = Child(boss.gameObject, "BackFire", "BackFire");
             boss.BackFire.SetActive(false);
-            boss.MagicCircle = Child(root, "MagicCircle", "MagicCircle");
+            boss.MagicCircle = Child(boss.gameObject, "MagicCircle", "MagicCircle");
             boss.MagicCircle.AddComponent<MagicCircle>();
             boss.SpellBackground = Engine.Prefab(Child(null, "SpellBackground", "SpellBackground"));
-            boss.SpellBackground1 = Engine.Prefab(Child(null, "SpellBackground1", "SpellBackground"));
-            Engine.Prefab(root);
+            Engine.Prefab(boss.gameObject);
             return boss;
         }
 

@@ -35,8 +35,9 @@ namespace Host
                     case "--frames": frames = int.Parse(args[i + 1]); break;
                     case "--game": game = args[i + 1]; break;
                     case "--stage":
-                        // As the stage select does: a new run on that stage, with a new recording.
-                        StageSelectData.StageName = args[i + 1];
+                        // As the stage select (or, for SC01 ... SC10, a card practice screen) does: a
+                        // new run on that stage, with a new recording.
+                        StageSelectData.StageName = SCPracticeData.StageName = args[i + 1];
                         GlobalDataPackage.PresentStageData = null;
                         GlobalDataPackage.Rep = null;
                         break;

@@ -1,4 +1,5 @@
 using Shooting;
+using Shooting.Planes.BossStory;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,13 +30,67 @@ namespace Host
                 StoryScene<StoryStage03>().Story = story.GetComponent<Shooting.Planes.Story.BaseStory>();
             });
             Engine.RegisterScene("StoryStageTouhouCG", () => StoryScene<StoryStageTouhouCG>());
+            Engine.RegisterScene("St0", St0);
+            Engine.RegisterScene("SP", () =>
+            {
+                var stage = CatScene<StageEndurance>(MenuPrefabs.Survival, Prefabs.Neko<BossNeko_Endurance>());
+                stage.Anim = new GameObject("Background").AddComponent<Animator>();
+                stage.BackgroundDestroyer = Inactive("BackgroundDestroyer");
+                stage.textAsset = CatScripts();
+                stage.HightestRecord = Inactive("HightestRecord");
+            });
+            Engine.RegisterScene("SCPractice", () =>
+            {
+                var stage = CatScene<StageSCPractice>(MenuPrefabs.Cat, Prefabs.Neko<BossNeko_SCPractice>());
+                stage.Anim = new GameObject("Background").AddComponent<Animator>();
+                stage.BackgroundDestroyer = Inactive("BackgroundDestroyer");
+                stage.textAsset = CatScripts();
+            });
+        }
+
+        // The full stage: its scripts, the cat as mid-boss, then as final boss with its stories.
+        static void St0()
+        {
+            var final = Prefabs.Neko<BossNeko02>();
+            final.Story2 = MenuPrefabs.Story(true);
+            var stage = CatScene<TouhouStage>(MenuPrefabs.Cat, final);
+            typeof(Stage).GetField("MidBoss", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, Prefabs.Neko<BossNeko01>());
+            stage.Anim = new GameObject("StageAnimation").AddComponent<Animator>();
+            stage.StageTitle = Inactive("StageTitle");
+            stage.BackgroundDestroyer = Inactive("BackgroundDestroyer");
+            stage.Story1 = ObjectManager.Instance.Story;
+            stage.textAsset = CatScripts();
+        }
+
+        // A stage of the cat: the interface, the input, the Misty plane tagged MyPlane, the stage
+        // with its menus and its final boss.
+        static T CatScene<T>(GameObject[] menus, BaseBoss finalBoss) where T : Stage
+        {
+            MenuPrefabs.Use(menus);
+            new GameObject("Canvas", typeof(Canvas));
+            new GameObject("InputCapture").AddComponent<InputCapture>();
+            Object.Instantiate(MyPlaneManager.Instance.MistyZ);
+            Prefabs.Interface();
+            var stage = new GameObject("Stage").AddComponent<T>();
+            typeof(Stage).GetField("FinalBoss", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, finalBoss);
+            return stage;
+        }
+
+        // The MD5 list of the scripts of UserBarrage\St0\.
+        static TextAsset CatScripts() => new TextAsset(System.IO.File.ReadAllText("St0.md5"));
+
+        static GameObject Inactive(string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            return go;
         }
 
         // The stage of the older build: its scripted enemies, then Frenio. The plane is the one
         // the menu hands over, or else the scene's own (Beril's).
         static void STG()
         {
-            ObjectManager.Instance.PauseMenu = MenuPrefabs.OldPauseMenu;
+            MenuPrefabs.Use(MenuPrefabs.Old);
             new GameObject("Canvas", typeof(Canvas));
             new GameObject("InputCapture").AddComponent<InputCapture>();
             Object.Instantiate(MyPlaneManager.Instance.Beril);
@@ -48,7 +103,7 @@ namespace Host
         // A scene that only tells a story.
         static T StoryScene<T>() where T : BaseStoryStage
         {
-            ObjectManager.Instance.PauseMenu = MenuPrefabs.OldPauseMenu;
+            MenuPrefabs.Use(MenuPrefabs.Old);
             new GameObject("Canvas", typeof(Canvas));
             new GameObject("InputCapture").AddComponent<InputCapture>();
             return new GameObject("Stage").AddComponent<T>();
@@ -71,7 +126,7 @@ namespace Host
         // with its Chinchilla prefab. The stage plays StageSelectData.StageName.
         static void Section<T>(System.Action<T, GameObject, MySprite> fields) where T : Stage
         {
-            ObjectManager.Instance.PauseMenu = MenuPrefabs.TouhouPauseMenu;
+            MenuPrefabs.Use(MenuPrefabs.Touhou);
             new GameObject("Canvas", typeof(Canvas));
             new GameObject("InputCapture").AddComponent<InputCapture>();
             Object.Instantiate(MyPlaneManager.Instance.MistyZ);

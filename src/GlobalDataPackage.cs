@@ -28,7 +28,9 @@ namespace Shooting
             ["A-5"] = "Section A", ["A-6"] = "Section A", ["A-7"] = "Section A",
             ["B-1"] = "Section B", ["B-2"] = "Section B", ["B-3"] = "Section B", ["B-4"] = "Section B", ["B-5"] = "Section B",
             ["B-6"] = "Section B", ["B-7"] = "Section B", ["B-8"] = "Section B", ["B-9"] = "Section B",
-            ["St0"] = "STG",
+            ["STG"] = "STG", ["St0"] = "St0", ["SP"] = "SP",
+            ["SC01"] = "SCPractice", ["SC02"] = "SCPractice", ["SC03"] = "SCPractice", ["SC04"] = "SCPractice", ["SC05"] = "SCPractice",
+            ["SC06"] = "SCPractice", ["SC07"] = "SCPractice", ["SC08"] = "SCPractice", ["SC09"] = "SCPractice", ["SC10"] = "SCPractice",
         };
 
         /// <summary>The text of every barrage script loaded, keyed by its path as the game writes it.</summary>

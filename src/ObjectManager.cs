@@ -179,6 +179,17 @@ namespace Shooting
             end.MyStart();
         }
 
+        /// <summary>A mid-boss exploding, a smaller and shorter burst; afterwards onEnd runs once.</summary>
+        public void Generate_EndBossSmall(Color color1, Color color2, EndBoss.EndActionCallBack onEnd)
+        {
+            EndBoss end = Instantiate(BaseObject).AddComponent<EndBoss>();
+            end.Color1 = color1;
+            end.Color2 = color2;
+            end.CallBack = onEnd;
+            end.CallBackTime = 60;
+            end.MyStart();
+        }
+
         /// <summary>The warning that a boss is coming, shown at position for 150 ticks.</summary>
         public void GenerateBossAppear(Vector3 position)
         {

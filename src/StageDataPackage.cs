@@ -26,10 +26,11 @@ namespace Shooting
         public Language StageLang;
         /// <summary>The header of the replay being recorded or played.</summary>
         public ReplayInfo RepInfo;
-        /// <summary>The records of this run's rank and plane, and of this stage.</summary>
+        /// <summary>The records of this run's rank and plane, and of this stage (an empty one until
+        /// the stage looks its own up).</summary>
         public ClearHistory C_History;
         public List<ScoreHistory> S_History;
-        public StageHistory ST_History;
+        public StageHistory ST_History = new StageHistory();
         /// <summary>The seed Ran was given when the run started.</summary>
         public int Seed;
         /// <summary>Whether Continue is offered while paused.</summary>
@@ -85,6 +86,30 @@ namespace Shooting
         public void GameUnPause()
         {
             GlobalDataPackage.OnPause = false;
+        }
+
+        /// <summary>The full name of the plane flown, as the records name it.</summary>
+        private string PlaneFullName
+        {
+            get { return (MyPlane is MyPlane_Beril ? MyPlaneFullName.Beril : MyPlaneFullName.MistyZ).ToString(); }
+        }
+
+        /// <summary>The totals of this run's rank and plane.</summary>
+        public bool FindClear(ClearHistory record)
+        {
+            return record.Rank == Difficulty && record.MyPlaneFullName == PlaneFullName;
+        }
+
+        /// <summary>The high score of this run's rank and plane.</summary>
+        public bool FindScore(ScoreHistory record)
+        {
+            return record.Rank == Difficulty && record.MyPlaneFullName == PlaneFullName;
+        }
+
+        /// <summary>The record of this stage for this run's rank and plane.</summary>
+        public bool FindStageHistory(StageHistory record)
+        {
+            return record.Rank == Difficulty && record.MyPlaneFullName == PlaneFullName && record.StageName == CurrentStageName;
         }
 
         /// <summary>After a pause, puts the music back in step with the stage clock.</summary>

@@ -1,6 +1,5 @@
 using Shooting.Data;
 using Shooting.Planes.MyPlane;
-using Shooting.Planes.NPC;
 using UnityEngine;
 
 namespace Shooting

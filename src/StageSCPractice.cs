@@ -1,7 +1,6 @@
 using Shooting.Data;
 using Shooting.Planes.BossStory;
 using Shooting.Planes.MyPlane;
-using Shooting.Planes.NPC;
 using UnityEngine;
 
 namespace Shooting

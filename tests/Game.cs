@@ -32,7 +32,7 @@ namespace Tests
             Shooting.GlobalDataPackage.Rep = null;
             Shooting.GlobalDataPackage.PData = null;
             Shooting.GlobalDataPackage.BarrageCathe.Clear();
-            Shooting.StageSelectData.StageName = string.Empty;
+            Shooting.StageSelectData.StageName = Shooting.SCPracticeData.StageName = string.Empty;
             Shooting.ReplayModeData.OnReplay = false;
             Shooting.Menu.SectionSelect.CurrentSection = Shooting.Menu.Section.SectionA;
             Shooting.Menu.SectionSelect.IsStarting = false;

@@ -100,14 +100,14 @@ namespace Tests
         }
 
         [Fact]
-        public void TheOlderMainMenuStartsSt0InSTGWithAFreshReplayAndTheAyaPlane()
+        public void TheOlderMainMenuStartsSTGWithAFreshReplayAndTheAyaPlane()
         {
             var log = Game.Host("MenuMain", null, "200 Z\n", 260);
             Assert.True(Printed(log, "scene \"STG\" requested"));
             var data = GlobalDataPackage.PresentStageData;
             Assert.Equal(DifficultLevel.Ultra, data.RepInfo.Rank);
             Assert.IsType<Shooting.Planes.MyPlane.MyPlane_Beril>(data.MyPlane);
-            Assert.Equal("St0", data.RepInfo.StartStage);
+            Assert.Equal("STG", data.RepInfo.StartStage);
             Assert.NotNull(GlobalDataPackage.Rep);
         }
     }

@@ -7,14 +7,14 @@ namespace Shooting.Data
 {
     /// <summary>
     /// The player's records, kept as JSON in PlayerData.dat: for every rank and plane the totals,
-    /// the high score and a record of each practice day (A-1 to A-7, then B-1 to B-9).
+    /// the high score and a record of each practice day (A-1 to A-7, then B-1 to B-9) and of St0.
     /// </summary>
     [Serializable]
     public class PlayerData_Touhou
     {
         public static readonly string FileName = "PlayerData.dat";
         public static readonly string[] StageNames =
-            { "A-1", "A-2", "A-3", "A-4", "A-5", "A-6", "A-7", "B-1", "B-2", "B-3", "B-4", "B-5", "B-6", "B-7", "B-8", "B-9" };
+            { "A-1", "A-2", "A-3", "A-4", "A-5", "A-6", "A-7", "B-1", "B-2", "B-3", "B-4", "B-5", "B-6", "B-7", "B-8", "B-9", "St0" };
 
         public List<ClearHistory> C_History = new List<ClearHistory>();
         public List<ScoreHistory> S_History = new List<ScoreHistory>();

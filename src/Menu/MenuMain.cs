@@ -52,7 +52,7 @@ namespace Shooting.Menu
                 // The player plane is made before the scene load and kept alive across it.
                 DontDestroyOnLoad(stageData.MyPlane.gameObject);
                 GlobalDataPackage.PresentStageData = stageData;
-                GlobalDataPackage.PresentStageData.SetReplayInfo("St0");
+                GlobalDataPackage.PresentStageData.SetReplayInfo("STG");
                 SceneManager.LoadSceneAsync("STG");
                 BGMPlayer.Instance.Stop();
             });

@@ -29,6 +29,9 @@ namespace UnityEngine
         readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var value) && value;
+        /// <summary>The time, in seconds, the layer was last sent to.</summary>
+        public float PlayedTime { get; private set; }
+        public void PlayInFixedTime(string stateName, int layer, float fixedTime) => PlayedTime = fixedTime;
     }
 
     public class Canvas : Behaviour

@@ -21,6 +21,15 @@ namespace UnityEngine
         }
     }
 
+    public enum CursorLockMode { None, Locked, Confined }
+
+    /// <summary>The mouse cursor: there is none here, so these are plain values.</summary>
+    public static class Cursor
+    {
+        public static CursorLockMode lockState;
+        public static bool visible = true;
+    }
+
     public static class Time
     {
         /// <summary>How many FixedUpdate steps run per frame, accumulated.</summary>

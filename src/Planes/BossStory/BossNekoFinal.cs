@@ -2,7 +2,7 @@ using UnityEngine;
 using Shooting.Planes.Effect;
 using Shooting.Planes.BossStory;
 using StoryData;
-using GlobalDataPackage;
+using static Shooting.GlobalDataPackage;
 
 namespace Shooting.Planes.BossStory
 {

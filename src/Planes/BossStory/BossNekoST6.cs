@@ -1,4 +1,4 @@
-using GlobalDataPackage;
+using static Shooting.GlobalDataPackage;
 using UnityEngine;
 using Shooting.Planes.Effect;
 

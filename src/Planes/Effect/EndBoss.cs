@@ -4,7 +4,8 @@ namespace Shooting.Planes.Effect
 {
     /// <summary>
     /// A boss exploding: bursts in two colours for 60 ticks; 120 ticks on, after the boss's own
-    /// clear bonus (90 ticks after its defeat), the callback runs once.
+    /// clear bonus (90 ticks after its defeat), the callback runs once. A mid-boss's smaller burst
+    /// is over in half the time.
     /// </summary>
     public class EndBoss : BaseObject
     {
@@ -13,7 +14,7 @@ namespace Shooting.Planes.Effect
         public Color Color1;
         public Color Color2;
         public EndActionCallBack CallBack;
-        public const int CallBackTime = 120;
+        public int CallBackTime = 120;
 
         public override void Init()
         {
@@ -27,7 +28,7 @@ namespace Shooting.Planes.Effect
         public override void Ctrl()
         {
             base.Ctrl();
-            if (Time <= 60 && Time % 5 == 0)
+            if (Time <= CallBackTime / 2 && Time % 5 == 0)
             {
                 Color c = Time % 10 == 0 ? Color1 : Color2;
                 for (int i = 0; i < 8; i++)

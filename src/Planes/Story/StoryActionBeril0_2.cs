@@ -22,7 +22,7 @@ namespace Shooting.Planes.Story
                 data.MyPlane = MyPlaneManager.Instance.GenerateMyPlane(MyPlaneFullName.Beril);
                 DontDestroyOnLoad(data.MyPlane.gameObject);
                 GlobalDataPackage.PresentStageData = data;
-                data.SetReplayInfo("St0");
+                data.SetReplayInfo("STG");
                 SceneManager.LoadScene("STG");
             };
         }
