@@ -51,7 +51,9 @@ namespace Tests
             Game.Run(2, KeyCode.Z, KeyCode.C);
             Assert.Equal(2, Scripts("UserBarrage\\St0\\B\\").Count());
 
-            Game.RunUntil(log, "text Story(Clone): Neko: You came back. The gathering is not over yet.", 7000, KeyCode.Z, KeyCode.C);
+            Game.RunUntil(log, "sound: se_cat00", 7000, KeyCode.Z, KeyCode.C);
+            Assert.Equal(11960, data.TimeMain);
+            Game.RunUntil(log, "text Story(Clone): Neko: You came back. The gathering is not over yet.", 200, KeyCode.Z, KeyCode.C);
             Assert.Equal(12110, data.TimeMain);
             var boss = Assert.IsType<BossNeko02>(data.Boss);
             Assert.Equal(9, boss.Life);
