@@ -59,6 +59,20 @@ namespace Shooting.Menu
                 item.GetComponent<Button>().interactable = true;
         }
 
+        /// <summary>Leaves for the menu that opened this one, selecting its item again.</summary>
+        protected void Close()
+        {
+            DisableMenuItems();
+            Task = () =>
+            {
+                ParentMenu.SetActive(true);
+                ParentButton.GetComponent<Button>().Select();
+                ParentMenu.GetComponent<BaseMenu>().EnableMenuItems();
+                Destroy(gameObject);
+            };
+            WaitToStart(18);
+        }
+
         /// <summary>Runs Task after the given number of frames.</summary>
         public void WaitToStart(int frames)
         {

@@ -44,15 +44,7 @@ namespace Shooting.Menu
         public void Quit()
         {
             SoundManager.Instance.SoundPlay("se_cancel00.wav");
-            DisableMenuItems();
-            Task = () =>
-            {
-                ParentMenu.SetActive(true);
-                ParentButton.GetComponent<Button>().Select();
-                ParentMenu.GetComponent<BaseMenu>().EnableMenuItems();
-                Destroy(gameObject);
-            };
-            WaitToStart(18);
+            Close();
         }
 
         private void Open(GameObject prefab, int item)

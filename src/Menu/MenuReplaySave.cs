@@ -66,18 +66,5 @@ namespace Shooting.Menu
             SoundManager.Instance.SoundPlay("se_ok00.wav");
             Close();
         }
-
-        private void Close()
-        {
-            DisableMenuItems();
-            Task = () =>
-            {
-                ParentMenu.SetActive(true);
-                ParentButton.GetComponent<Button>().Select();
-                ParentMenu.GetComponent<BaseMenu>().EnableMenuItems();
-                Destroy(gameObject);
-            };
-            WaitToStart(18);
-        }
     }
 }
