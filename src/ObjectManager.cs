@@ -169,25 +169,21 @@ namespace Shooting
             }
         }
 
-        /// <summary>The boss explodes in two colours; afterwards onEnd runs once.</summary>
-        public void Generate_EndBoss(Color color1, Color color2, EndBoss.EndActionCallBack onEnd)
+        /// <summary>The boss explodes in two colours; afterwards onEnd runs once, callBackTime ticks on.</summary>
+        public void Generate_EndBoss(Color color1, Color color2, EndBoss.EndActionCallBack onEnd, int callBackTime = 120)
         {
             EndBoss end = Instantiate(BaseObject).AddComponent<EndBoss>();
             end.Color1 = color1;
             end.Color2 = color2;
             end.CallBack = onEnd;
+            end.CallBackTime = callBackTime;
             end.MyStart();
         }
 
         /// <summary>A mid-boss exploding, a smaller and shorter burst; afterwards onEnd runs once.</summary>
         public void Generate_EndBossSmall(Color color1, Color color2, EndBoss.EndActionCallBack onEnd)
         {
-            EndBoss end = Instantiate(BaseObject).AddComponent<EndBoss>();
-            end.Color1 = color1;
-            end.Color2 = color2;
-            end.CallBack = onEnd;
-            end.CallBackTime = 60;
-            end.MyStart();
+            Generate_EndBoss(color1, color2, onEnd, 60);
         }
 
         /// <summary>The warning that a boss is coming, shown at position for 150 ticks.</summary>

@@ -14,7 +14,8 @@ namespace Shooting.Planes.Effect
         public Color Color1;
         public Color Color2;
         public EndActionCallBack CallBack;
-        public int CallBackTime = 120;
+        /// <summary>Ticks until the callback, given by ObjectManager.</summary>
+        public int CallBackTime;
 
         public override void Init()
         {
