@@ -168,18 +168,8 @@ namespace Host
             menu.BG = Background(root);
             menu.ButtonTMPList = new List<TextMeshProUGUI>();
             var setter = (UnityAction<string>)System.Delegate.CreateDelegate(typeof(UnityAction<string>), menu, typeof(MenuKeyBoardConfig).GetProperty("SelectedButtonName").SetMethod);
-            var labels = new Dictionary<string, TextMeshProUGUI>();
-            foreach (var action in new[] { "Up", "Down", "Left", "Right", "Shoot", "Bomb", "Special", "Slow", "Skip", "Pause" })
-            {
-                var row = Item(menu, action, null);
-                labels[action] = Part(row, "Key", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-                UnityEventTools.AddStringPersistentListener(OnSelect(row), setter, action);
-            }
-            foreach (var action in new[] { "Left", "Right", "Up", "Down", "Shoot", "Bomb", "Slow", "Skip", "Pause" })
-                menu.ButtonTMPList.Add(labels[action]);
-            UnityEventTools.AddStringPersistentListener(OnSelect(Item(menu, "SetDefault", menu.SetDefault)), setter, "SetDefault");
-            UnityEventTools.AddStringPersistentListener(OnSelect(Item(menu, "Quit", menu.Quit)), setter, "Quit");
-            Wrap(menu);
+            ConfigRows(menu, setter, "Key", new[] { "Up", "Down", "Left", "Right", "Shoot", "Bomb", "Special", "Slow", "Skip", "Pause" },
+                new[] { "Left", "Right", "Up", "Down", "Shoot", "Bomb", "Slow", "Skip", "Pause" }, menu.ButtonTMPList, menu.SetDefault, menu.Quit);
             return Engine.Prefab(root);
         }
 
@@ -196,19 +186,29 @@ namespace Host
             Part(type, "PadType", typeof(TextMeshProUGUI), typeof(GamePadType));
             Part(type, "PadName", typeof(TextMeshProUGUI), typeof(GamePadName));
             UnityEventTools.AddStringPersistentListener(OnSelect(type), setter, "Type");
+            ConfigRows(menu, setter, "Button", new[] { "Shoot", "Bomb", "Special", "Slow", "Skip", "Pause" },
+                new[] { "Shoot", "Bomb", "Slow", "Skip", "Pause" }, menu.ButtonTMPList, menu.SetDefault, menu.Quit);
+            return Engine.Prefab(root);
+        }
+
+        // The rows of a key or button config: one for each action with its label (the part named
+        // labelPart), then Set default and Quit; choosing a row names it through setter. The labels
+        // of shown, in that order, go into labelList.
+        static void ConfigRows(BaseMenu menu, UnityAction<string> setter, string labelPart, string[] actions, string[] shown,
+            List<TextMeshProUGUI> labelList, UnityAction setDefault, UnityAction quit)
+        {
             var labels = new Dictionary<string, TextMeshProUGUI>();
-            foreach (var action in new[] { "Shoot", "Bomb", "Special", "Slow", "Skip", "Pause" })
+            foreach (var action in actions)
             {
                 var row = Item(menu, action, null);
-                labels[action] = Part(row, "Button", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+                labels[action] = Part(row, labelPart, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
                 UnityEventTools.AddStringPersistentListener(OnSelect(row), setter, action);
             }
-            foreach (var action in new[] { "Shoot", "Bomb", "Slow", "Skip", "Pause" })
-                menu.ButtonTMPList.Add(labels[action]);
-            UnityEventTools.AddStringPersistentListener(OnSelect(Item(menu, "SetDefault", menu.SetDefault)), setter, "SetDefault");
-            UnityEventTools.AddStringPersistentListener(OnSelect(Item(menu, "Quit", menu.Quit)), setter, "Quit");
+            foreach (var action in shown)
+                labelList.Add(labels[action]);
+            UnityEventTools.AddStringPersistentListener(OnSelect(Item(menu, "SetDefault", setDefault)), setter, "SetDefault");
+            UnityEventTools.AddStringPersistentListener(OnSelect(Item(menu, "Quit", quit)), setter, "Quit");
             Wrap(menu);
-            return Engine.Prefab(root);
         }
 
         static GameObject ProgramConfig()

@@ -54,7 +54,7 @@ namespace Host
             var final = Prefabs.Neko<BossNeko02>();
             final.Story2 = MenuPrefabs.Story(true);
             var stage = CatScene<TouhouStage>(MenuPrefabs.Cat, final);
-            typeof(Stage).GetField("MidBoss", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, Prefabs.Neko<BossNeko01>());
+            Boss(stage, "MidBoss", Prefabs.Neko<BossNeko01>());
             stage.Anim = new GameObject("StageAnimation").AddComponent<Animator>();
             stage.StageTitle = Inactive("StageTitle");
             stage.BackgroundDestroyer = Inactive("BackgroundDestroyer");
@@ -66,15 +66,26 @@ namespace Host
         // with its menus and its final boss.
         static T CatScene<T>(GameObject[] menus, BaseBoss finalBoss) where T : Stage
         {
+            Field(menus, MyPlaneManager.Instance.MistyZ);
+            var stage = new GameObject("Stage").AddComponent<T>();
+            Boss(stage, "FinalBoss", finalBoss);
+            return stage;
+        }
+
+        // What a stage scene holds besides its stage: its menus, the canvas, the input, the
+        // player's plane and the interface.
+        static void Field(GameObject[] menus, GameObject plane)
+        {
             MenuPrefabs.Use(menus);
             new GameObject("Canvas", typeof(Canvas));
             new GameObject("InputCapture").AddComponent<InputCapture>();
-            Object.Instantiate(MyPlaneManager.Instance.MistyZ);
+            Object.Instantiate(plane);
             Prefabs.Interface();
-            var stage = new GameObject("Stage").AddComponent<T>();
-            typeof(Stage).GetField("FinalBoss", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, finalBoss);
-            return stage;
         }
+
+        // The stage's boss fields are not public, as in a Unity scene's serialized fields.
+        static void Boss(Stage stage, string field, BaseBoss boss) =>
+            typeof(Stage).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, boss);
 
         // The MD5 list of the scripts of UserBarrage\St0\.
         static TextAsset CatScripts() => new TextAsset(System.IO.File.ReadAllText("St0.md5"));
@@ -90,14 +101,9 @@ namespace Host
         // the menu hands over, or else the scene's own (Beril's).
         static void STG()
         {
-            MenuPrefabs.Use(MenuPrefabs.Old);
-            new GameObject("Canvas", typeof(Canvas));
-            new GameObject("InputCapture").AddComponent<InputCapture>();
-            Object.Instantiate(MyPlaneManager.Instance.Beril);
-            Prefabs.Interface();
+            Field(MenuPrefabs.Old, MyPlaneManager.Instance.Beril);
             new GameObject("Background3D", typeof(Background3D_Manager));
-            var stage = new GameObject("Stage").AddComponent<Stage>();
-            typeof(Stage).GetField("FinalBoss", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, Prefabs.Frenio());
+            Boss(new GameObject("Stage").AddComponent<Stage>(), "FinalBoss", Prefabs.Frenio());
         }
 
         // A scene that only tells a story.
@@ -126,11 +132,7 @@ namespace Host
         // with its Chinchilla prefab. The stage plays StageSelectData.StageName.
         static void Section<T>(System.Action<T, GameObject, MySprite> fields) where T : Stage
         {
-            MenuPrefabs.Use(MenuPrefabs.Touhou);
-            new GameObject("Canvas", typeof(Canvas));
-            new GameObject("InputCapture").AddComponent<InputCapture>();
-            Object.Instantiate(MyPlaneManager.Instance.MistyZ);
-            Prefabs.Interface();
+            Field(MenuPrefabs.Touhou, MyPlaneManager.Instance.MistyZ);
             var hitCircles = new GameObject("HitCircles").AddComponent<MySprite>();
             hitCircles.enabled = false;
             var stage = new GameObject("Stage").AddComponent<T>();
