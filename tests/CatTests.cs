@@ -14,8 +14,6 @@ namespace Tests
 {
     public class CatTests
     {
-        static bool Printed(List<string> log, string text) => log.Any(l => l.EndsWith(text));
-
         static IEnumerable<CSEmitterController> Scripts(string folder) =>
             ObjectManager.Instance.ObjectList.OfType<CSEmitterController>().Where(c => c.Data.Name.StartsWith(folder));
 
@@ -63,7 +61,7 @@ namespace Tests
             {
                 foreach (var card in ObjectManager.Instance.ObjectList.OfType<SpellCardNeko>())
                     cards.Add(card.GetType().Name);
-                return !Printed(log, "text Story(Clone): Neko: Nya... enough, enough.");
+                return !Game.Printed(log, "text Story(Clone): Neko: Nya... enough, enough.");
             }, 60000, KeyCode.Z, KeyCode.C);
             Assert.Equal(Enumerable.Range(2, 9).Select(n => "SpellCardNeko_" + n.ToString("00")), cards);
             Assert.Equal(-1, boss.Life);
@@ -125,7 +123,7 @@ namespace Tests
             Game.RunUntil(log, "sound: se_pldead00", 3000);
             int record = data.TimeMain - 240;
             Assert.Equal(record, GlobalDataPackage.PData.AITime);
-            Assert.True(Printed(log, "sound: se_cardget"));
+            Assert.True(Game.Printed(log, "sound: se_cardget"));
             Assert.True(UnityEngine.Object.FindObjectsOfType<StageEndurance>()[0].HightestRecord.activeSelf);
             Game.Run(60);
             Assert.Equal(record, SteamStandIn.MyScore("SPHoldOnFrame"));

@@ -63,6 +63,9 @@ namespace Tests
             return log;
         }
 
+        /// <summary>Whether a printed line ends with text.</summary>
+        public static bool Printed(List<string> log, string text) => log.Exists(l => l.EndsWith(text));
+
         /// <summary>Runs frames until a line printed from now on ends with text, at most limit of them.</summary>
         public static void RunUntil(List<string> log, string text, int limit, params KeyCode[] held)
         {

@@ -9,14 +9,12 @@ namespace Tests
 {
     public class LeaderBoardTests
     {
-        static bool Printed(System.Collections.Generic.List<string> log, string text) => log.Any(l => l.EndsWith(text));
-
         [Fact]
         public void AClearUploadsItsScoreAndDateOnceAndLogsTheResultDigitsRightWayRound()
         {
             var log = Game.Host("Section A", "A-1", "1-3000 Z C\n", 3);
             Game.RunUntil(log, "error: upload clearTime success", 5000, KeyCode.Z, KeyCode.C);
-            Assert.True(Printed(log, "error: upload clearScore success"));
+            Assert.True(Game.Printed(log, "error: upload clearScore success"));
             Assert.Equal((int)GlobalDataPackage.PresentStageData.MyPlane.Score, SteamStandIn.MyScore("ClearScore"));
             int minutes = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMinutes;
             Assert.InRange(SteamStandIn.MyScore("ClearTime").Value, minutes - 5, minutes);
@@ -37,8 +35,8 @@ namespace Tests
             board.CheckAndUploadScore(1000000, 7, c => code = c);
             Game.Run(5);
             Assert.Equal(12, code);
-            Assert.True(Printed(log, "error: upload clearScore success"));
-            Assert.True(Printed(log, "error: upload clearTime fail"));
+            Assert.True(Game.Printed(log, "error: upload clearScore success"));
+            Assert.True(Game.Printed(log, "error: upload clearTime fail"));
         }
 
         [Fact]
@@ -55,26 +53,26 @@ namespace Tests
             SteamStandIn.SetScore("ClearTime", SteamStandIn.LocalUser.m_SteamID, "Player", 29000000);
             // Main menu, leaderboard, global.
             Game.Host("Title", null, "30 Z\n200 DownArrow\n202 DownArrow\n204 DownArrow\n206 DownArrow\n208 DownArrow\n210 Z\n260 DownArrow\n265 Z\n", 320, log);
-            Assert.True(Printed(log, "text Line1(Clone): 1                               2025/02/19          99000"));
-            Assert.True(Printed(log, "text Line2(Clone):                 一二三四五六七八九十.."));
+            Assert.True(Game.Printed(log, "text Line1(Clone): 1                               2025/02/19          99000"));
+            Assert.True(Game.Printed(log, "text Line2(Clone):                 一二三四五六七八九十.."));
 
             // Around me opens on the page of the player (15th), from 11; friends are the player and
             // Pilot5; back on global, Right turns to ranks 11 to 20.
             log.Clear();
             Game.Press(20, KeyCode.Z);
             Assert.Equal("11", log.First(l => l.Contains("text Line1")).Split(": ")[1].Split(' ')[0]);
-            Assert.True(Printed(log, "text Line2(Clone):                 Player"));
+            Assert.True(Game.Printed(log, "text Line2(Clone):                 Player"));
             log.Clear();
             Game.Press(20, KeyCode.Z);
             Assert.Equal(new[] { "5", "15", "------" }, log.Where(l => l.Contains("text Line1")).Take(3).Select(l => l.Split(": ")[1].Split(' ')[0]));
             Game.Press(20, KeyCode.Z);
             Game.Press(20, KeyCode.RightArrow);
-            Assert.True(Printed(log, "text Line1(Clone): 20                              2025/02/19          81000"));
+            Assert.True(Game.Printed(log, "text Line1(Clone): 20                              2025/02/19          81000"));
 
             // Cancel returns to the score menu; Local opens the records.
             Game.Press(40, KeyCode.X);
             Game.Press(40, KeyCode.UpArrow, KeyCode.Z);
-            Assert.True(Printed(log, "text StartTimes: 0"));
+            Assert.True(Game.Printed(log, "text StartTimes: 0"));
         }
 
         [Fact]
@@ -98,9 +96,9 @@ namespace Tests
             menu.ParentMenu = parent;
             menu.ParentButton = parent;
             Game.Run(10);
-            Assert.True(Printed(log, "text Row1Line1: 1                             16:30:00"));
-            Assert.True(Printed(log, "text MeLine1: 25                            01:00:00"));
-            Assert.True(Printed(log, "text MeLine2: Player"));
+            Assert.True(Game.Printed(log, "text Row1Line1: 1                             16:30:00"));
+            Assert.True(Game.Printed(log, "text MeLine1: 25                            01:00:00"));
+            Assert.True(Game.Printed(log, "text MeLine2: Player"));
             for (int page = 2; page <= 3; page++)
             {
                 Game.Press(10, KeyCode.RightArrow);

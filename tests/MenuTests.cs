@@ -9,18 +9,16 @@ namespace Tests
 {
     public class MenuTests
     {
-        static bool Printed(System.Collections.Generic.List<string> log, string text) => log.Any(l => l.EndsWith(text));
-
         [Fact]
         public void TheTitleLeadsToTheMainMenuWhichLoadsTheRecordsAndCancelExits()
         {
             var log = Game.Host("Title", null, "30 Z\n200 X\n210 Z\n", 300);
-            Assert.True(Printed(log, "scene \"BerilMenuMain\" loaded"));
-            Assert.True(Printed(log, "achievement: BXM_EnterTheGame"));
-            Assert.True(Printed(log, "selected: StageSelect"));
+            Assert.True(Game.Printed(log, "scene \"BerilMenuMain\" loaded"));
+            Assert.True(Game.Printed(log, "achievement: BXM_EnterTheGame"));
+            Assert.True(Game.Printed(log, "selected: StageSelect"));
             Assert.True(File.Exists(PlayerData_Touhou.FileName));
-            Assert.True(Printed(log, "selected: Exit"));
-            Assert.True(Printed(log, "quit"));
+            Assert.True(Game.Printed(log, "selected: Exit"));
+            Assert.True(Game.Printed(log, "quit"));
             Assert.True(Engine.QuitRequested);
         }
 
@@ -28,17 +26,17 @@ namespace Tests
         public void StageSelectShowsEachDayRefusesLockedOnesStartsAnOpenOneAndReopensOnIt()
         {
             var log = Game.Host("Title", null, "30 Z\n200 Z\n240 RightArrow\n250 Z\n260 LeftArrow\n270 DownArrow\n280 Z\n", 400);
-            Assert.True(Printed(log, "text StageName: B-1"));
-            Assert.True(Printed(log, "开启条件：通过A-7"));
-            Assert.True(Printed(log, "sound: se_invalid"));
-            Assert.True(Printed(log, "text StageName: A-2"));
-            Assert.True(Printed(log, "scene \"Section A\" loaded"));
+            Assert.True(Game.Printed(log, "text StageName: B-1"));
+            Assert.True(Game.Printed(log, "开启条件：通过A-7"));
+            Assert.True(Game.Printed(log, "sound: se_invalid"));
+            Assert.True(Game.Printed(log, "text StageName: A-2"));
+            Assert.True(Game.Printed(log, "scene \"Section A\" loaded"));
             Assert.Equal("A-2", GlobalDataPackage.PresentStageData.CurrentStageName);
 
             // Win the day, then Return from the stage-clear menu: the stage select opens on A-2.
             Game.RunUntil(log, "selected: Button_GoToNext", 9000, KeyCode.Z, KeyCode.C);
             Game.Press(40, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Z);
-            Assert.True(Printed(log, "scene \"MenuMainBXMTutorial\" loaded"));
+            Assert.True(Game.Printed(log, "scene \"MenuMainBXMTutorial\" loaded"));
             Assert.Equal("A-2", log.Last(l => l.Contains("text StageName:")).Split(' ').Last());
             Assert.Equal(1, GlobalDataPackage.PData.St_History.Find(x => x.StageName == "A-2" && x.MyPlaneFullName == "MistyZ" && x.Rank == DifficultLevel.Normal).ClearTimes);
         }
@@ -47,10 +45,10 @@ namespace Tests
         public void PlayerDataShowsTheRecordsAndFlipsBetweenThePages()
         {
             var log = Game.Host("Title", null, "30 Z\n200 DownArrow\n205 DownArrow\n210 Z\n260 Z\n280 X\n", 320);
-            Assert.True(Printed(log, "text Row7: 7   A-7   0/0                0    -"));
-            Assert.True(Printed(log, "text StartTimes: 0"));
-            Assert.True(Printed(log, "text PlayTime: 00:00:00"));
-            Assert.True(Printed(log, "text Row9: 9   B-9   0/0                0    -"));
+            Assert.True(Game.Printed(log, "text Row7: 7   A-7   0/0                0    -"));
+            Assert.True(Game.Printed(log, "text StartTimes: 0"));
+            Assert.True(Game.Printed(log, "text PlayTime: 00:00:00"));
+            Assert.True(Game.Printed(log, "text Row9: 9   B-9   0/0                0    -"));
             Assert.Equal("selected: PlayerData", log.Last(l => l.Contains("selected:")).Split("] ")[1]);
         }
 
@@ -60,7 +58,7 @@ namespace Tests
             var log = Game.Start();
             GlobalDataPackage.SettingData.Lang = Language.EN;
             Game.Host("Title", null, "30 Z\n200 DownArrow\n205 DownArrow\n210 DownArrow\n215 Z\n260 DownArrow\n265 DownArrow\n270 DownArrow\n275 Z\n300 X\n", 340, log);
-            Assert.True(Printed(log, "music: 卡农"));
+            Assert.True(Game.Printed(log, "music: 卡农"));
             Assert.Contains(log, l => l.Contains("text Text: Background music for Basic Danmaku Tutorial Stage B-9."));
             Assert.Equal("selected: MusicRoom", log.Last(l => l.Contains("selected:")).Split("] ")[1]);
         }
@@ -74,14 +72,14 @@ namespace Tests
             Game.Host("Title", null, "30 Z\n200 DownArrow\n202 DownArrow\n204 DownArrow\n206 DownArrow\n210 Z\n240 Z\n", 300, log);
             Game.Press(5, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.A, KeyCode.JoystickButton4);
             Assert.Equal(KeyCode.A, settings.KeyMap.Shoot);
-            Assert.True(Printed(log, "text Key: A"));
+            Assert.True(Game.Printed(log, "text Key: A"));
             // Down to Set default, then Quit.
             Game.Press(5, Enumerable.Repeat(KeyCode.DownArrow, 6).Concat(new[] { KeyCode.Z, KeyCode.DownArrow, KeyCode.Z }).ToArray());
             Game.Run(40);
             Assert.Equal(KeyCode.Z, settings.KeyMap.Shoot);
             Assert.Equal(KeyCode.UpArrow, settings.KeyMap.Up);
             Assert.Equal(KeyCode.Z, Settings.LoadORCreate().KeyMap.Shoot);
-            Assert.True(Printed(log, "selected: KeyBoardConfig"));
+            Assert.True(Game.Printed(log, "selected: KeyBoardConfig"));
 
             // Pad config, which opens on Shoot: the type row above takes right, the Shoot row a
             // button, swapping with the action that held it.
@@ -103,7 +101,7 @@ namespace Tests
         public void TheOlderMainMenuStartsSTGWithAFreshReplayAndTheAyaPlane()
         {
             var log = Game.Host("MenuMain", null, "200 Z\n", 260);
-            Assert.True(Printed(log, "scene \"STG\" requested"));
+            Assert.True(Game.Printed(log, "scene \"STG\" requested"));
             var data = GlobalDataPackage.PresentStageData;
             Assert.Equal(DifficultLevel.Ultra, data.RepInfo.Rank);
             Assert.IsType<Shooting.Planes.MyPlane.MyPlane_Beril>(data.MyPlane);

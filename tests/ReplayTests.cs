@@ -8,7 +8,6 @@ namespace Tests
 {
     public class ReplayTests
     {
-        static bool Printed(System.Collections.Generic.List<string> log, string text) => log.Any(l => l.EndsWith(text));
         static string LastSelected(System.Collections.Generic.List<string> log) => log.Last(l => l.Contains("selected:")).Split("] ")[1];
 
         [Fact]
@@ -32,7 +31,7 @@ namespace Tests
             // Replay: slot 3 is described, the others are empty.
             Game.Press(60, KeyCode.DownArrow, KeyCode.Z);
             Assert.Contains(log, l => l.Contains("text Text: 03 " + System.Environment.UserName));
-            Assert.True(Printed(log, "text Text: 25 -------- -------- ----- ------ ---------- --- -----"));
+            Assert.True(Game.Printed(log, "text Text: 25 -------- -------- ----- ------ ---------- --- -----"));
             Game.Press(0, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Z);
             Game.RunUntil(log, "selected: Button_Restart", 5000);
             var replay = GlobalDataPackage.PresentStageData;

@@ -12,19 +12,18 @@ namespace Tests
         static StageHistory Record(string stage) =>
             GlobalDataPackage.PData.St_History.Find(x => x.Rank == DifficultLevel.Normal && x.MyPlaneFullName == "MistyZ" && x.StageName == stage);
 
-        static bool Printed(System.Collections.Generic.List<string> log, string text) => log.Any(l => l.EndsWith(text));
 
         [Fact]
         public void A2WithShootAndTheAutopilotIsWonItsRecordSavedAndGoToNextStartsA3()
         {
             var log = Game.Host("Section A", "A-2", "1-6520 Z C\n6560 Z\n", 6800);
-            Assert.True(Printed(log, "text Story(Clone): Chinchilla: Today every bullet shows its hit range."));
-            Assert.True(Printed(log, "text Story(Clone): Chinchilla: And now a laser. Stay out of its line."));
-            Assert.True(Printed(log, "sound: se_ch02"));
-            Assert.True(Printed(log, "text Story(Clone): Chinchilla: Well done. That is all for today."));
-            Assert.True(Printed(log, "selected: Button_GoToNext"));
-            Assert.True(Printed(log, "scene \"Section A\" requested"));
-            Assert.True(Printed(log, "text Story(Clone): Chinchilla: Random bullets. No two volleys are the same."));
+            Assert.True(Game.Printed(log, "text Story(Clone): Chinchilla: Today every bullet shows its hit range."));
+            Assert.True(Game.Printed(log, "text Story(Clone): Chinchilla: And now a laser. Stay out of its line."));
+            Assert.True(Game.Printed(log, "sound: se_ch02"));
+            Assert.True(Game.Printed(log, "text Story(Clone): Chinchilla: Well done. That is all for today."));
+            Assert.True(Game.Printed(log, "selected: Button_GoToNext"));
+            Assert.True(Game.Printed(log, "scene \"Section A\" requested"));
+            Assert.True(Game.Printed(log, "text Story(Clone): Chinchilla: Random bullets. No two volleys are the same."));
             Assert.IsType<BossChinchillaA3>(GlobalDataPackage.PresentStageData.Boss);
 
             var saved = PlayerData_Touhou.LoadORCreate();
@@ -42,14 +41,14 @@ namespace Tests
                 Game.Host("Section " + day[0], day, "1-9000 Z C\n", 7500, log);
                 // Each day's own boss opens its own story.
                 string story = day.Replace("-", "") + (day[0] == 'A' && day != "A-1" ? "_1" : "") + ".sry";
-                Assert.True(Printed(log, "text Story(Clone): " + File.ReadAllLines("Story/" + story)[0]), day);
+                Assert.True(Game.Printed(log, "text Story(Clone): " + File.ReadAllLines("Story/" + story)[0]), day);
                 if (day != "B-9")
                     Assert.Equal(1, Record(day).ClearTimes);
             }
             foreach (var achievement in new[] { "BXM_A7", "BXM_B3", "BXM_B7", "BXM_B9" })
-                Assert.True(Printed(log, "achievement: " + achievement));
+                Assert.True(Game.Printed(log, "achievement: " + achievement));
             // B-9 won for the first time ends with the staff roll.
-            Assert.True(Printed(log, "scene \"Staff\" requested"));
+            Assert.True(Game.Printed(log, "scene \"Staff\" requested"));
         }
 
         [Fact]
@@ -59,8 +58,8 @@ namespace Tests
                 "1-300 Z C\n301 Escape\n340 Z\n430 Escape\n470 R\n600 Escape\n640 DownArrow\n645 DownArrow\n650 DownArrow\n660 Z\n", 700);
             Assert.Equal(3, log.Count(l => l.EndsWith("sound: se_pause")));
             Assert.Equal(2, log.Count(l => l.EndsWith("scene \"Section A\" loaded")));
-            Assert.True(Printed(log, "selected: Button_Return"));
-            Assert.True(Printed(log, "scene \"MenuMainBXMTutorial\" requested"));
+            Assert.True(Game.Printed(log, "selected: Button_Return"));
+            Assert.True(Game.Printed(log, "scene \"MenuMainBXMTutorial\" requested"));
             // Paused from 301 until Continue ran 18 frames after 340; the retry restarted the clock.
             Assert.Contains(log, l => l.StartsWith("[487] scene \"Section A\" loaded"));
         }
@@ -69,7 +68,7 @@ namespace Tests
         public void LosingTheLastLifeOpensGameOverAndTryAgainContinuesTheDay()
         {
             var log = Game.Host("Section B", "B-9", "", 3000);
-            Assert.True(Printed(log, "selected: Button_TryAgain"));
+            Assert.True(Game.Printed(log, "selected: Button_TryAgain"));
             var data = GlobalDataPackage.PresentStageData;
             Assert.True(GlobalDataPackage.OnPause);
             Assert.Equal(-1, data.MyPlane.Life);

@@ -9,14 +9,12 @@ namespace Tests
 {
     public class StgTests
     {
-        static bool Printed(System.Collections.Generic.List<string> log, string text) => log.Any(l => l.EndsWith(text));
-
         [Fact]
         public void FromTheOlderMenuTheStageRunsItsEnemiesWarningAndFrenioWhoFallsToTheAutopilot()
         {
             var log = Game.Host("MenuMain", null, "200 Z\n", 300);
             var data = GlobalDataPackage.PresentStageData;
-            Assert.True(Printed(log, "scene \"STG\" loaded"));
+            Assert.True(Game.Printed(log, "scene \"STG\" loaded"));
             Assert.Contains(log, l => l.StartsWith("[220] music: Stage05"));
             Game.RunUntil(log, "sound: se_nep00", 600, KeyCode.Z, KeyCode.C);
             Assert.Contains(ObjectManager.Instance.ObjectList, o => o is CSEmitterController);
@@ -40,7 +38,7 @@ namespace Tests
         {
             var log = Game.Host("MenuMain", null, "200 Z\n220-400 Z C\n401 Escape\n440 Z\n500 Escape\n540 DownArrow\n545 DownArrow\n550 Z\n", 620);
             Assert.Equal(2, log.Count(l => l.EndsWith("sound: se_pause")));
-            Assert.True(Printed(log, "selected: Button_Continue"));
+            Assert.True(Game.Printed(log, "selected: Button_Continue"));
             Assert.Equal(2, log.Count(l => l.EndsWith("scene \"STG\" loaded")));
             Assert.InRange(GlobalDataPackage.PresentStageData.TimeMain, 1, 60);
         }
@@ -51,15 +49,15 @@ namespace Tests
             var log = Game.Host("StoryStage01", null, "1-200 Z\n", 160);
             Assert.Equal(new[] { "Beril: Another quiet morning at the shrine.", "Beril: ...Too quiet.", "Beril: The music has stopped. Something is wrong.", "Beril: Let us go and see." },
                 log.Where(l => l.Contains("text Story")).Select(l => l.Split("): ")[1]));
-            Assert.True(Printed(log, "scene \"StoryStage02\" loaded"));
-            Assert.True(Printed(log, "scene \"STG\" loaded"));
+            Assert.True(Game.Printed(log, "scene \"StoryStage02\" loaded"));
+            Assert.True(Game.Printed(log, "scene \"STG\" loaded"));
             Assert.IsType<Shooting.Planes.MyPlane.MyPlane_Beril>(GlobalDataPackage.PresentStageData.MyPlane);
 
             // Skip runs through both stories of StoryStage03, then the Touhou scene tells its own.
             log = Game.Host("StoryStage03", null, "1-80 LeftControl\n300 Z\n", 400);
             Assert.Equal(new[] { "Frenio: You are stronger than I thought.", "Beril: You were holding back.", "Beril: The trail leads further on.", "Beril: To the cats.", "Neko: Nya. Who comes to our gathering?" },
                 log.Where(l => l.Contains("text Story")).Select(l => l.Split("): ")[1]));
-            Assert.True(Printed(log, "scene \"StoryStageTouhouCG\" loaded"));
+            Assert.True(Game.Printed(log, "scene \"StoryStageTouhouCG\" loaded"));
         }
 
         [Fact]
