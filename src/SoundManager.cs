@@ -56,7 +56,8 @@ namespace Shooting
         }
 
         /// <summary>
-        /// Reads a PCM .wav file (8 or 16 bits a sample) into a clip named after the file.
+        /// Reads the length, rate and channels of a PCM .wav file (8 or 16 bits a sample) into a clip
+        /// named after the file.
         /// </summary>
         public static AudioClip LoadWav(string path)
         {
@@ -75,16 +76,8 @@ namespace Shooting
                 }
                 else if (id == "data")
                 {
-                    int bytes = bits / 8;
-                    float[] data = new float[Math.Min(size, b.Length - pos - 8) / bytes];
-                    for (int i = 0; i < data.Length; i++)
-                    {
-                        int at = pos + 8 + i * bytes;
-                        data[i] = bits == 8 ? (b[at] - 128) / 128f : BitConverter.ToInt16(b, at) / 32768f;
-                    }
-                    AudioClip clip = AudioClip.Create(Path.GetFileNameWithoutExtension(path), data.Length / channels, channels, rate, false);
-                    clip.SetData(data, 0);
-                    return clip;
+                    int samples = Math.Min(size, b.Length - pos - 8) / (bits / 8) / channels;
+                    return AudioClip.Create(Path.GetFileNameWithoutExtension(path), samples, channels, rate, false);
                 }
                 pos += 8 + size + size % 2;
             }

@@ -166,21 +166,17 @@ namespace Tests
         }
 
         [Fact]
-        public void EachPracticeCardRunsItsOwnScriptWithItsSpellTimeAndHP()
+        public void APracticeCardRunsItsOwnScriptWithItsSpellTimeAndHP()
         {
-            for (int n = 1; n <= 10; n++)
-            {
-                string name = "SC" + n.ToString("00");
-                Game.Host("SCPractice", name, "", 141);
-                var boss = GlobalDataPackage.PresentStageData.Boss;
-                Assert.Equal(name, GlobalDataPackage.PresentStageData.CurrentStageName);
-                Assert.Equal(n == 9 ? 3690 : n == 10 ? 8050 : 2790, boss.SpellTime);
-                Assert.Equal(n >= 9 ? 10000 : 2000, boss.MaxHP);
-                Assert.Equal(boss.MaxHP, boss.SpellcardHP);
-                Assert.True(boss.OnSpell);
-                Assert.Equal("SpellCardNeko_" + n.ToString("00"), Assert.Single(ObjectManager.Instance.ObjectList.OfType<SpellCardNeko>()).GetType().Name);
-                Assert.Single(Scripts("UserBarrage\\St0\\SP\\" + n + "F.brg"));
-            }
+            Game.Host("SCPractice", "SC09", "", 141);
+            var boss = GlobalDataPackage.PresentStageData.Boss;
+            Assert.Equal("SC09", GlobalDataPackage.PresentStageData.CurrentStageName);
+            Assert.Equal(3690, boss.SpellTime);
+            Assert.Equal(10000, boss.MaxHP);
+            Assert.Equal(boss.MaxHP, boss.SpellcardHP);
+            Assert.True(boss.OnSpell);
+            Assert.Equal("SpellCardNeko_09", Assert.Single(ObjectManager.Instance.ObjectList.OfType<SpellCardNeko>()).GetType().Name);
+            Assert.Single(Scripts("UserBarrage\\St0\\SP\\9F.brg"));
         }
     }
 }

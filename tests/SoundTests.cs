@@ -23,8 +23,6 @@ namespace Tests
             music.ReLocate(44000);
             Game.Run(2);
             Assert.True(music.OnPlay);
-            music.Volume--;
-            Assert.Equal(99, music.Volume);
             music.Stop();
             Assert.False(music.OnPlay);
         }

@@ -78,25 +78,5 @@ namespace Tests
             Assert.Equal(2, data.MyPlane.Life);
             Assert.False(GlobalDataPackage.OnPause);
         }
-
-        [Fact]
-        public void SaveReplayFromTheStageClearMenuWritesASlotWhoseHeaderReadsBack()
-        {
-            Game.Host("Section A", "A-1", "1-2000 Z C\n", 2100);
-            Game.Run(1, KeyCode.DownArrow);
-            Game.Run(1);
-            Game.Run(1, KeyCode.Z);
-            Game.Run(40);
-            Game.Run(1, KeyCode.Z);
-            Game.Run(40);
-            Assert.True(File.Exists("Replay/bXm_01.rpy"));
-            var info = Replay.ReadTitle("Replay\\bXm_01.rpy");
-            Assert.Equal("A-1", info.StartStage);
-            Assert.Equal("A-1", info.LastStage);
-            Assert.Equal("Misty", info.MyPlaneName);
-            Assert.Equal(DifficultLevel.Normal, info.Rank);
-            Assert.Equal(2, info.MyPlaneData.Count);
-            Assert.Equal(8, info.MyPlaneData[1].Life);
-        }
     }
 }

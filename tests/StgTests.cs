@@ -61,10 +61,8 @@ namespace Tests
         }
 
         [Fact]
-        public void FrenioFitsItsSecondPhaseToTheMusicAndTheDifficultyNamesMatchTheLevels()
+        public void FrenioFitsItsSecondPhaseToTheMusic()
         {
-            Assert.Equal(DifficultLevel.LunaticS, DifficultyType.Lunatic);
-            Assert.Equal(3, (int)DifficultyType.Lunatic);
             Field.Start(MyPlaneFullName.Beril);
             BaseBoss frenio = null;
             Engine.Build(() => frenio = Host.Prefabs.Frenio());

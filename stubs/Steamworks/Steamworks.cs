@@ -31,7 +31,7 @@ namespace Steamworks
 
     public enum ELeaderboardUploadScoreMethod
     {
-        k_ELeaderboardUploadScoreMethodKeepBest, k_ELeaderboardUploadScoreMethodForceUpdate
+        k_ELeaderboardUploadScoreMethodForceUpdate
     }
 
     public struct LeaderboardFindResult_t { public SteamLeaderboard_t m_hSteamLeaderboard; public byte m_bLeaderboardFound; }
@@ -133,12 +133,12 @@ namespace Steamworks
             });
         }
 
-        /// <summary>KeepBest keeps the higher of the old and new scores; ForceUpdate replaces it.</summary>
+        /// <summary>ForceUpdate: the new score replaces the user's old one.</summary>
         public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod method, int nScore, int[] pScoreDetails, int cScoreDetailsCount)
         {
             var board = SteamStandIn.Board(hSteamLeaderboard);
             ulong me = SteamStandIn.LocalUser.m_SteamID;
-            if (board != null && (method == ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodForceUpdate || !board.ContainsKey(me) || board[me] < nScore))
+            if (board != null)
                 board[me] = nScore;
             return SteamAPI.Answer(new LeaderboardScoreUploaded_t { m_bSuccess = (byte)(board != null ? 1 : 0), m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore });
         }

@@ -78,7 +78,7 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Select, Deselect, Submit, Cancel }
+    public enum EventTriggerType { PointerClick, Select }
 
     public class EventTrigger : MonoBehaviour, ISelectHandler
     {

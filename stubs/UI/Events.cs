@@ -23,8 +23,6 @@ namespace UnityEngine.Events
         internal void Add(Delegate call, bool hasArg = false, object arg = null) =>
             listeners.Add(new Listener { Call = call, HasArg = hasArg, Arg = arg });
 
-        public void RemoveAllListeners() => listeners.Clear();
-
         // A listener with a bound argument, or one that takes none.
         internal static bool CallPlain(Listener l)
         {

@@ -25,29 +25,27 @@ namespace UnityEngine.UI
 
     public struct Navigation : IRemappable
     {
-        public enum Mode { None, Horizontal, Vertical, Automatic, Explicit }
+        public enum Mode { Automatic, Explicit }
         public Mode mode;
-        public Selectable selectOnUp, selectOnDown, selectOnLeft, selectOnRight;
+        public Selectable selectOnUp, selectOnDown;
 
         object IRemappable.Remap(Dictionary<object, object> map) => new Navigation
         {
             mode = mode,
             selectOnUp = (Selectable)Engine.Remap(selectOnUp, map),
             selectOnDown = (Selectable)Engine.Remap(selectOnDown, map),
-            selectOnLeft = (Selectable)Engine.Remap(selectOnLeft, map),
-            selectOnRight = (Selectable)Engine.Remap(selectOnRight, map),
         };
     }
 
     public struct ColorBlock
     {
-        public Color normalColor, disabledColor;
+        public Color disabledColor;
     }
 
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public ColorBlock colors = new ColorBlock { normalColor = Color.white, disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
+        public ColorBlock colors = new ColorBlock { disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
         public Navigation navigation = new Navigation { mode = Navigation.Mode.Automatic };
 
         public void Select() => EventSystem.current.SetSelectedGameObject(gameObject);
@@ -57,10 +55,7 @@ namespace UnityEngine.UI
         {
             var nav = navigation;
             if (nav.mode == Navigation.Mode.Explicit)
-                return dy > 0 ? nav.selectOnUp : dy < 0 ? nav.selectOnDown : dx < 0 ? nav.selectOnLeft : nav.selectOnRight;
-            if (nav.mode == Navigation.Mode.None || (nav.mode == Navigation.Mode.Vertical && dy == 0)
-                || (nav.mode == Navigation.Mode.Horizontal && dx == 0))
-                return null;
+                return dy > 0 ? nav.selectOnUp : dy < 0 ? nav.selectOnDown : null;
             var list = Engine.Live<Selectable>().Where(s => s == this || (s.interactable && s.isActiveAndEnabled)).ToList();
             int i = list.IndexOf(this) + (dy > 0 || dx < 0 ? -1 : 1);
             return i >= 0 && i < list.Count ? list[i] : null;

@@ -48,20 +48,12 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        float[] data;
         public int samples { get; private set; }
         public int channels { get; private set; }
         public int frequency { get; private set; }
-        public float length => (float)samples / frequency;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { objectName = name, samples = lengthSamples, channels = channels, frequency = frequency, data = new float[lengthSamples * channels] };
-
-        public bool SetData(float[] values, int offsetSamples)
-        {
-            Array.Copy(values, 0, data, offsetSamples * channels, Math.Min(values.Length, data.Length - offsetSamples * channels));
-            return true;
-        }
+            new AudioClip { objectName = name, samples = lengthSamples, channels = channels, frequency = frequency };
     }
 
     public static class Resources

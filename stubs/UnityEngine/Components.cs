@@ -23,15 +23,11 @@ namespace UnityEngine
 
     public class Camera : Behaviour { }
 
-    /// <summary>Holds the parameters an animation controller would read; nothing is animated.</summary>
+    /// <summary>Nothing is animated.</summary>
     public class Animator : Behaviour
     {
-        readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var value) && value;
-        /// <summary>The time, in seconds, the layer was last sent to.</summary>
-        public float PlayedTime { get; private set; }
-        public void PlayInFixedTime(string stateName, int layer, float fixedTime) => PlayedTime = fixedTime;
+        public void SetBool(string name, bool value) { }
+        public void PlayInFixedTime(string stateName, int layer, float fixedTime) { }
     }
 
     public class Canvas : Behaviour
@@ -54,7 +50,6 @@ namespace UnityEngine
             get => (int)position;
             set => position = clip == null ? 0 : System.Math.Min(value, clip.samples);
         }
-        public float time => clip == null ? 0 : position / clip.frequency;
 
         public void Play()
         {

@@ -131,8 +131,6 @@ namespace UnityEngine
 
         internal static List<T> FindAll<T>() where T : Object
         {
-            if (typeof(T) == typeof(GameObject))
-                return Objects.Where(o => o.activeInHierarchy).Cast<T>().ToList();
             return Components.OfType<T>().Where(c => ((Component)(object)c).gameObject.activeInHierarchy).ToList();
         }
 
@@ -276,11 +274,6 @@ namespace UnityEngine
             Step(co);
             if (!co.done) coroutines.Add(co);
             return co;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (var co in coroutines.Where(c => c.owner == owner)) co.done = true;
         }
 
         static void RunCoroutines()

@@ -54,7 +54,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !before.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !held.Contains(key) && before.Contains(key);
-        public static bool anyKey => held.Count > 0;
         public static bool anyKeyDown => held.Any(k => !before.Contains(k));
 
         static KeyCode[] Button(string name) =>

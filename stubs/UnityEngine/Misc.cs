@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Print("log: " + message);
-        public static void LogWarning(object message) => Engine.Print("warning: " + message);
         public static void LogError(object message) => Engine.Print("error: " + message);
         public static void LogException(Exception exception) => Engine.Print("exception: " + exception);
     }
@@ -36,10 +35,7 @@ namespace UnityEngine
         public static float timeScale = 1;
     }
 
-    public class AsyncOperation
-    {
-        public bool isDone;
-    }
+    public class AsyncOperation { }
 }
 
 namespace UnityEngine.SceneManagement
