@@ -19,6 +19,7 @@ namespace Host
             Engine.RegisterScene("BerilMenuMain", MainMenu);
             Engine.RegisterScene("MenuMainBXMTutorial", MainMenu);
             Engine.RegisterScene("MenuMain", () => Menu(MainMenuPrefabs.OldMainMenu()));
+            Engine.RegisterScene("Staff", () => new GameObject("Staff").AddComponent<StaffRoll>());
             Engine.RegisterScene("StageSelectA", () => new GameObject("StageSelectA").AddComponent<StageSelectA>());
             Engine.RegisterScene("STG", STG);
             Engine.RegisterScene("StoryStage01", () => StoryScene<StoryStage01>());

@@ -52,6 +52,16 @@ namespace Tests
         }
 
         [Fact]
+        public void TheStaffRollAfterB9SavesItsClearAndReturnsToTheMainMenu()
+        {
+            var log = Game.Host("Section B", "B-9", "", 1);
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Staff");
+            Game.RunUntil(log, "scene \"MenuMainBXMTutorial\" loaded", 400);
+            GlobalDataPackage.PData = PlayerData_Touhou.LoadORCreate();
+            Assert.Equal(1, Record("B-9").ClearTimes);
+        }
+
+        [Fact]
         public void EscapePausesContinueResumesRRetriesAndReturnAsksForTheMainMenu()
         {
             var log = Game.Host("Section A", "A-2",
