@@ -46,7 +46,7 @@ namespace Tests
         [Fact]
         public void TheStoryScenesTellTheirStoriesAndGoOnWhereTheirActionsSay()
         {
-            var log = Game.Host("StoryStage01", null, "1-200 Z\n", 160);
+            var log = Game.Host("StoryStage01", null, "30 Z\n60 Z\n150 Z\n180 Z\n", 190);
             Assert.Equal(new[] { "Beril: Another quiet morning at the shrine.", "Beril: ...Too quiet.", "Beril: The music has stopped. Something is wrong.", "Beril: Let us go and see." },
                 log.Where(l => l.Contains("text Story")).Select(l => l.Split("): ")[1]));
             Assert.True(Game.Printed(log, "scene \"StoryStage02\" loaded"));

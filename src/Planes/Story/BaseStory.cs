@@ -32,7 +32,7 @@ namespace Shooting.Planes.Story
             if (GlobalDataPackage.OnPause || GlobalDataPackage.PresentStageData.Story != this)
                 return;
             KeyData k = GlobalDataPackage.KClass;
-            if (!(k.Key_Z && ++Shown >= LineTicks) && !k.Key_Ctrl)
+            if (!(++Shown >= LineTicks && k.Key_Z) && !k.Key_Ctrl)
                 return;
             Shown = 0;
             Index++;
