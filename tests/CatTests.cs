@@ -166,6 +166,15 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCardPracticePausesWithoutContinueWhileSt0OffersIt()
+        {
+            var log = Game.Host("SCPractice", null, "100 Escape\n", 130);
+            Assert.True(Game.Printed(log, "selected: Button_Replay"));
+            Assert.False(Game.Printed(log, "selected: Button_Continue"));
+            Assert.True(Game.Printed(Game.Host("St0", null, "100 Escape\n", 130), "selected: Button_Continue"));
+        }
+
+        [Fact]
         public void EachPracticeCardRunsItsOwnScriptWithItsSpellTimeAndHP()
         {
             for (int n = 1; n <= 10; n++)

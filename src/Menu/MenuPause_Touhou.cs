@@ -73,6 +73,20 @@ namespace Shooting.Menu
                 }
             }
 
+            // Where the stage forbids continuing (GamePause's canContinue), Continue is not made.
+            if (!GlobalDataPackage.PresentStageData.CanContinue)
+            {
+                for (int i = 0; i < MenuItemObjList.Count; ++i)
+                {
+                    if (MenuItemObjList[i].name == "Button_Continue")
+                    {
+                        MenuItemObjList[i].GetComponent<Button>().interactable = false;
+                        MenuItemObjList.RemoveAt(i);
+                        break;
+                    }
+                }
+            }
+
             //Replay再生中ならやり直しボタンは作らない
             if (Mode == MenuMode.GameOver || Mode == MenuMode.GameSet)
             {
