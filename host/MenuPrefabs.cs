@@ -25,10 +25,10 @@ namespace Host
             var survival = LeaderBoardPrefabs.SurvivalRanking();
             var gameOver = OldMenu(replayMenu, MenuPause.MenuMode.GameOver);
             var gameSet = OldMenu(replayMenu, MenuPause.MenuMode.GameSet);
-            Touhou = new[] { PauseMenu(replayMenu, ranking), GameSetMenu(replayMenu, ranking), gameOver };
+            Touhou = new[] { PauseMenu(replayMenu, ranking), GameSetMenu(replayMenu, ranking), PauseMenu(replayMenu, ranking, MenuPause_Touhou.MenuMode.GameOver) };
             Old = new[] { OldMenu(replayMenu, MenuPause.MenuMode.GamePause), gameSet, gameOver };
             // The cat's stages are not days, so their stage clear is the older menu's.
-            Cat = new[] { Touhou[0], gameSet, gameOver };
+            Cat = new[] { Touhou[0], gameSet, Touhou[2] };
             Survival = new[] { PauseMenu(replayMenu, survival), gameSet, PauseMenu(replayMenu, survival, MenuPause_Touhou.MenuMode.GameOver) };
         }
 

@@ -85,16 +85,17 @@ namespace Tests
         public void AReplayOfAGameOverEndsInTheGameOverMenuWithoutTryAgainOrSave()
         {
             var log = Game.Host("Section B", "B-9", "", 3);
-            Game.RunUntil(log, "selected: Button_TryAgain", 3000);
+            Game.RunUntil(log, "selected: Button_Replay", 3000);
             int overTick = GlobalDataPackage.PresentStageData.TimeMain;
-            Game.Press(30, KeyCode.DownArrow, KeyCode.Z);
+            Game.Press(30, KeyCode.Z);
             Game.Press(40, KeyCode.Z);
             var info = Replay.ReadTitle("Replay\\bXm_01.rpy");
             Assert.Equal(-1, info.MyPlaneData[1].Life);
 
-            // Return to the main menu, which opens stage select (on page A, where the host's start
-            // left it); leave it, open the replay list and play slot 1.
-            Game.Press(0, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Z);
+            // Return (below Restart, where the save hands the focus back) to the main menu, which
+            // opens stage select (on page A, where the host's start left it); leave it, open the
+            // replay list and play slot 1.
+            Game.Press(0, KeyCode.DownArrow, KeyCode.Z);
             Game.RunUntil(log, "selected: A-7", 200);
             Game.Press(40, KeyCode.X);
             Game.Press(60, KeyCode.DownArrow, KeyCode.Z);

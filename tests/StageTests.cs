@@ -65,9 +65,10 @@ namespace Tests
         }
 
         [Fact]
-        public void LosingTheLastLifeOpensGameOverAndTryAgainContinuesTheDay()
+        public void LosingTheLastLifeOpensGameOverAndTryAgainContinuesTheStage()
         {
-            var log = Game.Host("Section B", "B-9", "", 3000);
+            // Not in practice: a practice day's game over offers no Try again.
+            var log = Game.Host("St0", null, "", 3000);
             Assert.True(Game.Printed(log, "selected: Button_TryAgain"));
             var data = GlobalDataPackage.PresentStageData;
             Assert.True(GlobalDataPackage.OnPause);
