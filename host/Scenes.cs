@@ -48,12 +48,13 @@ namespace Host
             });
         }
 
-        // The full stage: its scripts, the cat as mid-boss, then as final boss with its stories.
+        // The full stage, flown by Beril: its scripts, the cat as mid-boss, then as final boss with
+        // its stories.
         static void St0()
         {
             var final = Prefabs.Neko<BossNeko02>();
             final.Story2 = MenuPrefabs.Story(true);
-            var stage = CatScene<TouhouStage>(MenuPrefabs.Cat, final);
+            var stage = CatScene<TouhouStage>(MenuPrefabs.Cat, final, MyPlaneManager.Instance.Beril);
             Boss(stage, "MidBoss", Prefabs.Neko<BossNeko01>());
             stage.Anim = new GameObject("StageAnimation").AddComponent<Animator>();
             stage.StageTitle = Inactive("StageTitle");
@@ -62,11 +63,11 @@ namespace Host
             stage.textAsset = CatScripts();
         }
 
-        // A stage of the cat: the interface, the input, the Misty plane tagged MyPlane, the stage
-        // with its menus and its final boss.
-        static T CatScene<T>(GameObject[] menus, BaseBoss finalBoss) where T : Stage
+        // A stage of the cat: the interface, the input, the plane tagged MyPlane (Misty unless
+        // given), the stage with its menus and its final boss.
+        static T CatScene<T>(GameObject[] menus, BaseBoss finalBoss, GameObject plane = null) where T : Stage
         {
-            Field(menus, MyPlaneManager.Instance.MistyZ);
+            Field(menus, plane ?? MyPlaneManager.Instance.MistyZ);
             var stage = new GameObject("Stage").AddComponent<T>();
             Boss(stage, "FinalBoss", finalBoss);
             return stage;

@@ -34,6 +34,8 @@ namespace Tests
             var data = GlobalDataPackage.PresentStageData;
             // Lives enough that the autopilot sees the whole stage.
             data.MyPlane.Life = 99;
+            // Beril keeps the power the stage gives her at its start.
+            Assert.Equal(100, data.MyPlane.Power);
             Assert.True(GlobalDataPackage.BarrageFileChecked);
             Assert.Equal(23, data.CS_Cathe.Count);
             Assert.Equal(2, Scripts("UserBarrage\\St0\\A\\").Count());
