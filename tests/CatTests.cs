@@ -34,6 +34,8 @@ namespace Tests
             var data = GlobalDataPackage.PresentStageData;
             // Lives enough that the autopilot sees the whole stage.
             data.MyPlane.Life = 99;
+            // Beril keeps the power the stage gives her at its start.
+            Assert.Equal(100, data.MyPlane.Power);
             Assert.True(GlobalDataPackage.BarrageFileChecked);
             Assert.Equal(23, data.CS_Cathe.Count);
             Assert.Equal(2, Scripts("UserBarrage\\St0\\A\\").Count());
@@ -163,6 +165,15 @@ namespace Tests
             RunWhile(() => StageClearMenu() == null, 9000);
             // Unhurt, the card ends when its time is out: 8050 ticks of the boss's clock from tick 20.
             Assert.InRange(data.TimeMain, 20 + 8050, 20 + 8050 + 300);
+        }
+
+        [Fact]
+        public void TheCardPracticePausesWithoutContinueWhileSt0OffersIt()
+        {
+            var log = Game.Host("SCPractice", null, "100 Escape\n", 130);
+            Assert.True(Game.Printed(log, "selected: Button_Replay"));
+            Assert.False(Game.Printed(log, "selected: Button_Continue"));
+            Assert.True(Game.Printed(Game.Host("St0", null, "100 Escape\n", 130), "selected: Button_Continue"));
         }
 
         [Fact]
