@@ -3,6 +3,7 @@ using Shooting.Menu;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.MainMenuPrefabs;
 
 namespace Host
 {
@@ -20,11 +21,10 @@ namespace Host
         /// <summary>The score menu of the main menu: the local records, or the online ranking.</summary>
         public static GameObject Select(GameObject playerData)
         {
-            var root = new GameObject("LeaderBoardSelect", typeof(RectTransform));
-            var menu = root.AddComponent<MenuLeaderBoardSelect>();
+            var root = Menu<MenuLeaderBoardSelect>("LeaderBoardSelect", out var menu);
             menu.SoundNames = new[] { "se_select00", "se_select00", "se_select00", "se_select00", "se_select00", "se_select00", "se_select00", "se_select00" };
-            Item(menu, "LocalScore").GetComponent<Button>().onClick.AddListener(menu.LocalScore);
-            Item(menu, "GlobalScore").GetComponent<Button>().onClick.AddListener(menu.GlobalScore);
+            Item(menu, "LocalScore", menu.LocalScore).AddComponent<MenuSoundPlay>();
+            Item(menu, "GlobalScore", menu.GlobalScore).AddComponent<MenuSoundPlay>();
             menu.PlayerDataMenu = playerData;
             menu.LeaderBoardMenu = ClearRanking();
             return Engine.Prefab(root);
@@ -33,12 +33,11 @@ namespace Host
         /// <summary>The online clear ranking: ten rows of two lines, the title showing the view.</summary>
         public static GameObject ClearRanking()
         {
-            var root = new GameObject("LeaderBoard", typeof(RectTransform));
-            var menu = root.AddComponent<MenuLeaderBoard>();
+            var root = Menu<MenuLeaderBoard>("LeaderBoard", out var menu);
             menu.MenuCanvas = root;
             menu.MenuTitle = Part(root, "Title", typeof(SpriteRenderer), typeof(MoveToPoint2));
             menu.Loading = Part(root, "Loading");
-            menu.BG = Part(root, "BG", typeof(Image), typeof(ImageFade));
+            menu.BG = Background(root);
             menu.Description = Part(root, "Description", typeof(Button), typeof(MoveToPoint2));
             menu.Item1 = Engine.Prefab(new GameObject("Line1", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(MoveToPoint)));
             menu.Item2 = Engine.Prefab(new GameObject("Line2", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(MoveToPoint)));
@@ -51,10 +50,9 @@ namespace Host
         /// <summary>The survival ranking: ten rows and the player's own.</summary>
         public static GameObject SurvivalRanking()
         {
-            var root = new GameObject("LeaderBoardSP", typeof(RectTransform));
-            var menu = root.AddComponent<MenuLeaderBoard_SP>();
+            var root = Menu<MenuLeaderBoard_SP>("LeaderBoardSP", out var menu);
             menu.Loading = Part(root, "Loading");
-            menu.BG = Part(root, "BG", typeof(Image), typeof(ImageFade));
+            menu.BG = Background(root);
             menu.Tips = Part(root, "Tips", typeof(Button));
             menu.GO_Item_Me = Row(root, "Me");
             for (int i = 0; i < 10; i++)
@@ -69,22 +67,6 @@ namespace Host
             item.TMP1 = Part(row, name + "Line1", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
             item.TMP2 = Part(row, name + "Line2", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
             return row;
-        }
-
-        static GameObject Item(BaseMenu menu, string name)
-        {
-            var item = Part(menu.gameObject, name, typeof(Image), typeof(Button), typeof(MoveToPoint), typeof(MenuSoundPlay));
-            menu.MenuItemObjList.Add(item);
-            return item;
-        }
-
-        static GameObject Part(GameObject parent, string name, params System.Type[] components)
-        {
-            var types = new System.Collections.Generic.List<System.Type> { typeof(RectTransform) };
-            types.AddRange(components);
-            var part = new GameObject(name, types.ToArray());
-            part.transform.SetParent(parent.transform, false);
-            return part;
         }
     }
 }

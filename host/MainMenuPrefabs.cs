@@ -223,7 +223,7 @@ namespace Host
             return Engine.Prefab(root);
         }
 
-        static GameObject Menu<T>(string name, out T menu) where T : BaseMenu
+        internal static GameObject Menu<T>(string name, out T menu) where T : BaseMenu
         {
             var root = new GameObject(name, typeof(RectTransform));
             menu = root.AddComponent<T>();
@@ -231,7 +231,7 @@ namespace Host
         }
 
         // A button item of the menu, bound to action when there is one.
-        static GameObject Item(BaseMenu menu, string name, UnityAction action)
+        internal static GameObject Item(BaseMenu menu, string name, UnityAction action)
         {
             var item = Part(menu.gameObject, name, typeof(Image), typeof(Button), typeof(MoveToPoint));
             if (action != null)
@@ -263,9 +263,9 @@ namespace Host
             return entry.callback;
         }
 
-        static GameObject Background(GameObject parent) => Part(parent, "BG", typeof(Image), typeof(ImageFade));
+        internal static GameObject Background(GameObject parent) => Part(parent, "BG", typeof(Image), typeof(ImageFade));
 
-        static GameObject Part(GameObject parent, string name, params System.Type[] components)
+        internal static GameObject Part(GameObject parent, string name, params System.Type[] components)
         {
             var types = new List<System.Type> { typeof(RectTransform) };
             types.AddRange(components);

@@ -4,8 +4,8 @@ using Shooting.Planes.Effect;
 using Shooting.Planes.Story;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
+using static Host.MainMenuPrefabs;
 
 namespace Host
 {
@@ -44,6 +44,7 @@ namespace Host
         public static GameObject PauseMenu(GameObject replayMenu, GameObject ranking, MenuPause_Touhou.MenuMode mode = MenuPause_Touhou.MenuMode.GamePause)
         {
             var root = Menu<MenuPause_Touhou>(mode + "Menu", out var menu);
+            menu.MenuTitle = Part(root, "Title", typeof(MoveToPoint2));
             menu.Mode = mode;
             menu.ReplayMenu = replayMenu;
             menu.LeaderBoardMenu = ranking;
@@ -61,6 +62,7 @@ namespace Host
         public static GameObject GameSetMenu(GameObject replayMenu, GameObject ranking)
         {
             var root = Menu<MenuPause_Touhou>("GameSetMenu", out var menu);
+            menu.MenuTitle = Part(root, "Title", typeof(MoveToPoint2));
             menu.Mode = MenuPause_Touhou.MenuMode.GameSet;
             menu.ReplayMenu = replayMenu;
             menu.LeaderBoardMenu = ranking;
@@ -78,6 +80,7 @@ namespace Host
         public static GameObject OldMenu(GameObject replayMenu, MenuPause.MenuMode mode)
         {
             var root = Menu<MenuPause>(mode + "Menu", out var menu);
+            menu.MenuTitle = Part(root, "Title", typeof(MoveToPoint2));
             menu.Mode = mode;
             menu.ReplayMenu = replayMenu;
             if (mode == MenuPause.MenuMode.GameOver)
@@ -122,31 +125,7 @@ namespace Host
             return Engine.Prefab(root);
         }
 
-        // A menu with a title that eases in.
-        static GameObject Menu<T>(string name, out T menu) where T : BaseMenu
-        {
-            var root = new GameObject(name, typeof(RectTransform));
-            menu = root.AddComponent<T>();
-            var title = new GameObject("Title", typeof(RectTransform), typeof(MoveToPoint2));
-            title.transform.SetParent(root.transform, false);
-            menu.MenuTitle = title;
-            return root;
-        }
-
-        // An item: a button bound to action, with an image and a label named after it.
-        static void Item(BaseMenu menu, string name, UnityAction action)
-        {
-            var item = new GameObject(name, typeof(RectTransform), typeof(Image), typeof(Button), typeof(MoveToPoint));
-            item.transform.SetParent(menu.transform, false);
-            item.GetComponent<Button>().onClick.AddListener(action);
-            menu.MenuItemObjList.Add(item);
-        }
-
-        static void Label(GameObject parent, string name, string text)
-        {
-            var label = new GameObject(name, typeof(RectTransform), typeof(TextMeshProUGUI));
-            label.transform.SetParent(parent.transform, false);
-            label.GetComponent<TextMeshProUGUI>().text = text;
-        }
+        static void Label(GameObject parent, string name, string text) =>
+            Part(parent, name, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>().text = text;
     }
 }

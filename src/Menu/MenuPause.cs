@@ -136,7 +136,10 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 		public void ReturnToMainMenu()
 		{
 			base.DisableMenuItems();
-			base.Task = () => SceneManager.LoadScene("MenuMainBXMTutorial");
+			base.Task = delegate()
+			{
+				SceneManager.LoadScene("MenuMainBXMTutorial");
+			};
 			this.WaitToStart(18);
 		}
 
