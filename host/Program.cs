@@ -59,6 +59,7 @@ namespace Host
             var input = "";
             for (int f = 1; f <= frames && !Engine.QuitRequested; f++)
             {
+                Input.JoystickNames = script.PadsOn(f) ?? Input.JoystickNames;
                 Engine.RunFrame(script.HeldOn(f));
                 var now = Held(GlobalDataPackage.KClass);
                 if (now != input) Engine.Print("input: " + (now.Length == 0 ? "none" : now));

@@ -28,5 +28,15 @@ namespace Tests
             Engine.RunFrame(script.HeldOn(3));
             Assert.Equal(default(KeyData), GlobalDataPackage.KClass);
         }
+
+        [Fact]
+        public void APadsButtonShootsAndLosingThePadPausesTheStageOnceUntilContinue()
+        {
+            var log = Game.Host("Section A", "A-1", "1 pad Pad1\n20-30 JoystickButton3\n100 pad -\n160 Z\n", 200);
+            Input.JoystickNames = new string[0];
+            Assert.Contains("[20] input: Key_Z", log);
+            Assert.Single(log, l => l.EndsWith("sound: se_pause"));
+            Assert.False(GlobalDataPackage.OnPause);
+        }
     }
 }

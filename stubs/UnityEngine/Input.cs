@@ -26,12 +26,12 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, KeyCode[]> buttons = new Dictionary<string, KeyCode[]>
         {
-            ["Shoot"] = new[] { KeyCode.Z },
-            ["Bomb"] = new[] { KeyCode.X },
-            ["Slow"] = new[] { KeyCode.LeftShift },
+            ["Shoot"] = new[] { KeyCode.Z, KeyCode.JoystickButton3 },
+            ["Bomb"] = new[] { KeyCode.X, KeyCode.JoystickButton0 },
+            ["Slow"] = new[] { KeyCode.LeftShift, KeyCode.JoystickButton7 },
             ["Special"] = new[] { KeyCode.C },
-            ["Skip"] = new[] { KeyCode.LeftControl },
-            ["Pause"] = new[] { KeyCode.Escape },
+            ["Skip"] = new[] { KeyCode.LeftControl, KeyCode.JoystickButton6 },
+            ["Pause"] = new[] { KeyCode.Escape, KeyCode.JoystickButton11 },
             ["Submit"] = new[] { KeyCode.Z, KeyCode.Return },
             ["Cancel"] = new[] { KeyCode.X, KeyCode.Escape },
         };
