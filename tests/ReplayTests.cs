@@ -69,6 +69,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ASavedRunPlayedBackWithSkipHeldEndsAsTheRunDid()
+        {
+            // A-1 on a fixed seed, flown by the autopilot to its clear and saved to slot 1.
+            var log = Game.Host("Section A", "A-1", "", 0);
+            var run = GlobalDataPackage.PresentStageData;
+            run.Seed = run.RepInfo.Seed = 2;
+            Game.RunUntil(log, "selected: Button_GoToNext", 5000, KeyCode.Z, KeyCode.C);
+            var end = (run.TimeMain, run.MyPlane.Score, run.MyPlane.Life, run.MyPlane.Power);
+            Game.Press(30, KeyCode.DownArrow, KeyCode.Z);
+            Game.Press(30, KeyCode.Z);
+
+            // Slot 1 from the replay list, with Skip held.
+            log = Game.Host("Title", null, "30 Z\n200 DownArrow\n210 Z\n", 300);
+            Game.Press(0, KeyCode.Z);
+            Game.RunUntil(log, "selected: Button_Restart", 2000, KeyCode.LeftControl);
+            var p = GlobalDataPackage.PresentStageData;
+            Assert.Equal(end, (p.TimeMain, p.MyPlane.Score, p.MyPlane.Life, p.MyPlane.Power));
+        }
+
+        [Fact]
         public void AClearedDayOffersItsTutorialReplayWhichPlaysThatDay()
         {
             var log = Game.Host("Section A", "A-1", "1-3000 Z C\n", 3);

@@ -108,9 +108,11 @@ namespace UnityEngine
             FrameCount++;
             Input.Sample(held);
             EventSystem.current.Navigate();
-            StartPending();
             for (fixedSteps += Time.timeScale; fixedSteps >= 1; fixedSteps--)
+            {
+                StartPending();
                 Send("FixedUpdate");
+            }
             StartPending();
             Send("Update");
             RunCoroutines();
