@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Shooting;
+using Shooting.Menu;
 using UnityEngine;
 
 namespace Host
@@ -24,7 +25,7 @@ namespace Host
         /// <summary>Runs the game as Main does, each printed line going to print.</summary>
         public static int Run(string[] args, Action<string> print)
         {
-            string scene = "Title", keys = null, game = "game";
+            string scene = "Title", keys = null, game = "game", stage = null;
             int frames = 600, status = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -34,19 +35,29 @@ namespace Host
                     case "--keys": keys = Path.GetFullPath(args[i + 1]); break;
                     case "--frames": frames = int.Parse(args[i + 1]); break;
                     case "--game": game = args[i + 1]; break;
-                    case "--stage":
-                        // As the stage select (or, for SC01 ... SC10, a card practice screen) does: a
-                        // new run on that stage, with a new recording.
-                        StageSelectData.StageName = SCPracticeData.StageName = args[i + 1];
-                        GlobalDataPackage.PresentStageData = null;
-                        GlobalDataPackage.Rep = null;
-                        break;
+                    case "--stage": stage = args[i + 1]; break;
                     case "--status": status = int.Parse(args[i + 1]); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
             }
             var script = KeyScript.Load(keys);
             Directory.SetCurrentDirectory(game);
+            if (stage != null)
+            {
+                // As the stage select (or, for SC01 ... SC10, a card practice screen) does: a new
+                // run on that stage, with a new recording.
+                if (stage.StartsWith("SC"))
+                {
+                    SCPracticeData.StageName = stage;
+                }
+                else
+                {
+                    StageSelectData.StageName = stage;
+                    SectionSelect.CurrentSection = stage.StartsWith("B") ? Section.SectionB : Section.SectionA;
+                }
+                GlobalDataPackage.PresentStageData = null;
+                GlobalDataPackage.Rep = null;
+            }
             Engine.Print = line => print($"[{Engine.FrameCount}] {line}");
             Scenes.Register();
             // A scene other than the first takes the managers and prefabs the first scene would have made.

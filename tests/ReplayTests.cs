@@ -112,10 +112,10 @@ namespace Tests
             var info = Replay.ReadTitle("Replay\\bXm_01.rpy");
             Assert.Equal(-1, info.MyPlaneData[1].Life);
 
-            // Return to the main menu, which opens stage select (on page A, where the host's start
-            // left it); leave it, open the replay list and play slot 1.
+            // Return to the main menu, which opens stage select on B-9; leave it, open the replay
+            // list and play slot 1.
             Game.Press(0, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Z);
-            Game.RunUntil(log, "selected: A-7", 200);
+            Game.RunUntil(log, "selected: B-9", 200);
             Game.Press(40, KeyCode.X);
             Game.Press(60, KeyCode.DownArrow, KeyCode.Z);
             Game.Press(0, KeyCode.Z);
