@@ -17,7 +17,9 @@ namespace Shooting
             {
                 enabled3D = value;
                 foreach (Transform child in transform)
+                {
                     child.gameObject.SetActive(value);
+                }
             }
         }
 

@@ -15,7 +15,9 @@ namespace Shooting
             UnRemoveable = true;
             StartBoss = Boss;
             if (StartBoss != null)
+            {
                 StartLife = StartBoss.Life;
+            }
         }
 
         public override void Ctrl()

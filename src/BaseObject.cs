@@ -140,11 +140,15 @@ namespace Shooting
                 Vector2 d = DestPoint - gamePosition;
                 float distance = d.magnitude;
                 if (MaxVelocity > 0)
+                {
                     Velocity = MaxVelocity;
+                }
                 // The speed eases off over the last stretch, so the object comes to rest on the point.
                 float speed = Math.Min(Velocity, distance / 8f);
                 if (MaxVelocity <= 0)
+                {
                     Velocity = speed;
+                }
                 if (distance > 0)
                 {
                     Direction = Mathf.Atan2(d.y, d.x);
@@ -165,7 +169,9 @@ namespace Shooting
             Scale += ScaleVelocity;
             Transparent = Mathf.Clamp(Transparent + TransparentVelocity, 0, MaxTransparent);
             if (CtrlCall != null)
+            {
                 CtrlCall();
+            }
         }
 
         /// <summary>One tick run by hand, for objects the stage tick does not run.</summary>
@@ -189,9 +195,13 @@ namespace Shooting
         public virtual bool OutBoundary()
         {
             if (Time > LifeTime)
+            {
                 return true;
+            }
             if (UnRemoveable)
+            {
                 return false;
+            }
             return gamePosition.x < BoundRect.xMin - OutsideRegion || gamePosition.x > BoundRect.xMax + OutsideRegion
                 || gamePosition.y < BoundRect.yMin - OutsideRegion || gamePosition.y > BoundRect.yMax + OutsideRegion;
         }
@@ -232,7 +242,9 @@ namespace Shooting
         {
             BindingObj = target;
             if (target != null)
+            {
                 BindingLastPosition = target.GamePosition;
+            }
         }
 
         /// <summary>The rule of BulletInfo.HitCheck, with this object's Region as the radius.</summary>

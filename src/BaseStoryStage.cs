@@ -22,7 +22,9 @@ namespace Shooting
             StageData.CurrentStageName = StageName;
             ObjectManager.Instance.GenerateCathe();
             if (GlobalDataPackage.Rep != null)
+            {
                 GlobalDataPackage.Rep.CloseRpy();
+            }
         }
     }
 }

@@ -24,7 +24,9 @@ namespace Shooting
             {
                 string[] parts = line.Trim().Split((char[])null, 2, System.StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length == 2)
+                {
                     Sums[parts[1].TrimStart('*')] = parts[0].ToLowerInvariant();
+                }
             }
         }
 
@@ -37,10 +39,14 @@ namespace Shooting
                 {
                     string path = (folder + sum.Key).Replace('\\', Path.DirectorySeparatorChar);
                     if (!File.Exists(path))
+                    {
                         return false;
+                    }
                     string hash = System.BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(path))).Replace("-", "").ToLowerInvariant();
                     if (hash != sum.Value)
+                    {
                         return false;
+                    }
                 }
             }
             return true;

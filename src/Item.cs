@@ -31,7 +31,9 @@ namespace Shooting
                 // Rising slows to a stop, then the item falls at up to 3 a tick.
                 Velocity -= 0.1f;
                 if (Velocity <= 0)
+                {
                     Direction = Mathf.PI / 2;
+                }
             }
             else
             {

@@ -62,11 +62,17 @@ namespace Shooting
         {
             ObjectList.Add(obj);
             if (obj is BaseBoss || obj is EnemyPlane)
+            {
                 EnemyPlaneList.Add(obj);
+            }
             else if (obj is BaseBullet_Touhou)
+            {
                 EnemyBulletList.Add(obj);
+            }
             else if (obj is Shooting.Planes.MyPlane.FantasySeal)
+            {
                 SpellList.Add(obj);
+            }
         }
 
         /// <summary>
@@ -77,23 +83,42 @@ namespace Shooting
         {
             Shooting.BaseObject[] list = ObjectList.ToArray();
             foreach (Shooting.BaseObject obj in list)
-                if (obj != null) obj.Ctrl();
-            foreach (Shooting.BaseObject obj in list)
-                if (obj != null) obj.HitCheckAll();
+            {
+                if (obj != null)
+                {
+                    obj.Ctrl();
+                }
+            }
             foreach (Shooting.BaseObject obj in list)
             {
-                if (obj == null) continue;
+                if (obj != null)
+                {
+                    obj.HitCheckAll();
+                }
+            }
+            foreach (Shooting.BaseObject obj in list)
+            {
+                if (obj == null)
+                {
+                    continue;
+                }
                 obj.SetUnityProperty();
                 obj.ClearFlags();
             }
             foreach (Shooting.BaseObject obj in list)
             {
-                if (obj != null && !obj.OutBoundary()) continue;
+                if (obj != null && !obj.OutBoundary())
+                {
+                    continue;
+                }
                 ObjectList.Remove(obj);
                 EnemyPlaneList.Remove(obj);
                 EnemyBulletList.Remove(obj);
                 SpellList.Remove(obj);
-                if (obj != null) Destroy(obj.gameObject);
+                if (obj != null)
+                {
+                    Destroy(obj.gameObject);
+                }
             }
         }
 
@@ -106,7 +131,9 @@ namespace Shooting
             BaseEffect effect = Instantiate(BaseObject).AddComponent<BaseEffect>();
             effect.GamePosition = position;
             if (spriteName != null)
+            {
                 effect.TxtureObject = SpriteManager.Instance.GetSprite(spriteName);
+            }
             effect.Velocity = velocity;
             effect.Direction = direction;
             effect.Active = flag;
@@ -126,7 +153,9 @@ namespace Shooting
         {
             Bullet_Touhou_01 bullet = Instantiate(BaseObject).AddComponent<Bullet_Touhou_01>();
             if (type == BulletType.ThunderBall)
+            {
                 bullet.TxtureObject = SpriteManager.Instance.GetSprite("ThunderBall");
+            }
             return bullet;
         }
 
@@ -140,7 +169,9 @@ namespace Shooting
             {
                 CSEmitterController controller = obj as CSEmitterController;
                 if (controller != null && !controller.Undispear)
+                {
                     controller.LifeTime = 0;
+                }
             }
             BaseEffect wave = Generate_BaseEffect(position, null, 0, 0);
             wave.LifeTime = 40;
@@ -150,7 +181,9 @@ namespace Shooting
                 foreach (Shooting.BaseObject bullet in EnemyBulletList)
                 {
                     if (!bullet.UnRemoveable && wave.GetDistance(bullet) < wave.Time * 12)
+                    {
                         bullet.LifeTime = 0;
+                    }
                 }
             };
             wave.MyStart();
@@ -234,7 +267,9 @@ namespace Shooting
             controller.GamePosition = position;
             controller.Undispear = undispear;
             if (BindBoss)
+            {
                 controller.SetBinding(GlobalDataPackage.PresentStageData.Boss, true);
+            }
             controller.MyStart();
             return controller;
         }

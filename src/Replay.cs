@@ -46,13 +46,17 @@ namespace Shooting
         public void Record(KeyData keys, bool slow)
         {
             if (!Recording)
+            {
                 return;
+            }
             int bits = 0;
             System.Reflection.FieldInfo[] fields = typeof(KeyData).GetFields();
             for (int i = 0; i < fields.Length; i++)
             {
                 if ((bool)fields[i].GetValue(keys))
+                {
                     bits |= 1 << i;
+                }
             }
             Data.Position = DataPosition;
             Data.WriteByte((byte)bits);
@@ -60,7 +64,9 @@ namespace Shooting
             DataPosition += 2;
             Ticks++;
             if (slow)
+            {
                 SlowTicks++;
+            }
         }
 
         /// <summary>The keys of the next tick of a loaded replay; none once its ticks have run out.</summary>
@@ -68,7 +74,9 @@ namespace Shooting
         {
             KeyData keys = new KeyData();
             if (DataPosition + 2 > Data.Length)
+            {
                 return keys;
+            }
             byte[] two = new byte[2];
             Data.Position = DataPosition;
             Data.Read(two, 0, 2);
@@ -77,7 +85,9 @@ namespace Shooting
             object boxed = keys;
             System.Reflection.FieldInfo[] fields = typeof(KeyData).GetFields();
             for (int i = 0; i < fields.Length; i++)
+            {
                 fields[i].SetValue(boxed, (bits & 1 << i) != 0);
+            }
             return (KeyData)boxed;
         }
 
@@ -110,7 +120,9 @@ namespace Shooting
         {
             string path = fileName.Replace('\\', Path.DirectorySeparatorChar);
             if (!File.Exists(path))
+            {
                 return null;
+            }
             using (StreamReader reader = new StreamReader(path, Encoding.UTF8))
                 return JsonConvert.DeserializeObject<ReplayInfo>(reader.ReadLine());
         }

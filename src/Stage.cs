@@ -71,7 +71,9 @@ namespace Shooting
             StageData.AI = Instantiate(ObjectManager.Instance.BaseObject).AddComponent<AutoPlane>();
             // The plane handed over by the menu, or else the scene's own.
             if (StageData.MyPlane == null)
+            {
                 StageData.MyPlane = GameObject.FindGameObjectWithTag("MyPlane").GetComponent<BaseMyPlane>();
+            }
             StageData.MyPlane.ParaInit();
             StageData.MyPlane.MyStart();
             StageName = "STG";

@@ -62,18 +62,28 @@ namespace Shooting
         {
             TimeMain++;
             if (TimeMain == 1)
+            {
                 Ran.Seed(OnReplay ? RepInfo.Seed : Seed);
+            }
             if (GlobalDataPackage.Rep != null)
             {
                 if (OnReplay)
+                {
                     GlobalDataPackage.KClass = GlobalDataPackage.Rep.Play();
+                }
                 else
+                {
                     GlobalDataPackage.Rep.Record(GlobalDataPackage.KClass, SlowMode > 0);
+                }
             }
             if (C_History != null)
+            {
                 C_History.PlayingTime++;
+            }
             if (VibrateTime > 0)
+            {
                 VibrateTime--;
+            }
             ObjectManager.Instance.UpdateObjects();
         }
 
@@ -177,7 +187,9 @@ namespace Shooting
             foreach (BaseObject bullet in ObjectManager.Instance.EnemyBulletList)
             {
                 if (!bullet.UnRemoveable)
+                {
                     bullet.LifeTime = 0;
+                }
             }
         }
 

@@ -29,6 +29,8 @@ public class SteamManager : MonoBehaviour
     private void Update()
     {
         if (Initialized)
+        {
             SteamAPI.RunCallbacks();
+        }
     }
 }

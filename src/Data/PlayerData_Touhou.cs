@@ -36,7 +36,9 @@ namespace Shooting.Data
                 {
                     PlayerData_Touhou data = JsonConvert.DeserializeObject<PlayerData_Touhou>(File.ReadAllText(FileName));
                     if (data != null)
+                    {
                         return data;
+                    }
                 }
                 catch
                 {
@@ -51,7 +53,9 @@ namespace Shooting.Data
                     created.C_History.Add(new ClearHistory { Rank = rank, MyPlaneFullName = plane.ToString() });
                     created.S_History.Add(new ScoreHistory { Rank = rank, MyPlaneFullName = plane.ToString() });
                     foreach (string stage in StageNames)
+                    {
                         created.St_History.Add(new StageHistory { Rank = rank, MyPlaneFullName = plane.ToString(), StageName = stage });
+                    }
                 }
             }
             created.Save();
@@ -65,12 +69,16 @@ namespace Shooting.Data
         public bool CheckStageEnable(string stageName, string planeFullName, DifficultLevel rank)
         {
             if (!stageName.StartsWith("B-"))
+            {
                 return true;
+            }
             int day = Convert.ToInt32(stageName.Substring(2));
             string before = day == 1 ? "A-7" : "B-" + (day - 1);
             StageHistory record = St_History.Find(x => x.Rank == rank && x.MyPlaneFullName == planeFullName && x.StageName == before);
             if (record == null || record.ClearTimes <= 0)
+            {
                 return false;
+            }
             return day == 1 || record.MinMiss <= (day >= 8 ? 0 : 1);
         }
     }

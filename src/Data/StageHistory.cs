@@ -25,12 +25,18 @@ namespace Shooting.Data
         {
             long score = data.MyPlane.Score;
             if (!data.OnReplay && SteamManager.Initialized)
+            {
                 SteamManager.Instance.SteamLeaderBoard.CheckAndUploadScore((int)score, (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMinutes);
+            }
             HiScore = Math.Max(HiScore, score);
             if (MinMiss < 0 || data.MyPlane.MissTimes < MinMiss)
+            {
                 MinMiss = data.MyPlane.MissTimes;
+            }
             if (data.S_History != null && data.S_History.Count > 0 && score > data.S_History[0].Score)
+            {
                 data.S_History[0].Score = score;
+            }
         }
 
         /// <summary>The row of the records screen: name, clears/starts, high score, fewest misses.</summary>

@@ -27,7 +27,9 @@ namespace Shooting.Interface
         private void Update()
         {
             if (FramesLeft > 0 && --FramesLeft == 0)
+            {
                 State = EmotState.Normal;
+            }
         }
     }
 }

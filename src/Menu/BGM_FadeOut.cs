@@ -21,7 +21,9 @@ namespace Shooting.Menu
             Frame++;
             BGMPlayer.Instance.Volume = StartVolume - StartVolume * Mathf.Min(Frame, FadeOutTime) / FadeOutTime;
             if (Frame >= FadeOutTime)
+            {
                 Destroy(gameObject);
+            }
         }
     }
 }

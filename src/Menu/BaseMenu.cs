@@ -49,14 +49,18 @@ namespace Shooting.Menu
         {
             OnMenuSelect = true;
             foreach (GameObject item in MenuItemObjList)
+            {
                 item.GetComponent<Button>().interactable = false;
+            }
         }
 
         public virtual void EnableMenuItems()
         {
             OnMenuSelect = false;
             foreach (GameObject item in MenuItemObjList)
+            {
                 item.GetComponent<Button>().interactable = true;
+            }
         }
 
         /// <summary>Leaves for the menu that opened this one, selecting its item again.</summary>
@@ -82,16 +86,22 @@ namespace Shooting.Menu
         private IEnumerator WaitFrames(int frames)
         {
             while (frames-- > 0)
+            {
                 yield return null;
+            }
             if (Task != null)
+            {
                 Task();
+            }
         }
 
         private void LateUpdate()
         {
             GameObject selected = EventSystem.current.currentSelectedGameObject;
             if (selected != null && MenuItemObjList.Contains(selected))
+            {
                 LastSelectObject = selected;
+            }
         }
     }
 }

@@ -16,7 +16,9 @@ namespace Shooting.Menu
             GetComponent<Button>().onClick.AddListener(() =>
             {
                 if (Task != null)
+                {
                     Task();
+                }
             });
         }
 

@@ -17,13 +17,17 @@ namespace Shooting.Menu
         {
             SetParentInterface();
             if (MenuItemObjList.Count > 0)
+            {
                 MenuItemObjList[0].GetComponent<Button>().Select();
+            }
         }
 
         private void Update()
         {
             if (!OnMenuSelect && (Input.GetButtonDown("Cancel") || Input.GetButtonDown("Pause")))
+            {
                 Quit();
+            }
         }
 
         public void KeyBoardConfig()

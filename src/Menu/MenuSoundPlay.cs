@@ -18,7 +18,9 @@ namespace Shooting.Menu
         public void SoundPlay()
         {
             if (!string.IsNullOrEmpty(SoundName))
+            {
                 SoundManager.Instance.SoundPlay(SoundName);
+            }
         }
     }
 }

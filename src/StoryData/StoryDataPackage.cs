@@ -17,7 +17,9 @@ namespace StoryData
             foreach (string line in File.ReadAllLines(Path.Combine("Story", fileName)))
             {
                 if (line.Trim().Length > 0 && !line.StartsWith("#"))
+                {
                     data.Lines.Add(line.Trim());
+                }
             }
             return data;
         }

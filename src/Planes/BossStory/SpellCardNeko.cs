@@ -15,7 +15,9 @@ namespace Shooting.Planes.BossStory
             GamePosition = Boss.GamePosition;
             ObjectManager.Instance.Generate_FullPic("FaceNeko", true);
             if (Boss.SpellBackground != null)
+            {
                 Instantiate(Boss.SpellBackground);
+            }
         }
 
         public override void Shoot()

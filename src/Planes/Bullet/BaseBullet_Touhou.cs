@@ -31,14 +31,18 @@ namespace Shooting.Planes.Bullet
             foreach (EventGroup group in EventGroupList)
             {
                 foreach (EventCS e in group.EventList)
+                {
                     e.Run(this);
+                }
             }
         }
 
         public override void HitCheckAll()
         {
             if (!MyPlane.HitEnabled)
+            {
                 return;
+            }
             if (HitCheck(MyPlane))
             {
                 MyPlane.PreMiss();

@@ -41,7 +41,9 @@ namespace Shooting.Planes.Bullet
         public override void HitCheckAll()
         {
             if (Time <= UnmatchedTime || !MyPlane.HitEnabled)
+            {
                 return;
+            }
             // The ellipse around the laser's middle, as long as the laser and Region * ScaleWidth wide.
             float half = Length * ScaleLength / 2;
             BulletInfo info = new BulletInfo(this, true);
@@ -53,7 +55,9 @@ namespace Shooting.Planes.Bullet
             info.AngleWithDirection = true;
             info.Angle = 0;
             if (info.HitCheck(new BulletInfo(MyPlane, false)))
+            {
                 MyPlane.PreMiss();
+            }
         }
     }
 }

@@ -14,9 +14,13 @@ namespace Shooting.Planes.Bullet
         {
             base.Ctrl();
             if (Time == Time1)
+            {
                 Velocity = Velocity1;
+            }
             if (Time == Time2)
+            {
                 Velocity = Velocity2;
+            }
         }
     }
 }

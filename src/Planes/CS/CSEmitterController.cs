@@ -27,7 +27,9 @@ namespace Shooting.Planes.CS
             foreach (CS_Data.Emitter e in Data.Emitters)
             {
                 if (Time >= e.From && Time <= e.To && (Time - e.From) % e.Every == 0)
+                {
                     Fire(e, (Time - e.From) / e.Every);
+                }
             }
         }
 
@@ -42,12 +44,16 @@ namespace Shooting.Planes.CS
             if (e.At >= 0)
             {
                 if (e.At >= Enemies.Count || Enemies[e.At] == null)
+                {
                     return;
+                }
                 origin = Enemies[e.At].GamePosition;
             }
             float angle = e.Angle + e.Spin * volley;
             if (e.Aim != 0)
+            {
                 angle += Mathf.Atan2(MyPlane.GamePosition.y - origin.y, MyPlane.GamePosition.x - origin.x) * 180 / Mathf.PI;
+            }
             for (int i = 0; i < e.Ways; i++)
             {
                 float step = e.Range >= 360 ? 360f / e.Ways : e.Ways > 1 ? e.Range / (e.Ways - 1) : 0;
@@ -80,9 +86,13 @@ namespace Shooting.Planes.CS
                     laser.CtrlCall = () =>
                     {
                         if (laser.ScaleLength < laser.DesScaleLength)
+                        {
                             laser.ScaleLength += 0.05f;
+                        }
                         else if (laser.ScaleWidth < laser.DesScaleWidth)
+                        {
                             laser.ScaleWidth += 0.05f;
+                        }
                     };
                     shot = laser;
                     break;
@@ -110,11 +120,17 @@ namespace Shooting.Planes.CS
             shot.Direction = direction;
             shot.Velocity = e.Speed;
             if (e.Sprite != null)
+            {
                 shot.TxtureObject = SpriteManager.Instance.GetSprite(e.Sprite);
+            }
             if (e.Region > 0)
+            {
                 shot.Region = e.Region;
+            }
             if (e.Life > 0)
+            {
                 shot.LifeTime = e.Life;
+            }
             shot.MyStart();
         }
     }

@@ -20,11 +20,17 @@ namespace Shooting.Planes.CS
         public override void Init()
         {
             if (HealthPoint <= 0)
+            {
                 HealthPoint = TypeHP[(int)Type];
+            }
             if (Region <= 0)
+            {
                 Region = TypeRegion[(int)Type];
+            }
             if (TxtureObject == null)
+            {
                 TxtureObject = SpriteManager.Instance.GetSprite("Enemy" + Type);
+            }
         }
 
         public override void Ctrl()
@@ -40,7 +46,9 @@ namespace Shooting.Planes.CS
         public override void HitCheckAll()
         {
             if (MyPlane.HitEnabled && HitCheck(MyPlane))
+            {
                 MyPlane.PreMiss();
+            }
         }
 
         public override void GiveEndEffect()
@@ -52,14 +60,18 @@ namespace Shooting.Planes.CS
             burst.MyStart();
             SoundManager.Instance.SoundPlay("se_nep00.wav");
             if (string.IsNullOrEmpty(Items))
+            {
                 return;
+            }
             foreach (string drop in Items.Split(','))
             {
                 string[] part = drop.Split('*');
                 ItemType type = (ItemType)Enum.Parse(typeof(ItemType), part[0], true);
                 int count = part.Length > 1 ? int.Parse(part[1]) : 1;
                 for (int i = 0; i < count; i++)
+                {
                     ObjectManager.Instance.Generate_Item(GamePosition + new Vector2(Ran.Next(-16f, 16f), Ran.Next(-16f, 16f)), type);
+                }
             }
         }
     }

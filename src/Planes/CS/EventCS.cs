@@ -22,12 +22,18 @@ namespace Shooting.Planes.CS
         public void Run(BaseBullet_Touhou bullet)
         {
             if (Done || bullet.Time < changetime)
+            {
                 return;
+            }
             float subject = bullet.HitEnabled ? 1 : 0;
             if (subject != condition)
+            {
                 return;
+            }
             if (changename == (int)BarrageData.ElementName.Matrial)
+            {
                 bullet.Material = (int)res;
+            }
             Done = true;
         }
     }

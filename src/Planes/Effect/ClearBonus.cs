@@ -17,7 +17,9 @@ namespace Shooting.Planes.Effect
             MyPlane.AddScore(Bonus);
             TMP_Text text = GetComponentInChildren<TMP_Text>();
             if (text != null)
+            {
                 text.text = "Clear Bonus " + Bonus;
+            }
         }
     }
 }

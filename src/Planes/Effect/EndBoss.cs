@@ -41,7 +41,9 @@ namespace Shooting.Planes.Effect
                 }
             }
             if (Time == CallBackTime && CallBack != null)
+            {
                 CallBack();
+            }
         }
     }
 }

@@ -23,9 +23,13 @@ namespace Shooting.Planes.Effect
             base.Ctrl();
             StageData.InterfaceTrans = 255 * (LifeTime - Time) / LifeTime;
             if (Time < LifeTime)
+            {
                 return;
+            }
             if (NextInit)
+            {
                 GlobalDataPackage.PresentStageData = null;
+            }
             SceneManager.LoadScene(NextState ?? "MenuMainBXMTutorial");
         }
     }

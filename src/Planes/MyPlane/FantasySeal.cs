@@ -24,7 +24,9 @@ namespace Shooting.Planes.MyPlane
             GamePosition = MyPlane.GamePosition;
             Region = System.Math.Min(Time * 4, 120);
             if (Time > LifeTime - 30)
+            {
                 Transparent = (LifeTime - Time) * 8;
+            }
         }
 
         public override void HitCheckAll()
@@ -32,12 +34,16 @@ namespace Shooting.Planes.MyPlane
             foreach (BaseObject bullet in ObjectManager.Instance.EnemyBulletList)
             {
                 if (!bullet.UnRemoveable && HitCheck(bullet))
+                {
                     bullet.LifeTime = 0;
+                }
             }
             foreach (BaseObject enemy in EnemyPlaneList)
             {
                 if (enemy.HitEnabled && HitCheck(enemy))
+                {
                     enemy.TakeDamage(Damage);
+                }
             }
         }
     }

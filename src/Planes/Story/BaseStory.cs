@@ -30,10 +30,14 @@ namespace Shooting.Planes.Story
         private void FixedUpdate()
         {
             if (GlobalDataPackage.OnPause || GlobalDataPackage.PresentStageData.Story != this)
+            {
                 return;
+            }
             KeyData k = GlobalDataPackage.KClass;
             if (!(++Shown >= LineTicks && k.Key_Z) && !k.Key_Ctrl)
+            {
                 return;
+            }
             Shown = 0;
             Index++;
             if (Index < SData.Lines.Count)
@@ -43,7 +47,9 @@ namespace Shooting.Planes.Story
             }
             GlobalDataPackage.PresentStageData.Story = null;
             if (CloseCall != null)
+            {
                 CloseCall();
+            }
             Destroy(gameObject);
         }
 
@@ -51,7 +57,9 @@ namespace Shooting.Planes.Story
         {
             TMP_Text text = GetComponentInChildren<TMP_Text>();
             if (text != null && Index < SData.Lines.Count)
+            {
                 text.text = SData.Lines[Index];
+            }
         }
     }
 }

@@ -11,7 +11,9 @@ namespace Shooting.Planes.Story
         {
             BaseBoss boss = GlobalDataPackage.PresentStageData.Boss;
             if (boss == null)
+            {
                 return;
+            }
             boss.HitEnabled = false;
             GetComponent<BaseStory>().CloseCall += () => boss.HitEnabled = true;
         }

@@ -14,7 +14,9 @@ namespace Shooting.Planes.Story
             GetComponent<BaseStory>().CloseCall += () =>
             {
                 if (GlobalDataPackage.Rep == null)
+                {
                     GlobalDataPackage.Rep = new Replay();
+                }
                 GlobalDataPackage.Rep.CreatRpy();
                 StageDataPackage data = new StageDataPackage();
                 data.Init();
