@@ -56,6 +56,21 @@ namespace Tests
             Assert.True(GlobalDataPackage.OnPause);
         }
 
+        [Theory]
+        [InlineData(MyPlaneFullName.Beril)]
+        [InlineData(MyPlaneFullName.MistyZ)]
+        public void AfterAMissThePlaneCannotBeHitForTheInvincibleTime(MyPlaneFullName name)
+        {
+            var plane = Field.Start(name);
+            plane.Time = 1000;
+            BulletAt(plane.GamePosition).LifeTime = 5;
+            Field.Tick(9);
+            Assert.Equal(1, plane.Life);
+            BulletAt(plane.GamePosition).LifeTime = BaseMyPlane.InvincibleTime;
+            Field.Tick(BaseMyPlane.InvincibleTime + BaseMyPlane.DeathBombTime);
+            Assert.Equal(1, plane.Life);
+        }
+
         [Fact]
         public void BerilsDronesFollowPowerAndItsBombClearsBulletsAndSavesAHitPlane()
         {

@@ -58,6 +58,8 @@ namespace Shooting.Planes.MyPlane
         }
 
         private int MissTime;
+        /// <summary>Time when it last (re)appeared or bombed; InvincibleTime counts from there.</summary>
+        private int SafeFrom;
         private bool LastBomb;
         private int LifeUpCount;
         private int BlueLevel;
@@ -91,6 +93,7 @@ namespace Shooting.Planes.MyPlane
             SetLifeUpCountByScore();
             MissTime = 0;
             Refresh();
+            SafeFrom = Time;
         }
 
         public override void Init()
@@ -130,7 +133,7 @@ namespace Shooting.Planes.MyPlane
             {
                 Spell--;
                 MissTime = 0;
-                Time = 0;
+                SafeFrom = Time;
                 SpellShoot();
             }
             else if (MissTime > 0 && --MissTime == 0)
@@ -138,7 +141,7 @@ namespace Shooting.Planes.MyPlane
                 Miss();
             }
             ShootEnabled = MissTime == 0 && Story == null;
-            HitEnabled = MissTime == 0 && Time > InvincibleTime;
+            HitEnabled = MissTime == 0 && Time - SafeFrom > InvincibleTime;
             if (k.Key_Z && ShootEnabled)
                 Shoot();
             SubPlaneCtrl();
@@ -177,6 +180,7 @@ namespace Shooting.Planes.MyPlane
             }
             GamePosition = new Vector2(0, BoundRect.yMax - 48);
             Refresh();
+            SafeFrom = Time;
         }
 
         /// <summary>Back in play after a miss or a continue: unhittable for a while, bombs allowed.</summary>
