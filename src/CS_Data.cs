@@ -17,7 +17,7 @@ namespace Shooting
     ///   angle, range      the volley's direction, and the degrees its shots spread over, centred
     ///                     on it (0); 360 makes a ring
     ///   spin              degrees the direction turns after each volley
-    ///   aim               1: angle counts from the direction to the player's plane
+    ///   aim               1: angle (0 unless given) counts from the direction to the player's plane
     ///   x, y              offset of the shots; at=n fires from the script's n-th enemy instead (0 first)
     ///   speed, time1, speed1, time2, speed2   speed, and its steps on the shot's own ticks;
     ///                     for a RadialLaser, time1 is how long it only warns
@@ -65,6 +65,10 @@ namespace Shooting
                         throw new InvalidDataException(path + ": unknown " + words[i]);
                     f.SetValue(e, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, pair[1], true)
                         : Convert.ChangeType(pair[1], f.FieldType, CultureInfo.InvariantCulture));
+                }
+                if (e.Aim != 0 && !Array.Exists(words, w => w.StartsWith("angle=", StringComparison.OrdinalIgnoreCase)))
+                {
+                    e.Angle = 0;
                 }
                 if (e.To < e.From)
                     e.To = e.From;

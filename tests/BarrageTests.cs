@@ -56,6 +56,15 @@ namespace Tests
         }
 
         [Fact]
+        public void AnAimedLineFiresAtThePlaneAndAGivenAngleOffsetsFromThatBearing()
+        {
+            var plane = Field.Start(MyPlaneFullName.MistyZ);
+            ObjectManager.Instance.Generate_CSController(new CS_Data("Bullet aim=1 speed=1\nBullet aim=1 angle=30 speed=1", "inline"), plane.GamePosition + new Vector2(100, 0));
+            Field.Tick(1);
+            Assert.Equal(new[] { 180.0, 210.0 }, ObjectManager.Instance.EnemyBulletList.Select(b => System.Math.Round(b.DirectionDegree)));
+        }
+
+        [Fact]
         public void ABulletOnThePlaneHitsItAndScriptsWithUnknownKeysOrModesAreRefused()
         {
             var plane = Field.Start(MyPlaneFullName.MistyZ);
