@@ -1,15 +1,17 @@
 using System.Collections.Generic;
+using System.Linq;
 using Shooting.Data;
+using Shooting.Planes.CS;
 using Shooting.Planes.MyPlane;
 using UnityEngine;
 
 namespace Shooting
 {
     /// <summary>
-    /// The autopilot. Each tick it takes BulletInfo snapshots of the enemy bullets, follows them a
-    /// few ticks ahead (BerilData's AILookAhead) and tries the plane's moves: staying, then the
-    /// eight directions at low speed, then at high speed. It takes the first move that stays clear
-    /// all that time, or else the one that is hit latest.
+    /// The autopilot. Each tick it takes BulletInfo snapshots of the enemy bullets and of the enemies
+    /// (which kill on contact), follows them a few ticks ahead (BerilData's AILookAhead) and tries
+    /// the plane's moves: staying, then the eight directions at low speed, then at high speed. It
+    /// takes the first move that stays clear all that time, or else the one that is hit latest.
     /// </summary>
     public class AutoPlane : MonoBehaviour
     {
@@ -17,7 +19,7 @@ namespace Shooting
         {
             List<BulletInfo> bullets = new List<BulletInfo>();
             List<Vector2> origins = new List<Vector2>();
-            foreach (BaseObject bullet in ObjectManager.Instance.EnemyBulletList)
+            foreach (BaseObject bullet in ObjectManager.Instance.EnemyBulletList.Concat(ObjectManager.Instance.EnemyPlaneList.OfType<EnemyPlane>()))
             {
                 if (bullet.Region > 0)
                 {
