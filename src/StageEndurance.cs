@@ -37,6 +37,7 @@ namespace Shooting
             StageData.GameUnPause();
             Application.targetFrameRate = 600;
             ObjectManager.Instance.GenerateCathe();
+            StageData.AI = Instantiate(ObjectManager.Instance.BaseObject).AddComponent<AutoPlane>();
 
             GlobalDataPackage.CtrlMode = AICtrlMode.PressCBerilCtrl;
             if (GlobalDataPackage.BarrageCathe.Count == 0)
