@@ -43,7 +43,9 @@ namespace Shooting
                         bestTicks = ticks;
                     }
                     if (ticks == BerilData.Instance.AILookAhead)
+                    {
                         return best;
+                    }
                 }
             }
             return best;
@@ -62,7 +64,9 @@ namespace Shooting
                     BulletInfo b = bullets[i];
                     b.GamePosition = origins[i] + new Vector2(Mathf.Cos(b.Direction), Mathf.Sin(b.Direction)) * (b.Velocity * t);
                     if (b.HitCheck(me))
+                    {
                         return t - 1;
+                    }
                 }
             }
             return BerilData.Instance.AILookAhead;

@@ -55,14 +55,19 @@ namespace Shooting
             foreach (string raw in content.Split('\n'))
             {
                 string[] words = raw.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                if (words.Length == 0) continue;
+                if (words.Length == 0)
+                {
+                    continue;
+                }
                 Emitter e = new Emitter { Mode = (EmitterMode)Enum.Parse(typeof(EmitterMode), words[0], true) };
                 for (int i = 1; i < words.Length; i++)
                 {
                     string[] pair = words[i].Split('=');
                     FieldInfo f = typeof(Emitter).GetField(pair[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                     if (f == null || pair.Length != 2)
+                    {
                         throw new InvalidDataException(path + ": unknown " + words[i]);
+                    }
                     f.SetValue(e, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, pair[1], true)
                         : Convert.ChangeType(pair[1], f.FieldType, CultureInfo.InvariantCulture));
                 }
@@ -71,7 +76,9 @@ namespace Shooting
                     e.Angle = 0;
                 }
                 if (e.To < e.From)
+                {
                     e.To = e.From;
+                }
                 LastTick = Math.Max(LastTick, e.To);
                 Emitters.Add(e);
             }

@@ -27,7 +27,13 @@ namespace Tests
 
             // The first spell card declares with Frenio's picture; the fight ends in slow motion
             // with the clear bonus, then the main menu.
-            Game.RunUntil(log, "text BonusText: Clear Bonus " + (5000000 * 3 + data.MyPlane.Life * 20000000L + data.MyPlane.Spell * 5000000L + data.MyPlane.BluePoint * 1000L), 13000, KeyCode.Z, KeyCode.C);
+            long bonus = 0;
+            for (int i = 0; i < 13000 && !log.Exists(l => l.Contains("Clear Bonus")); i++)
+            {
+                bonus = 5000000 * 3 + data.MyPlane.Life * 20000000L + data.MyPlane.Spell * 5000000L + data.MyPlane.BluePoint * 1000L;
+                Engine.RunFrame(new[] { KeyCode.Z, KeyCode.C });
+            }
+            Assert.True(Game.Printed(log, "text BonusText: Clear Bonus " + bonus));
             Assert.True(data.SlowMode > 0);
             Assert.True(data.MyPlane.Score >= 70000000);
             Game.RunUntil(log, "scene \"MenuMainBXMTutorial\" loaded", 400);

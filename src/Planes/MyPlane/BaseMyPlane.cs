@@ -123,7 +123,9 @@ namespace Shooting.Planes.MyPlane
             {
                 step = new Vector2((k.ArrowRight ? 1 : 0) - (k.ArrowLeft ? 1 : 0), (k.ArrowDown ? 1 : 0) - (k.ArrowUp ? 1 : 0));
                 if (step.magnitude > 0)
+                {
                     step = step * ((SlowMove ? LowSpeed : HighSpeed) / step.magnitude);
+                }
             }
             Move(step);
 
@@ -143,7 +145,9 @@ namespace Shooting.Planes.MyPlane
             ShootEnabled = MissTime == 0 && Story == null;
             HitEnabled = MissTime == 0 && Time - SafeFrom > InvincibleTime;
             if (k.Key_Z && ShootEnabled)
+            {
                 Shoot();
+            }
             SubPlaneCtrl();
         }
 
@@ -164,7 +168,9 @@ namespace Shooting.Planes.MyPlane
         public void PreMiss()
         {
             if (MissTime == 0)
+            {
                 MissTime = DeathBombTime;
+            }
         }
 
         public virtual void Miss()
@@ -241,7 +247,9 @@ namespace Shooting.Planes.MyPlane
                 case ItemType.Exp:
                     MyPlane_Beril beril = this as MyPlane_Beril;
                     if (beril != null)
+                    {
                         beril.Exp += 100;
+                    }
                     break;
                 case ItemType.LifeItem:
                     LifeUp();
@@ -257,7 +265,9 @@ namespace Shooting.Planes.MyPlane
         {
             Score += points;
             if (Score > HiScore)
+            {
                 HiScore = Score;
+            }
             while (Score >= (LifeUpCount + 1) * LifeUpScore)
             {
                 LifeUpCount++;
@@ -293,7 +303,9 @@ namespace Shooting.Planes.MyPlane
         public void Dispose(int index)
         {
             foreach (BaseSubPlane sub in SubPlaneList)
+            {
                 Destroy(sub.gameObject);
+            }
             Destroy(gameObject);
         }
     }
