@@ -1,6 +1,5 @@
 using Shooting;
 using Shooting.Interface;
-using Shooting.Menu;
 using Shooting.Planes.BossStory;
 using Shooting.Planes.Effect;
 using Shooting.Planes.MyPlane;

@@ -1,7 +1,6 @@
 using Shooting;
 using Shooting.Planes.BossStory;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Host
 {

@@ -1,4 +1,3 @@
-using Shooting.Planes.MyPlane;
 using UnityEngine;
 
 namespace Shooting

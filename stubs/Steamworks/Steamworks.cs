@@ -43,7 +43,7 @@ namespace Steamworks
         public int m_cEntryCount;
     }
 
-    public struct LeaderboardScoreUploaded_t { public byte m_bSuccess; public SteamLeaderboard_t m_hSteamLeaderboard; public int m_nScore; }
+    public struct LeaderboardScoreUploaded_t { public byte m_bSuccess; }
 
     public struct LeaderboardEntry_t
     {
@@ -140,7 +140,7 @@ namespace Steamworks
             ulong me = SteamStandIn.LocalUser.m_SteamID;
             if (board != null)
                 board[me] = nScore;
-            return SteamAPI.Answer(new LeaderboardScoreUploaded_t { m_bSuccess = (byte)(board != null ? 1 : 0), m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore });
+            return SteamAPI.Answer(new LeaderboardScoreUploaded_t { m_bSuccess = (byte)(board != null ? 1 : 0) });
         }
 
         /// <summary>

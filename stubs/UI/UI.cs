@@ -45,7 +45,7 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public ColorBlock colors = new ColorBlock { disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
+        public ColorBlock colors;
         public Navigation navigation = new Navigation { mode = Navigation.Mode.Automatic };
 
         public void Select() => EventSystem.current.SetSelectedGameObject(gameObject);

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's assets (Sprite, Texture2D, TextAsset, Material, AudioClip, Resources):
 // not Unity's code. Nothing is drawn: a texture keeps only its size. Resources.LoadAll reads the
 // folder Resources/<path> under the working folder (.png as sprites, .txt as text assets).
-using System;
 using System.IO;
 using System.Linq;
 
@@ -49,11 +48,10 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { objectName = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            new AudioClip { objectName = name, samples = lengthSamples, frequency = frequency };
     }
 
     public static class Resources

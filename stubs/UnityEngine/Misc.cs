@@ -20,7 +20,7 @@ namespace UnityEngine
         }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { Locked }
 
     /// <summary>The mouse cursor: there is none here, so these are plain values.</summary>
     public static class Cursor

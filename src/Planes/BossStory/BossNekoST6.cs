@@ -1,4 +1,3 @@
-using static Shooting.GlobalDataPackage;
 using UnityEngine;
 using Shooting.Planes.Effect;
 
