@@ -229,12 +229,12 @@ namespace Shooting
         }
 
         /// <summary>
-        /// A full-length portrait declaring a spell card: it slides in from the right (the game
-        /// passes fromRight true) and fades out over 90 ticks.
+        /// A full-length portrait declaring a spell card: it slides in from the right (or, with
+        /// fromRight false, from the left) and fades out over 90 ticks.
         /// </summary>
         public void Generate_FullPic(string picName, bool fromRight)
         {
-            BaseEffect pic = Generate_BaseEffect(new Vector2(120, 0), picName, 2f, Mathf.PI);
+            BaseEffect pic = Generate_BaseEffect(new Vector2(fromRight ? 120 : -120, 0), picName, 2f, fromRight ? Mathf.PI : 0);
             pic.AsBackground = true;
             pic.LifeTime = 90;
             pic.TransparentVelocity = -3f;
