@@ -11,14 +11,15 @@ namespace Tests
         static string LastSelected(System.Collections.Generic.List<string> log) => log.Last(l => l.Contains("selected:")).Split("] ")[1];
 
         [Fact]
-        public void ARunSavedToSlot3PlaysAgainToTheSameEndAndTheListReopensOnIt()
+        public void ARunSavedToSlot3PlaysAgainWithSkipHeldToTheSameEndAndTheListReopensOnIt()
         {
-            // Title, stage select, A-1 flown by the autopilot to its clear.
-            var log = Game.Host("Title", null, "30 Z\n200 Z\n240 Z\n", 300);
-            Game.RunUntil(log, "selected: Button_GoToNext", 5000, KeyCode.Z, KeyCode.C);
+            // Title, stage select, A-1 on a fixed seed, flown by the autopilot to its clear.
+            var log = Game.Host("Title", null, "30 Z\n200 Z\n240 Z\n", 240);
+            Game.RunUntil(log, "scene \"Section A\" loaded", 200);
             var run = GlobalDataPackage.PresentStageData;
-            int clearTick = run.TimeMain;
-            long score = run.MyPlane.Score;
+            run.Seed = run.RepInfo.Seed = 2;
+            Game.RunUntil(log, "selected: Button_GoToNext", 5000, KeyCode.Z, KeyCode.C);
+            var end = (run.TimeMain, run.MyPlane.Score, run.MyPlane.Life, run.MyPlane.Power);
 
             // Save replay, slot 3, then back to the main menu; it reopens stage select, which Cancel leaves.
             Game.Press(30, KeyCode.DownArrow, KeyCode.Z);
@@ -33,11 +34,10 @@ namespace Tests
             Assert.Contains(log, l => l.Contains("text Text: 03 " + System.Environment.UserName));
             Assert.True(Game.Printed(log, "text Text: 25 -------- -------- ----- ------ ---------- --- -----"));
             Game.Press(0, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Z);
-            Game.RunUntil(log, "selected: Button_Restart", 5000);
-            var replay = GlobalDataPackage.PresentStageData;
-            Assert.True(replay.OnReplay);
-            Assert.Equal(clearTick, replay.TimeMain);
-            Assert.Equal(score, replay.MyPlane.Score);
+            Game.RunUntil(log, "selected: Button_Restart", 2000, KeyCode.LeftControl);
+            var p = GlobalDataPackage.PresentStageData;
+            Assert.True(p.OnReplay);
+            Assert.Equal(end, (p.TimeMain, p.MyPlane.Score, p.MyPlane.Life, p.MyPlane.Power));
 
             // Return: the list reopens on slot 3; Cancel goes back to the main menu.
             Game.Press(60, KeyCode.DownArrow, KeyCode.Z);
@@ -66,26 +66,6 @@ namespace Tests
             Game.Press(40, KeyCode.DownArrow, KeyCode.Z);
             Assert.True(GlobalDataPackage.PresentStageData.OnReplay);
             Assert.InRange(GlobalDataPackage.PresentStageData.TimeMain, 1, 40);
-        }
-
-        [Fact]
-        public void ASavedRunPlayedBackWithSkipHeldEndsAsTheRunDid()
-        {
-            // A-1 on a fixed seed, flown by the autopilot to its clear and saved to slot 1.
-            var log = Game.Host("Section A", "A-1", "", 0);
-            var run = GlobalDataPackage.PresentStageData;
-            run.Seed = run.RepInfo.Seed = 2;
-            Game.RunUntil(log, "selected: Button_GoToNext", 5000, KeyCode.Z, KeyCode.C);
-            var end = (run.TimeMain, run.MyPlane.Score, run.MyPlane.Life, run.MyPlane.Power);
-            Game.Press(30, KeyCode.DownArrow, KeyCode.Z);
-            Game.Press(30, KeyCode.Z);
-
-            // Slot 1 from the replay list, with Skip held.
-            log = Game.Host("Title", null, "30 Z\n200 DownArrow\n210 Z\n", 300);
-            Game.Press(0, KeyCode.Z);
-            Game.RunUntil(log, "selected: Button_Restart", 2000, KeyCode.LeftControl);
-            var p = GlobalDataPackage.PresentStageData;
-            Assert.Equal(end, (p.TimeMain, p.MyPlane.Score, p.MyPlane.Life, p.MyPlane.Power));
         }
 
         [Fact]

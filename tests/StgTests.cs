@@ -12,9 +12,12 @@ namespace Tests
         [Fact]
         public void FromTheOlderMenuTheStageRunsItsEnemiesWarningAndFrenioWhoFallsToTheAutopilot()
         {
-            var log = Game.Host("MenuMain", null, "200 Z\n", 300);
+            // On a fixed seed, as the autopilot does not survive every one.
+            var log = Game.Host("MenuMain", null, "200 Z\n", 200);
+            Game.RunUntil(log, "scene \"STG\" loaded", 100);
             var data = GlobalDataPackage.PresentStageData;
-            Assert.True(Game.Printed(log, "scene \"STG\" loaded"));
+            data.Seed = 2;
+            Game.Run(80);
             Assert.Contains(log, l => l.StartsWith("[220] music: Stage05"));
             Game.RunUntil(log, "sound: se_nep00", 600, KeyCode.Z, KeyCode.C);
             Assert.Contains(ObjectManager.Instance.ObjectList, o => o is CSEmitterController);
@@ -27,13 +30,7 @@ namespace Tests
 
             // The first spell card declares with Frenio's picture; the fight ends in slow motion
             // with the clear bonus, then the main menu.
-            long bonus = 0;
-            for (int i = 0; i < 13000 && !log.Exists(l => l.Contains("Clear Bonus")); i++)
-            {
-                bonus = 5000000 * 3 + data.MyPlane.Life * 20000000L + data.MyPlane.Spell * 5000000L + data.MyPlane.BluePoint * 1000L;
-                Engine.RunFrame(new[] { KeyCode.Z, KeyCode.C });
-            }
-            Assert.True(Game.Printed(log, "text BonusText: Clear Bonus " + bonus));
+            Game.RunUntil(log, "text BonusText: Clear Bonus " + (5000000 * 3 + data.MyPlane.Life * 20000000L + data.MyPlane.Spell * 5000000L + data.MyPlane.BluePoint * 1000L), 13000, KeyCode.Z, KeyCode.C);
             Assert.True(data.SlowMode > 0);
             Assert.True(data.MyPlane.Score >= 70000000);
             Game.RunUntil(log, "scene \"MenuMainBXMTutorial\" loaded", 400);
