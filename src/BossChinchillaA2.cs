@@ -120,7 +120,7 @@ namespace Shooting
             WarpController.WarpEnabled = false;
             LifeTime = Time + 150;
             Region = 0;
-            DestPoint = PointConvert2Vector2(gamePosition.x, -400);
+            DestPoint = new Vector2(gamePosition.x, BoundRect.yMin - 400);
             Velocity = 8f;
             var st = ObjectManager.Instance.Generate_Story("A2_4.sry");
             st.gameObject.AddComponent<StoryActionEndStage>();

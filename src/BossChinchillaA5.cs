@@ -73,7 +73,7 @@ namespace Shooting
             // The boss gets 150 ticks of exit flight before it expires.
             LifeTime = Time + 150;
             Region = 0;
-            DestPoint = PointConvert2Vector2(gamePosition.x, -400f);
+            DestPoint = new Vector2(gamePosition.x, BoundRect.yMin - 400f);
             Velocity = 8;
             // The stage end action is attached to the closing story's object.
             ObjectManager.Instance.Generate_Story("A5_3.sry").gameObject.AddComponent<StoryActionEndStage>();

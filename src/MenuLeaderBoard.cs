@@ -241,6 +241,9 @@ public class MenuLeaderBoard : Shooting.Menu.BaseMenu
                 else
                 {
                     ShowDataUI(FriendsData);
+                    // Restores paging from the cached friends page.
+                    CurStart = 1 + (CurPage_friends - 1) * OnePageCount;
+                    CurEnd = CurStart + OnePageCount;
                 }
             }
             else if(CurReqState == ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends)

@@ -47,6 +47,9 @@ namespace Shooting
         /// </summary>
         private int LastJoyStickState = -1;
 
+        /// <summary>Whether Pause was held on the last tick.</summary>
+        private bool LastPauseHeld;
+
         private void Awake()
         {
             // Reuses the stage data held globally across scenes and creates it only on first
@@ -88,12 +91,17 @@ namespace Shooting
         {
             //摇杆时更新
             int JoyStickState = CheckJoyStickLosed() ? 1 : 0;
+            // A press is read as Pause held now and not on the last tick: a button-down lasts one
+            // frame, and a tick does not run on every frame.
+            bool PauseHeld = Input.GetButton("Pause");
+            bool PausePressed = PauseHeld && !LastPauseHeld;
+            LastPauseHeld = PauseHeld;
 
             if (!GlobalDataPackage.OnPause)
             {
                 // A change in joystick connection state since last tick opens the pause menu like
                 // the Pause button does.
-                if (Input.GetButtonDown("Pause") || LastJoyStickState != -1 && LastJoyStickState != JoyStickState)
+                if (PausePressed || LastJoyStickState != -1 && LastJoyStickState != JoyStickState)
                 {
                     // Reset so the state change that just opened the pause menu is not seen again
                     // on resume.

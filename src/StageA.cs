@@ -24,6 +24,8 @@ namespace Shooting
             }
 
             StageData = GlobalDataPackage.PresentStageData;
+            // The clock restarts on each load, as in Stage.Awake.
+            StageData.TimeMain = 0;
             StageName = "A-2";
             // A name chosen on the stage select screen overrides the default "A-2".
             if (StageSelectData.StageName != string.Empty)

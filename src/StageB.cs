@@ -24,6 +24,8 @@ namespace Shooting
             }
 
             StageData = GlobalDataPackage.PresentStageData;
+            // The clock restarts on each load, as in Stage.Awake.
+            StageData.TimeMain = 0;
             StageName = "B-9";
 
             // A stage select name replaces the default "B-9".

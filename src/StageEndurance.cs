@@ -30,6 +30,8 @@ namespace Shooting
             }
 
             StageData = GlobalDataPackage.PresentStageData;
+            // The clock restarts on each load, as in Stage.Awake.
+            StageData.TimeMain = 0;
             StageName = "SP";
             StageData.CurrentStageName = StageName;
             StageData.Difficulty = DifficultLevel.Extra;
@@ -56,8 +58,9 @@ namespace Shooting
                 }
             }
 
-            // CS_Cathe is not cleared before adding, unlike the A and B stages, so it must be
-            // empty on entry.
+            // Cleared first, as in the A and B stages, because Dictionary.Add throws on a file name
+            // left from an earlier load.
+            StageData.ClearCSCathe();
             foreach (string filename in GlobalDataPackage.BarrageCathe.Keys)
             {
                 //添加CS_Data

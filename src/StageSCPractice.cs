@@ -30,6 +30,8 @@ namespace Shooting
             }
 
             StageData = GlobalDataPackage.PresentStageData;
+            // The clock restarts on each load, as in Stage.Awake.
+            StageData.TimeMain = 0;
             StageName = "SC02";
             // A name chosen on the practice screen overrides the default "SC02".
             if (SCPracticeData.StageName != string.Empty)
@@ -58,8 +60,8 @@ namespace Shooting
                 }
             }
 
-            // Adds without clearing CS_Cathe, so the same file name left from an earlier load
-            // makes Add throw.
+            // Cleared first, because Dictionary.Add throws on a file name left from an earlier load.
+            StageData.ClearCSCathe();
             foreach (string filename in GlobalDataPackage.BarrageCathe.Keys)
             {
                 //添加CS_Data

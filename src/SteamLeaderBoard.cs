@@ -186,10 +186,11 @@ public class SteamLeaderBoard : MonoBehaviour
         }
         else //当前记分牌为空
         {
-            // An empty board counts as having no personal best, so the score is uploaded directly.
+            // An empty board counts as having no personal best, so the score is uploaded directly;
+            // a failed download says nothing of the best, so nothing is uploaded over it.
             if (CurLBEntries == LBEntries.ClearScore)//查找通关分数LB
             {
-                if (CurLBOperate == LBOperate.Upload)
+                if (CurLBOperate == LBOperate.Upload && !bIOFailure)
                 {
                     UploadLB();//首次可直接上传
                 }
@@ -233,8 +234,8 @@ public class SteamLeaderBoard : MonoBehaviour
             }
             else//ClearScore上传失败
             {
-                // 22 marks a score failure with no time attempt; ShowUploadResult reads its ones
-                // digit 2 as a score failure.
+                // 22 marks a score failure with no time attempt; ShowUploadResult reads both its
+                // digits as failures.
                 ResponseUploadCode = 22;
                 OnResponseUploadScore();
             }

@@ -107,8 +107,9 @@ public class SteamLeaderBoard_SP : MonoBehaviour
         }
         else //当前记分牌为空
         {
-            // With no entry for the player, or an empty board, the value goes up directly.
-            if (CurLBOperate == LBOperate.Upload)
+            // With no entry for the player, or an empty board, the value goes up directly; not
+            // after a failed download, which says nothing of the stored value.
+            if (CurLBOperate == LBOperate.Upload && !bIOFailure)
             {
                 UploadLB();//首次可直接上传
             }

@@ -37,6 +37,8 @@ namespace Shooting
                 GlobalDataPackage.PresentStageData.Init();
             }
             StageData = GlobalDataPackage.PresentStageData;
+            // The clock restarts on each load, as in Stage.Awake.
+            StageData.TimeMain = 0;
             StageName = "St0";
             StageData.CurrentStageName = StageName;
             StageData.Difficulty = DifficultLevel.Extra;
@@ -61,8 +63,9 @@ namespace Shooting
                     GlobalDataPackage.BarrageFileChecked = false;
                 }
             }
-            // Every cached file is wrapped into stage data; CS_Cathe.Add throws on a duplicate
-            // path if it already holds one.
+            // Every cached file is wrapped into stage data; CS_Cathe is cleared first, as Add
+            // throws on a path left from an earlier load.
+            StageData.ClearCSCathe();
             foreach (var path in GlobalDataPackage.BarrageCathe.Keys)
             {
                 CS_Data data = new CS_Data(GlobalDataPackage.BarrageCathe[path], path);

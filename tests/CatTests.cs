@@ -142,6 +142,12 @@ namespace Tests
             Assert.DoesNotContain(log.Skip(from), l => l.EndsWith("sound: se_cardget") || l.EndsWith("upload SPHoldOnFrame success"));
             Assert.Equal(1000000, GlobalDataPackage.PData.AITime);
             Assert.False(UnityEngine.Object.FindObjectsOfType<StageEndurance>()[0].HightestRecord.activeSelf);
+
+            // Entered again on the same stage data: its scripts load again and the clock restarts.
+            Engine.LoadScene("SP");
+            Game.Run(20);
+            Assert.Equal(20, GlobalDataPackage.PresentStageData.TimeMain);
+            Assert.Equal(0, GlobalDataPackage.PresentStageData.Boss.Time);
         }
 
         [Fact]

@@ -29,6 +29,13 @@ namespace Tests
             Assert.Equal(0, code);
             Assert.Equal(1, SteamStandIn.MyScore("ClearTime"));
 
+            // The best cannot be read: nothing is uploaded over it.
+            SteamStandIn.IOFailure = true;
+            board.CheckAndUploadScore(5, 7);
+            Game.Run(5);
+            SteamStandIn.IOFailure = false;
+            Assert.Equal(999999, SteamStandIn.MyScore("ClearScore"));
+
             // The ClearTime board gone: code 12, the score sent and the time not.
             SteamStandIn.RemoveBoard("ClearTime");
             log.Clear();

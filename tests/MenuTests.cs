@@ -88,6 +88,10 @@ namespace Tests
             Assert.Equal(JoyStickType.Xbox, settings.JosStickMap.Type);
             Assert.Equal(KeyCode.JoystickButton0, settings.JosStickMap.Shoot);
             Assert.Equal(KeyCode.JoystickButton3, settings.JosStickMap.Bomb);
+            // Special, two rows down, takes 5; Shoot then takes 5 too, and Special Shoot's 0.
+            Game.Press(5, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.JoystickButton5, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.JoystickButton5);
+            Assert.Equal(KeyCode.JoystickButton5, settings.JosStickMap.Shoot);
+            Assert.Equal(KeyCode.JoystickButton0, settings.JosStickMap.Special);
             Game.Press(40, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.Z);
             Assert.Equal(JoyStickType.Xbox, Settings.LoadORCreate().JosStickMap.Type);
 

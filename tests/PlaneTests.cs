@@ -98,6 +98,13 @@ namespace Tests
             Field.Tick(9, KeyCode.X);
             Assert.Equal(1, plane.Life);
             Assert.Equal(QBerilFace.EmotState.Loss, QBerilFace.Instance.State);
+
+            // Past the last level of the table, experience still counts.
+            var beril = (MyPlane_Beril)plane;
+            beril.Level = 29;
+            beril.Exp = 30001;
+            beril.Exp += 100;
+            Assert.Equal((30, 101), (beril.Level, beril.Exp));
         }
     }
 }

@@ -61,11 +61,27 @@ namespace Tests
             Game.Run(10, KeyCode.LeftControl);
             Assert.InRange(data.TimeMain, tick + 65, tick + 70);
 
-            // Escape, then Retry: the replay starts again from its first tick.
-            Game.Press(30, KeyCode.Escape);
+            // Escape held for four frames at quarter speed, where a tick runs on one frame in four,
+            // then Retry: the replay starts again from its first tick.
+            Game.Run(2, KeyCode.LeftShift);
+            Game.Run(4, KeyCode.LeftShift, KeyCode.Escape);
+            Game.Run(30);
+            Assert.True(GlobalDataPackage.OnPause);
             Game.Press(40, KeyCode.DownArrow, KeyCode.Z);
             Assert.True(GlobalDataPackage.PresentStageData.OnReplay);
             Assert.InRange(GlobalDataPackage.PresentStageData.TimeMain, 1, 40);
+        }
+
+        [Fact]
+        public void AReplayWhoseHeaderReadsAsNothingIsListedEmptyAndPickingItStartsNothing()
+        {
+            var log = Game.Start();
+            Directory.CreateDirectory("Replay");
+            File.WriteAllText("Replay/bXm_01.rpy", "\n");
+            Game.Host("Title", null, "30 Z\n200 DownArrow\n210 Z\n", 300, log);
+            Assert.True(Game.Printed(log, "text Text: 01 -------- -------- ----- ------ ---------- --- -----"));
+            Game.Press(30, KeyCode.Z);
+            Assert.False(ReplayModeData.OnReplay);
         }
 
         [Fact]

@@ -72,6 +72,12 @@ namespace Tests
             Assert.True(Game.Printed(log, "scene \"MenuMainBXMTutorial\" requested"));
             // Paused from 301 until Continue ran 18 frames after 340; the retry restarted the clock.
             Assert.Contains(log, l => l.StartsWith("[487] scene \"Section A\" loaded"));
+
+            // Entered again on the same stage data, the day's clock restarts and its boss comes at tick 10.
+            Engine.LoadScene("Section A");
+            Game.Run(10);
+            Assert.Equal(10, GlobalDataPackage.PresentStageData.TimeMain);
+            Assert.Equal(0, GlobalDataPackage.PresentStageData.Boss.Time);
         }
 
         [Fact]

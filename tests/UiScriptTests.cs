@@ -108,7 +108,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MusicRoomItemShowsItsSpriteAtNativeSizeAndRunsItsTaskAtOnce()
+        public void MusicRoomItemShowsItsSpriteAtNativeSizeAndRunsItsTask18FramesLater()
         {
             Game.Start();
             Engine.LoadScene("Title");
@@ -120,6 +120,9 @@ namespace Tests
             int runs = 0;
             item.Task = () => runs++;
             item.WaitToDoTask();
+            Game.Run(17);
+            Assert.Equal(0, runs);
+            Game.Run(1);
             Assert.Equal(1, runs);
         }
 

@@ -137,6 +137,7 @@ namespace Shooting.Menu
                     // leaves Shoot on 0 and Bomb on 3.
                     InverseJoyStickBotton(ref Pad.Shoot,ref JoyStickButton,kcode);
                     InverseJoyStickBotton(ref Pad.Bomb, ref JoyStickButton, kcode);
+                    InverseJoyStickBotton(ref Pad.Special, ref JoyStickButton, kcode);
                     InverseJoyStickBotton(ref Pad.Slow, ref JoyStickButton, kcode);
                     InverseJoyStickBotton(ref Pad.Skip, ref JoyStickButton, kcode);
                     InverseJoyStickBotton(ref Pad.Pause, ref JoyStickButton, kcode);

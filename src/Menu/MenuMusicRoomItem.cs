@@ -32,12 +32,10 @@ namespace Shooting.Menu
 		// Token: 0x060002BC RID: 700 RVA: 0x000096B8 File Offset: 0x000078B8
 		public void WaitToDoTask()
 		{
-			// The returned iterator is never started, so these lines wait for no frames and Task
-			// runs immediately.
-			this.WaitFrame(18);
+			// WaitFrame runs Task after 18 frames.
 			if (this.Task != null)
 			{
-				this.Task();
+				base.StartCoroutine(this.WaitFrame(18));
 			}
 		}
 

@@ -123,8 +123,9 @@ namespace Shooting.Menu
             time++;
 
             const int endTime = 40;
-            // Items stay disabled for 40 frames while the slots slide in.
-            if(time==endTime)
+            // Items stay disabled for 40 frames while the slots slide in, and for good once the
+            // menu is leaving (Task set).
+            if(time==endTime && Task == null)
             { 
                 EnableMenuItems();
 
@@ -143,7 +144,7 @@ namespace Shooting.Menu
             }
 
             //キャンセルで戻る
-            if (Input.GetButtonDown("Pause") || Input.GetButtonDown("Cancel"))
+            if ((Input.GetButtonDown("Pause") || Input.GetButtonDown("Cancel")) && Task == null)
             {
                 ReplayModeData.OnReplay = false;
                 ReplayModeData.MenuIndex = 0;
@@ -187,21 +188,22 @@ namespace Shooting.Menu
                 {
                     ReplayInfo temp = Replay.ReadTitle(fileName);
     
-                    // Starting from null is fine, since appending to null gives the text alone.
+                    // Starting from null is fine, since appending to null gives the text alone; a
+                    // header that reads as nothing leaves it null and the slot counts as empty.
                     string text = null;
                     if (temp != null)
                     {
-                        text += temp.PlayerName == null ? "        " : temp.PlayerName.PadRight(8) + " ";
-                        text += temp.Date == null ? "        " : temp.Date.PadRight(9);
-                        text += temp.Time == null ? "        " : temp.Time.PadRight(6);
-                        text += temp.MyPlaneName == null ? "               " : temp.MyPlaneName.PadRight(7);
+                        text += temp.PlayerName == null ? "         " : temp.PlayerName.PadRight(8) + " ";
+                        text += temp.Date == null ? "         " : temp.Date.PadRight(9);
+                        text += temp.Time == null ? "      " : temp.Time.PadRight(6);
+                        text += temp.MyPlaneName == null ? "       " : temp.MyPlaneName.PadRight(7);
                         // Shows the score of the last plane record, which is the final score; an
                         // empty list throws and falls into the catch.
-                        text += temp.MyPlaneData == null ? "          " : temp.MyPlaneData[temp.MyPlaneData.Count - 1].Score.ToString().PadLeft(10) + " ";
-                        text += temp.LastStage == null ? "   " : temp.LastStage.PadRight(4);
-                        text += temp.SlowRate == null ? "    " : temp.SlowRate.PadLeft(5);
+                        text += temp.MyPlaneData == null ? "           " : temp.MyPlaneData[temp.MyPlaneData.Count - 1].Score.ToString().PadLeft(10) + " ";
+                        text += temp.LastStage == null ? "    " : temp.LastStage.PadRight(4);
+                        text += temp.SlowRate == null ? "     " : temp.SlowRate.PadLeft(5);
                     }
-                    return text;
+                    return text ?? NullDescription;
                 }
                 catch
                 {

@@ -74,7 +74,7 @@ namespace Steamworks
             if (!SteamAPI.Results.TryGetValue(call, out var result)) return;
             SteamAPI.Results.Remove(call);
             SteamAPI.Waiting.Remove(this);
-            func((T)result, false);
+            func(SteamStandIn.IOFailure ? default(T) : (T)result, SteamStandIn.IOFailure);
         }
     }
 
@@ -197,6 +197,9 @@ namespace Steamworks
         internal static readonly Dictionary<ulong, List<LeaderboardEntry_t>> Entries = new Dictionary<ulong, List<LeaderboardEntry_t>>();
         static ulong lastEntries;
 
+        /// <summary>While set, every answer is lost on its way back, as an I/O failure.</summary>
+        public static bool IOFailure;
+
         /// <summary>Puts another player, and its score, on a board.</summary>
         public static void SetScore(string board, ulong user, string name, int score, bool friend = false)
         {
@@ -217,6 +220,7 @@ namespace Steamworks
             foreach (var board in Boards) board.Clear();
             Friends.Clear();
             Missing.Clear();
+            IOFailure = false;
             Entries.Clear();
             SteamAPI.Results.Clear();
             SteamAPI.Waiting.Clear();

@@ -31,7 +31,9 @@ namespace Shooting.Planes.BossA
                 {
                     // Mirrored is toggled before use, so the first shot is at +20 on x.
                     Mirrored = !Mirrored;
-                    var setpoint = Mirrored ? new Vector2(Boss.GamePosition.x + 20, Boss.GamePosition.y + 3) : new Vector2(Boss.GamePosition.x - 20, Boss.GamePosition.y + 3);
+                    // Without a boss, the emitter fires from its own position.
+                    Vector2 origin = Boss == null ? GamePosition : Boss.GamePosition;
+                    var setpoint = Mirrored ? new Vector2(origin.x + 20, origin.y + 3) : new Vector2(origin.x - 20, origin.y + 3);
                     Bullet_RadialLaser laser = Object.Instantiate(ObjectManager.Instance.BaseObject).AddComponent<Bullet_RadialLaser>();
                     laser.GamePosition = setpoint;
                     laser.Direction = Mathf.PI * 90f / 180;

@@ -52,6 +52,7 @@ namespace Shooting.Planes.BossStory
                 CS_Data cs = new CS_Data(filename);
 
                 Shooting.Planes.CS.CSEmitterController em = ObjectManager.Instance.Generate_CSController(cs, new Vector2(0, -96));
+                em.Time = Boss.TimeTotal;
                 switch (Difficulty)
                 {
                     case DifficultyType.Easy:
@@ -73,7 +74,7 @@ namespace Shooting.Planes.BossStory
                 cs = new CS_Data(filename);
 
                 em = ObjectManager.Instance.Generate_CSController(cs, new Vector2(0, -96));
-                // The emitter and the card's own Time both jump to the boss's TimeTotal, which
+                // Both emitters and the card's own Time jump to the boss's TimeTotal, which
                 // keeps the pattern in step with the global clock. This Time == 40 branch
                 // therefore runs only once.
                 em.Time = Time = Boss.TimeTotal;

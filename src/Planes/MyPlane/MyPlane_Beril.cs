@@ -30,8 +30,6 @@ namespace Shooting.Planes.MyPlane
                 if(value > ExpNextLevel)
                 {
                     exp = value - ExpNextLevel;
-                    // Level indexes expNextLevel, so once Level passes the last entry (index 29)
-                    // reading ExpNextLevel throws IndexOutOfRangeException.
                     Level++;
                     BerilData.Instance.SkillPoint++;
                     SoundManager.Instance.SoundPlay("levelup");
@@ -48,8 +46,8 @@ namespace Shooting.Planes.MyPlane
             get
             {
                 // Experience needed to leave the current level: 1000 * (Level + 1), for example
-                // 3000 at Level 2.
-                return expNextLevel[Level];
+                // 3000 at Level 2; from the last entry on, 30000 a level.
+                return expNextLevel[Math.Min(Level, expNextLevel.Length - 1)];
             }
         }
         private readonly int[] expNextLevel = new int[] { 1000, 2000, 3000, 4000, 5000, 6000, 7000, 8000, 9000, 10000,
