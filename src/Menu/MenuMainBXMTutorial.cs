@@ -4,10 +4,8 @@ using Shooting.Planes.MyPlane;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Token: 0x0200006A RID: 106
 namespace Shooting.Menu
 {
-	// Token: 0x0200006A RID: 106
 	public class MenuMainBXMTutorial : BaseMenu
 	{
 		/// <summary>
@@ -16,7 +14,6 @@ namespace Shooting.Menu
 		/// </summary>
 		public static bool OnMainMenu = true;
 
-		// Token: 0x06000323 RID: 803 RVA: 0x0000A618 File Offset: 0x00008818
 		private void Awake()
 		{
 			MenuMainBXMTutorial.OnMainMenu = true;
@@ -54,7 +51,6 @@ namespace Shooting.Menu
 			SteamStatsAndAchievements.Instance.SetAchievement(BXM_Achi.BXM_EnterTheGame);
 		}
 
-		// Token: 0x06000324 RID: 804 RVA: 0x0000A6F9 File Offset: 0x000088F9
 		private void Start()
 		{
 			// A pending replay takes precedence over a pending stage selection. Either one reopens
@@ -75,7 +71,6 @@ namespace Shooting.Menu
 			}
 		}
 
-		// Token: 0x06000325 RID: 805 RVA: 0x0000A738 File Offset: 0x00008938
 		private void Update()
 		{
 			if (!Input.GetButtonDown("Pause") && !Input.GetButtonDown("Cancel"))
@@ -91,7 +86,6 @@ namespace Shooting.Menu
 			}
 		}
 
-		// Token: 0x06000326 RID: 806 RVA: 0x0000A77A File Offset: 0x0000897A
 		public void StageSelect()
 		{
 			// Every submenu action disables the items first, then runs its Task after an 18-frame
@@ -110,7 +104,6 @@ namespace Shooting.Menu
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x06000327 RID: 807 RVA: 0x0000A79A File Offset: 0x0000899A
 		public void Replay()
 		{
 			this.DisableMenuItems();
@@ -124,7 +117,6 @@ namespace Shooting.Menu
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x06000328 RID: 808 RVA: 0x0000A7BA File Offset: 0x000089BA
 		public void PlayerData()
 		{
 			this.DisableMenuItems();
@@ -138,7 +130,6 @@ namespace Shooting.Menu
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x06000329 RID: 809 RVA: 0x0000A7DA File Offset: 0x000089DA
 		public void MusicRoom()
 		{
 			this.DisableMenuItems();
@@ -152,7 +143,6 @@ namespace Shooting.Menu
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x0600032A RID: 810 RVA: 0x0000A7FA File Offset: 0x000089FA
 		public void Option()
 		{
 			this.DisableMenuItems();
@@ -180,7 +170,6 @@ namespace Shooting.Menu
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x0600032B RID: 811 RVA: 0x0000A81A File Offset: 0x00008A1A
 		public void Exit()
 		{
 			this.DisableMenuItems();
@@ -190,31 +179,22 @@ namespace Shooting.Menu
 			};
 			this.WaitToStart(18);
 		}
-		// Token: 0x04000335 RID: 821
 		public GameObject ReplayMenu;
 
-		// Token: 0x04000336 RID: 822
 		public GameObject OptionMenu;
 
-		// Token: 0x04000338 RID: 824
 		public GameObject InterfaceFadeOut;
 
-		// Token: 0x04000339 RID: 825
 		public GameObject BGM_FadeOut;
 
-		// Token: 0x0400033A RID: 826
 		public MenuMusicRoom MusicRoomMenu;
 
-		// Token: 0x0400033B RID: 827
 		public GameObject PlayerDataMenu;
 
-		// Token: 0x0400033C RID: 828
 		public GameObject LeaderBoardMenu;
 
-		// Token: 0x0400033D RID: 829
 		public GameObject SCPracticeMenu;
 
-		// Token: 0x0400033E RID: 830
 		public GameObject StageSelectMenu;
 	}
 }

@@ -4,12 +4,10 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Shooting.Menu // Token: 0x02000064 RID: 100
+namespace Shooting.Menu
 {
-	// Token: 0x02000064 RID: 100
 	public class MenuMusicRoom : BaseMenu
 	{
-		// Token: 0x060002B7 RID: 695 RVA: 0x00009090 File Offset: 0x00007290
 		private void Awake()
 		{
 			// Any language other than EN or JP gets the Chinese table. Column 0 is the sprite
@@ -151,7 +149,6 @@ namespace Shooting.Menu // Token: 0x02000064 RID: 100
 			component.text = Text;
 		}
 
-		// Token: 0x060002B8 RID: 696 RVA: 0x000094D4 File Offset: 0x000076D4
 		private void Update()
 		{
 			if (!Input.GetButtonDown("Pause") && !Input.GetButtonDown("Cancel"))
@@ -183,19 +180,14 @@ namespace Shooting.Menu // Token: 0x02000064 RID: 100
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x040002E7 RID: 743
 		public GameObject BG;
 
-		// Token: 0x040002E8 RID: 744
 		public GameObject Title;
 
-		// Token: 0x040002E9 RID: 745
 		public GameObject Items;
 
-		// Token: 0x040002EA RID: 746
 		public GameObject MenuMusicRoomItem;
 
-		// Token: 0x040002EB RID: 747
 		private string[,] musicRoomData = new string[0, 0];
 
 		public AudioVisualizer AudioVisualizer;

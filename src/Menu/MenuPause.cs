@@ -4,16 +4,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-namespace Shooting.Menu // Token: 0x02000048 RID: 72
+namespace Shooting.Menu
 {
-	// Token: 0x02000048 RID: 72
 	public class MenuPause : BaseMenu
 	{
 		public GameObject ReplayMenu;
 
 		public MenuPause.MenuMode Mode = MenuPause.MenuMode.GamePause;
 
-		// Token: 0x06000212 RID: 530 RVA: 0x00006A84 File Offset: 0x00004C84
 		private void Awake()
 		{
 			base.SetParentInterface();
@@ -71,7 +69,6 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 			}
 		}
 
-		// Token: 0x06000213 RID: 531 RVA: 0x00006D24 File Offset: 0x00004F24
 		private void Update()
 		{
 			if (base.OnMenuSelect)
@@ -88,7 +85,6 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 			}
 		}
 
-		// Token: 0x06000214 RID: 532 RVA: 0x00006D5F File Offset: 0x00004F5F
 		public void TryAgain()
 		{
 			base.DisableMenuItems();
@@ -121,7 +117,6 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x06000216 RID: 534 RVA: 0x00006DC1 File Offset: 0x00004FC1
 		public void Retry()
 		{
 			base.DisableMenuItems();
@@ -132,7 +127,6 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x06000217 RID: 535 RVA: 0x00006DE8 File Offset: 0x00004FE8
 		public void ReturnToMainMenu()
 		{
 			base.DisableMenuItems();
@@ -143,7 +137,6 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x06000218 RID: 536 RVA: 0x00006E18 File Offset: 0x00005018
 		public void SaveReplay()
 		{
 			base.DisableMenuItems();
@@ -157,7 +150,6 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 			this.WaitToStart(18);
 		}
 
-		// Token: 0x06000219 RID: 537 RVA: 0x00006E38 File Offset: 0x00005038
 		public override void EnableMenuItems()
 		{
 			base.EnableMenuItems();
@@ -169,7 +161,6 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 			}
 		}
 
-		// Token: 0x0600021A RID: 538 RVA: 0x00006E60 File Offset: 0x00005060
 		private void StartStage(string NextStage)
 		{
 			bool onReplay = GlobalDataPackage.PresentStageData.OnReplay;
@@ -245,14 +236,10 @@ namespace Shooting.Menu // Token: 0x02000048 RID: 72
 			SceneManager.LoadScene(GlobalDataPackage.StageNameDic[NextStage]);
 		}
 
-		// Token: 0x02000135 RID: 309
 		public enum MenuMode
 		{
-			// Token: 0x04000541 RID: 1345
 			GameOver,
-			// Token: 0x04000542 RID: 1346
 			GamePause,
-			// Token: 0x04000543 RID: 1347
 			GameSet
 		}
 	}
