@@ -19,14 +19,14 @@ namespace Shooting.Menu
 			MenuMainBXMTutorial.OnMainMenu = true;
 			// Items start offset to the left and lower down, then slide to x = 0. For example,
 			// item 2 starts at (-300, -110) and moves to (0, -110).
-			float num = -200f;
-			float num2 = 0f;
+			float startX = -200f;
+			float itemY = 0f;
 			for (int i = 0; i < this.MenuItemObjList.Count; i++)
 			{
-				((RectTransform)this.MenuItemObjList[i].GetComponent<RectTransform>()).localPosition = new Vector3(num, num2);
-				this.MenuItemObjList[i].GetComponent<MoveToPoint>().DestPoint = new Vector2(0f, num2);
-				num -= 50f;
-				num2 -= 55f;
+				this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition = new Vector3(startX, itemY);
+				this.MenuItemObjList[i].GetComponent<MoveToPoint>().DestPoint = new Vector2(0f, itemY);
+				startX -= 50f;
+				itemY -= 55f;
 				// Sound names repeat every 8 items, so SoundNames needs at least 8 entries, or as
 				// many as there are items if fewer.
 				this.MenuItemObjList[i].GetComponent<MenuSoundPlay>().SoundName = this.SoundNames[i % 8];
@@ -79,10 +79,10 @@ namespace Shooting.Menu
 			}
 			// Pause and Cancel move the selection to the last item. This assumes the list is not
 			// empty.
-			Button component = this.MenuItemObjList[this.MenuItemObjList.Count - 1].GetComponent<Button>();
-			if (component.interactable)
+			Button lastItem = this.MenuItemObjList[this.MenuItemObjList.Count - 1].GetComponent<Button>();
+			if (lastItem.interactable)
 			{
-				component.Select();
+				lastItem.Select();
 			}
 		}
 
@@ -91,14 +91,14 @@ namespace Shooting.Menu
 			// Every submenu action disables the items first, then runs its Task after an 18-frame
 			// delay so the menu animation can play.
 			this.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
-				BaseMenu component = UnityEngine.Object.Instantiate<GameObject>(this.StageSelectMenu).GetComponent<BaseMenu>();
-				component.gameObject.SetActive(true);
-				component.ParentMenu = base.gameObject;
+				BaseMenu menu = Instantiate(this.StageSelectMenu).GetComponent<BaseMenu>();
+				menu.gameObject.SetActive(true);
+				menu.ParentMenu = base.gameObject;
 				// Each submenu is given the button at a fixed index, which it reselects on return.
 				// This index must match the item's order in MenuItemObjList.
-				component.ParentButton = this.MenuItemObjList[0];
+				menu.ParentButton = this.MenuItemObjList[0];
 				base.gameObject.SetActive(false);
 			};
 			this.WaitToStart(18);
@@ -107,11 +107,11 @@ namespace Shooting.Menu
 		public void Replay()
 		{
 			this.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ReplayMenu);
-				gameObject.GetComponent<MenuReplayLoad>().ParentMenu = base.gameObject;
-				gameObject.GetComponent<MenuReplayLoad>().ParentButton = this.MenuItemObjList[1];
+				GameObject menu = Instantiate(this.ReplayMenu);
+				menu.GetComponent<MenuReplayLoad>().ParentMenu = base.gameObject;
+				menu.GetComponent<MenuReplayLoad>().ParentButton = this.MenuItemObjList[1];
 				base.gameObject.SetActive(false);
 			};
 			this.WaitToStart(18);
@@ -120,11 +120,11 @@ namespace Shooting.Menu
 		public void PlayerData()
 		{
 			this.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
-				BaseMenu component = UnityEngine.Object.Instantiate<GameObject>(this.PlayerDataMenu).GetComponent<BaseMenu>();
-				component.ParentMenu = base.gameObject;
-				component.ParentButton = this.MenuItemObjList[2];
+				BaseMenu menu = Instantiate(this.PlayerDataMenu).GetComponent<BaseMenu>();
+				menu.ParentMenu = base.gameObject;
+				menu.ParentButton = this.MenuItemObjList[2];
 				base.gameObject.SetActive(false);
 			};
 			this.WaitToStart(18);
@@ -133,11 +133,11 @@ namespace Shooting.Menu
 		public void MusicRoom()
 		{
 			this.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
-				MenuMusicRoom component = UnityEngine.Object.Instantiate<MenuMusicRoom>(this.MusicRoomMenu);
-				component.ParentMenu = base.gameObject;
-				component.ParentButton = this.MenuItemObjList[3];
+				MenuMusicRoom menu = Instantiate(this.MusicRoomMenu);
+				menu.ParentMenu = base.gameObject;
+				menu.ParentButton = this.MenuItemObjList[3];
 				base.gameObject.SetActive(false);
 			};
 			this.WaitToStart(18);
@@ -148,11 +148,11 @@ namespace Shooting.Menu
 			this.DisableMenuItems();
 			// Unlike the other actions, this one leaves the main menu active while options are
 			// open.
-			base.Task = delegate()
+			base.Task = () =>
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.OptionMenu);
-				gameObject.GetComponent<MenuOptionBeril>().ParentMenu = base.gameObject;
-				gameObject.GetComponent<MenuOptionBeril>().ParentButton = this.MenuItemObjList[4];
+				GameObject menu = Instantiate(this.OptionMenu);
+				menu.GetComponent<MenuOptionBeril>().ParentMenu = base.gameObject;
+				menu.GetComponent<MenuOptionBeril>().ParentButton = this.MenuItemObjList[4];
 			};
 			this.WaitToStart(18);
 		}
@@ -160,11 +160,11 @@ namespace Shooting.Menu
 		public void LeaderBoard()
 		{
 			this.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
-				BaseMenu component = UnityEngine.Object.Instantiate<GameObject>(this.LeaderBoardMenu).GetComponent<BaseMenu>();
-				component.ParentMenu = base.gameObject;
-				component.ParentButton = this.MenuItemObjList[5];
+				BaseMenu menu = Instantiate(this.LeaderBoardMenu).GetComponent<BaseMenu>();
+				menu.ParentMenu = base.gameObject;
+				menu.ParentButton = this.MenuItemObjList[5];
 				base.gameObject.SetActive(false);
 			};
 			this.WaitToStart(18);
@@ -173,7 +173,7 @@ namespace Shooting.Menu
 		public void Exit()
 		{
 			this.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
 				Application.Quit();
 			};

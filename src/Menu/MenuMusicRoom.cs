@@ -98,38 +98,38 @@ namespace Shooting.Menu
 			// Pause.
 			MenuMainBXMTutorial.OnMainMenu = false;
 			base.SetParentInterface();
-			int GetLength = musicRoomData.GetLength(0);
-			for (int i = 0; i < GetLength; i++)
+			int rowCount = musicRoomData.GetLength(0);
+			for (int i = 0; i < rowCount; i++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.MenuMusicRoomItem, this.Items.transform);
+				GameObject item = Instantiate(this.MenuMusicRoomItem, this.Items.transform);
 				// The values are copied into locals so each item's delegate captures its own row
 				// rather than the shared loop index.
-				string text = this.musicRoomData[i, 1];
+				string fileName = this.musicRoomData[i, 1];
 				string sentence = this.musicRoomData[i, 2];
-				gameObject.GetComponent<MenuMusicRoomItem>().SetTexture(this.musicRoomData[i, 0]);
-				gameObject.GetComponent<MenuMusicRoomItem>().FileName = text;
+				item.GetComponent<MenuMusicRoomItem>().SetTexture(this.musicRoomData[i, 0]);
+				item.GetComponent<MenuMusicRoomItem>().FileName = fileName;
 				// Items are stacked 70 units apart starting at y = 205, so item 3 lands at y = -5.
-				gameObject.GetComponent<MoveToPoint>().DestPoint = new Vector2(-580f, (float)(205 - i * 70));
-				gameObject.GetComponent<MenuMusicRoomItem>().Task = delegate()
+				item.GetComponent<MoveToPoint>().DestPoint = new Vector2(-580f, 205 - i * 70);
+				item.GetComponent<MenuMusicRoomItem>().Task = () =>
 				{
 					BGMPlayer.Instance.Stop();
 					// Stops the current track first, then loads the new one from the BGM folder
 					// using the file name in column 1.
-					BGMPlayer.Instance.ChangeBGM("BGM\\" + text, 0, 0, 0, 0);
+					BGMPlayer.Instance.ChangeBGM("BGM\\" + fileName, 0, 0, 0, 0);
 					this.SetTMPText(sentence);
 				};
-				base.MenuItemObjList.Add(gameObject);
+				base.MenuItemObjList.Add(item);
 			}
 			// Up and down navigation wraps around. With 4 items, up from item 0 goes to item 3 and
 			// down from item 3 goes to item 0.
-			for (int j = 0; j < GetLength; j++)
+			for (int j = 0; j < rowCount; j++)
 			{
 				Navigation navigation = default(Navigation);
 				navigation.mode = Navigation.Mode.Explicit;
-				int index = (j - 1 < 0) ? (j - 1 + GetLength) : (j - 1);
-				int index2 = (j + 1 >= GetLength) ? (j + 1 - GetLength) : (j + 1);
-				navigation.selectOnUp = base.MenuItemObjList[index].GetComponent<Button>();
-				navigation.selectOnDown = base.MenuItemObjList[index2].GetComponent<Button>();
+				int upIndex = (j - 1 < 0) ? (j - 1 + rowCount) : (j - 1);
+				int downIndex = (j + 1 >= rowCount) ? (j + 1 - rowCount) : (j + 1);
+				navigation.selectOnUp = base.MenuItemObjList[upIndex].GetComponent<Button>();
+				navigation.selectOnDown = base.MenuItemObjList[downIndex].GetComponent<Button>();
 				base.MenuItemObjList[j].GetComponent<Button>().navigation = navigation;
 			}
 			// Assumes the table has at least one row. Item 0 starts selected and its description
@@ -145,8 +145,7 @@ namespace Shooting.Menu
 
 		private void SetTMPText(string Text)
 		{
-			TextMeshProUGUI component = this.TMP.GetComponent<TextMeshProUGUI>();
-			component.text = Text;
+			this.TMP.GetComponent<TextMeshProUGUI>().text = Text;
 		}
 
 		private void Update()
@@ -168,14 +167,14 @@ namespace Shooting.Menu
 			this.BG.GetComponent<ImageFade>().StartFadeOut();
 			this.AudioVisualizer.DestAlpha=0;
 
-			base.Task = delegate()
+			base.Task = () =>
 			{
 				MenuMainBXMTutorial.OnMainMenu = true;
 				this.ParentMenu.SetActive(true);
 				// ParentButton and ParentMenu must be set by whoever opens this menu.
-				this.ParentButton.GetComponent<UnityEngine.UI.Button>().Select();
+				this.ParentButton.GetComponent<Button>().Select();
 				this.ParentMenu.GetComponent<BaseMenu>().EnableMenuItems();
-				UnityEngine.Object.Destroy(base.gameObject);
+				Destroy(base.gameObject);
 			};
 			this.WaitToStart(18);
 		}

@@ -8,8 +8,7 @@ namespace Shooting.Menu
 	{
 		public void SetTexture(string TextrueName)
 		{
-			Sprite sprite = SpriteManager.Instance.GetSprite(TextrueName);
-			this.ItemImg.sprite = sprite;
+			this.ItemImg.sprite = SpriteManager.Instance.GetSprite(TextrueName);
 			this.ItemImg.SetNativeSize();
 		}
 
@@ -38,7 +37,7 @@ namespace Shooting.Menu
 
 		public string FileName;
 
-		public MenuMusicRoomItem.DelayTask Task;
+		public DelayTask Task;
 
 		public delegate void DelayTask();
 	}

@@ -16,16 +16,16 @@ namespace Shooting.Menu
 		{
 			base.SetParentInterface();
 			int count = base.MenuItemObjList.Count;
-			RectTransform component;
+			RectTransform rect;
 			// Items drop in from y = 300 to slots 50 units apart starting at y = 80, and each
 			// keeps its own x.
-			float num = 80f;
+			float itemY = 80f;
 			for (int i = 0; i < count; i++)
 			{
-				component = base.MenuItemObjList[i].GetComponent<RectTransform>();
-				component.localPosition = new Vector3(component.localPosition.x, 300f, 0f);
-				base.MenuItemObjList[i].GetComponent<MoveToPoint>().DestPoint = new Vector2(component.localPosition.x, num);
-				num -= 50f;
+				rect = base.MenuItemObjList[i].GetComponent<RectTransform>();
+				rect.localPosition = new Vector3(rect.localPosition.x, 300f, 0f);
+				base.MenuItemObjList[i].GetComponent<MoveToPoint>().DestPoint = new Vector2(rect.localPosition.x, itemY);
+				itemY -= 50f;
 			}
 			if (MenuTitle != null)
 			{
@@ -57,10 +57,10 @@ namespace Shooting.Menu
 			{
 				Navigation navigation = default(Navigation);
 				navigation.mode = Navigation.Mode.Explicit;
-				int index = (j - 1 < 0) ? (j - 1 + count) : (j - 1);
-				int index2 = (j + 1 >= count) ? (j + 1 - count) : (j + 1);
-				navigation.selectOnUp = base.MenuItemObjList[index].GetComponent<Button>();
-				navigation.selectOnDown = base.MenuItemObjList[index2].GetComponent<Button>();
+				int upIndex = (j - 1 < 0) ? (j - 1 + count) : (j - 1);
+				int downIndex = (j + 1 >= count) ? (j + 1 - count) : (j + 1);
+				navigation.selectOnUp = base.MenuItemObjList[upIndex].GetComponent<Button>();
+				navigation.selectOnDown = base.MenuItemObjList[downIndex].GetComponent<Button>();
 				base.MenuItemObjList[j].GetComponent<Button>().navigation = navigation;
 			}
 			if (count > 0)
@@ -88,7 +88,7 @@ namespace Shooting.Menu
 		public void TryAgain()
 		{
 			base.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
 				// Continuing adds to ContinueTimes, and the next pause menu drops item 1 because
 				// of that. An active replay recording is closed and a new one is started.
@@ -100,7 +100,7 @@ namespace Shooting.Menu
 					GlobalDataPackage.Rep.CreatRpy();
 				}
 				GlobalDataPackage.PresentStageData.GameUnPause();
-				UnityEngine.Object.Destroy(base.gameObject);
+				Destroy(base.gameObject);
 			};
 			this.WaitToStart(18);
 		}
@@ -110,7 +110,7 @@ namespace Shooting.Menu
 			base.Task = new BaseMenu.DelayTask(() =>
 			{
 				GlobalDataPackage.PresentStageData.GameUnPause();
-				UnityEngine.Object.Destroy(base.gameObject);
+				Destroy(base.gameObject);
 				// Runs after the unpause and the destroy call.
 				GlobalDataPackage.PresentStageData.TimeSycn();
 			});
@@ -120,7 +120,7 @@ namespace Shooting.Menu
 		public void Retry()
 		{
 			base.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
 				this.StartStage(GlobalDataPackage.PresentStageData.RepInfo.StartStage);
 			};
@@ -130,7 +130,7 @@ namespace Shooting.Menu
 		public void ReturnToMainMenu()
 		{
 			base.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
 				SceneManager.LoadScene("MenuMainBXMTutorial");
 			};
@@ -140,11 +140,11 @@ namespace Shooting.Menu
 		public void SaveReplay()
 		{
 			base.DisableMenuItems();
-			base.Task = delegate()
+			base.Task = () =>
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ReplayMenu);
-				gameObject.GetComponent<MenuReplaySave>().ParentMenu = base.gameObject;
-				gameObject.GetComponent<MenuReplaySave>().ParentButton = this.MenuItemObjList[1];
+				GameObject menu = Instantiate(this.ReplayMenu);
+				menu.GetComponent<MenuReplaySave>().ParentMenu = base.gameObject;
+				menu.GetComponent<MenuReplaySave>().ParentButton = this.MenuItemObjList[1];
 				base.gameObject.SetActive(false);
 			};
 			this.WaitToStart(18);
@@ -173,17 +173,13 @@ namespace Shooting.Menu
 			// snapshot of the ship's state.
 			stageDataPackage.Difficulty = repInfo.Rank;
 			stageDataPackage.OnPractice = onPractice;
-			int num = 0;
+			int myPlaneIndex = 0;
 			BaseMyPlane baseMyPlane;
-			string myPlaneName = repInfo.MyPlaneName;
-			string a = myPlaneName;
 			// Unknown ship names and weapon types fall back to MistyZ.
-			switch (a)
+			switch (repInfo.MyPlaneName)
 			{
 			case "Misty":
-				string weaponType = repInfo.WeaponType;
-				string a2 = weaponType;
-				switch (a2)
+				switch (repInfo.WeaponType)
 				{
 					case "Z":
 						baseMyPlane = MyPlaneManager.Instance.GenerateMyPlane(MyPlaneFullName.MistyZ);
@@ -203,12 +199,12 @@ namespace Shooting.Menu
 				baseMyPlane = MyPlaneManager.Instance.GenerateMyPlane(MyPlaneFullName.MistyZ);
 				break;
 			}
-			baseMyPlane.RepAITime = repInfo.MyPlaneData[num].RepAITime;
-			baseMyPlane.Life = repInfo.MyPlaneData[num].Life;
-			baseMyPlane.Spell = repInfo.MyPlaneData[num].Spell;
-			baseMyPlane.Power = repInfo.MyPlaneData[num].Power;
-			baseMyPlane.Score = repInfo.MyPlaneData[num].Score;
-			baseMyPlane.GamePosition = new Vector2(repInfo.MyPlaneData[num].PosX, repInfo.MyPlaneData[num].PosY);
+			baseMyPlane.RepAITime = repInfo.MyPlaneData[myPlaneIndex].RepAITime;
+			baseMyPlane.Life = repInfo.MyPlaneData[myPlaneIndex].Life;
+			baseMyPlane.Spell = repInfo.MyPlaneData[myPlaneIndex].Spell;
+			baseMyPlane.Power = repInfo.MyPlaneData[myPlaneIndex].Power;
+			baseMyPlane.Score = repInfo.MyPlaneData[myPlaneIndex].Score;
+			baseMyPlane.GamePosition = new Vector2(repInfo.MyPlaneData[myPlaneIndex].PosX, repInfo.MyPlaneData[myPlaneIndex].PosY);
 			stageDataPackage.MyPlane = baseMyPlane;
 			// The ship is kept across the scene load. The previous ship is disposed before the
 			// stage data is replaced.
@@ -216,7 +212,7 @@ namespace Shooting.Menu
 			GlobalDataPackage.PresentStageData.MyPlane.Dispose(-1);
 			GlobalDataPackage.PresentStageData = stageDataPackage;
 			// Assumes a replay object exists.
-			GlobalDataPackage.Rep.DataPosition = repInfo.MyPlaneData[num].DataPosition;
+			GlobalDataPackage.Rep.DataPosition = repInfo.MyPlaneData[myPlaneIndex].DataPosition;
 			// Outside a replay, the recording restarts for the new run. During playback, reading
 			// restarts from position 0 with the same replay info.
 			if (!onReplay)
