@@ -73,10 +73,8 @@ public class MenuLeaderBoard : Shooting.Menu.BaseMenu
         Item2Arr = new GameObject[OnePageCount];
         for (int i = 0; i < OnePageCount; i++)
         {
-            GameObject go1 = Instantiate(Item1, MenuCanvas.transform);
-            Item1Arr[i] = go1;
-            GameObject go2 = Instantiate(Item2, MenuCanvas.transform);
-            Item2Arr[i] = go2;
+            Item1Arr[i] = Instantiate(Item1, MenuCanvas.transform);
+            Item2Arr[i] = Instantiate(Item2, MenuCanvas.transform);
         }
 
         Description.GetComponent<Button>().Select();
@@ -374,9 +372,9 @@ public class MenuLeaderBoard : Shooting.Menu.BaseMenu
 
                 textMeshProUGUI2.SetText("                " + GetName(rankInfo.Name));
                 RectTransform rectTransform2 = item2.GetComponent<RectTransform>();
-                rectTransform2.localPosition = new Vector3(-0, initialY, 0);
+                rectTransform2.localPosition = new Vector3(0, initialY, 0);
                 Shooting.Menu.MoveToPoint moveToPoint2 = item2.GetComponent<Shooting.Menu.MoveToPoint>();
-                moveToPoint2.DestPoint = new Vector2(-0, initialY - intervalY * i);
+                moveToPoint2.DestPoint = new Vector2(0, initialY - intervalY * i);
             }
             else
             {
@@ -388,9 +386,9 @@ public class MenuLeaderBoard : Shooting.Menu.BaseMenu
 
                 textMeshProUGUI2.SetText("                ----------");
                 RectTransform rectTransform2 = item2.GetComponent<RectTransform>();
-                rectTransform2.localPosition = new Vector3(-0, initialY, 0);
+                rectTransform2.localPosition = new Vector3(0, initialY, 0);
                 Shooting.Menu.MoveToPoint moveToPoint2 = item2.GetComponent<Shooting.Menu.MoveToPoint>();
-                moveToPoint2.DestPoint = new Vector2(-0, initialY - intervalY * i);
+                moveToPoint2.DestPoint = new Vector2(0, initialY - intervalY * i);
             }
         }
         // The description is only shown and placed once, at the first display.

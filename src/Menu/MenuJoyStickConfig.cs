@@ -34,7 +34,7 @@ namespace Shooting.Menu
                 // starts further left: 400 units for the first, then 500, 600 and so on, so items
                 // slide in staggered.
                 this.MenuItemObjList[i].GetComponent<MoveToPoint>().DestPoint = this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition;
-                this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition = new Vector2(this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition.x - MenuItemsOutset, this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition.y); ;
+                this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition = new Vector2(this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition.x - MenuItemsOutset, this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition.y);
                 MenuItemsOutset += 100;
             }
 
@@ -131,8 +131,6 @@ namespace Shooting.Menu
 
                     if (JoyStickButton == kcode) return false;
 
-                    var TemPKeyCode = kcode;
-
                     // Example: with Shoot on 3 and Bomb on 0, selecting Shoot and pressing 0
                     // leaves Shoot on 0 and Bomb on 3.
                     InverseJoyStickBotton(ref Pad.Shoot,ref JoyStickButton,kcode);
@@ -142,7 +140,7 @@ namespace Shooting.Menu
                     InverseJoyStickBotton(ref Pad.Skip, ref JoyStickButton, kcode);
                     InverseJoyStickBotton(ref Pad.Pause, ref JoyStickButton, kcode);
 
-                    JoyStickButton = TemPKeyCode;
+                    JoyStickButton = kcode;
 
                     SoundManager.Instance.SoundPlay("se_ok00.wav");
                     return true;

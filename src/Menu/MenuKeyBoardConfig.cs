@@ -36,7 +36,7 @@ namespace Shooting.Menu
                 // Same staggered slide-in as the pad menu: items start 400, 500, 600... units left
                 // of their laid-out positions.
                 this.MenuItemObjList[i].GetComponent<MoveToPoint>().DestPoint = this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition;
-                this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition = new Vector2(this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition.x - MenuItemsOutset, this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition.y); ;
+                this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition = new Vector2(this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition.x - MenuItemsOutset, this.MenuItemObjList[i].GetComponent<RectTransform>().localPosition.y);
                 MenuItemsOutset += 100;
             }
 
@@ -117,7 +117,6 @@ namespace Shooting.Menu
 
         private bool SetKey(ref KeyCode key)
         {
-            var Key = GlobalDataPackage.SettingData.KeyMap;
             foreach (KeyCode kcode in Enum.GetValues(typeof(KeyCode)))
             {
 

@@ -140,8 +140,8 @@ namespace Shooting.Menu
             }
             // The requests still unanswered tell the replies apart: a page request leaves 2, the
             // own-entry request 1.
-            bool isMe = (RequestID - ResponseID) % 2 == 0;
-            if (isMe)
+            bool isPageReply = (RequestID - ResponseID) % 2 == 0;
+            if (isPageReply)
             {
                 ResponseID = ResponseID + 2;
             }
@@ -168,7 +168,7 @@ namespace Shooting.Menu
                 }
                 return;
             }
-            if (!isMe)
+            if (!isPageReply)
             {
                 if (rankInfos == null || rankInfos.Count == 0)
                 {

@@ -379,7 +379,6 @@ namespace Shooting.Menu
         public void WatchTutorialReplay()
         {
             //現ステージ名取得
-            StageDataPackage stag = GlobalDataPackage.PresentStageData;
             string StageName = GlobalDataPackage.PresentStageData.CurrentStageName;
             // Relative path with a backslash separator; the early return leaves the menu enabled
             // when no tutorial replay exists.

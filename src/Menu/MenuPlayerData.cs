@@ -56,10 +56,10 @@ namespace Shooting.Menu
                 int h = (int)(PlayTime / 216000);
                 int m = (int)(PlayTime % 216000 / 3600);
                 int s = (int)(PlayTime % 3600 / 60);
-                string PTimemsdd = h.ToString("d2") + ":" + m.ToString("d2") + ":" + s.ToString("d2");
+                string playTime = h.ToString("d2") + ":" + m.ToString("d2") + ":" + s.ToString("d2");
 
                 StartTimesText.text = Clist[0].StartTimes.ToString();
-                PlayTimeText.text = PTimemsdd;
+                PlayTimeText.text = playTime;
             }
 
             // The description starts 4 units low and rises into place.

@@ -21,7 +21,7 @@ namespace Shooting.Menu
         public GameObject MenuContainer;
         int time = 0;
         /// <summary>
-        /// Must stay equal to what SetDescroption returns on failure, since picking a slot compares
+        /// Must stay equal to what GetDescription returns on failure, since picking a slot compares
         /// against it.
         /// </summary>
         private readonly string NullDescription = "-------- -------- ----- ------ ---------- --- -----";
@@ -35,7 +35,7 @@ namespace Shooting.Menu
             for (int i = 0; i < itemAmount; ++i)
             {
                 GameObject button = Instantiate(BaseButton);
-                button.GetComponent<BaseMenuItemTMP>().SetText((i + 1).ToString("00") + " " + SetDescroption("Replay\\bXm_" + (i + 1).ToString("00") + ".rpy"));
+                button.GetComponent<BaseMenuItemTMP>().SetText((i + 1).ToString("00") + " " + GetDescription("Replay\\bXm_" + (i + 1).ToString("00") + ".rpy"));
                 // Rows are 80 apart from y 70 down, so slot 25 rests at -1850 inside the
                 // container.
                 button.GetComponent<MoveToPoint>().DestPoint = new Vector2(0, itemYPosHalfTop - i * intervalY);
@@ -52,7 +52,7 @@ namespace Shooting.Menu
                 {
                     // The file is re-read on each pick, so a slot saved meanwhile becomes
                     // playable.
-                    string checkDescription = SetDescroption(button.name);
+                    string checkDescription = GetDescription(button.name);
                     if (checkDescription != NullDescription)
                     {
                         BGMPlayer.Instance.Stop();
@@ -180,7 +180,7 @@ namespace Shooting.Menu
         /// <summary>
         /// Builds a fixed-width line from the replay header; any read error gives NullDescription.
         /// </summary>
-        public string SetDescroption(string fileName)
+        public string GetDescription(string fileName)
         {
             if (File.Exists(fileName.Replace('\\', Path.DirectorySeparatorChar)))
             {

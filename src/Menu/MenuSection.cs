@@ -30,8 +30,7 @@ namespace Shooting.Menu
 				// end selects the last item. A name without '-' or with a non-number there throws.
 				if (StageSelectData.StageName != string.Empty)
 				{
-					char[] separator = new char[] { '-' };
-					string[] StageNameSplit = StageSelectData.StageName.Split(separator);
+					string[] StageNameSplit = StageSelectData.StageName.Split('-');
 					int id = Convert.ToInt32(StageNameSplit[1]) - 1;
 					id = Mathf.Clamp(id, 0, MenuItemObjList.Count - 1);
 					this.MenuItemObjList[id].GetComponent<Button>().Select();
