@@ -239,7 +239,7 @@ namespace Shooting
             {
                 IndexY = 0;
                 // The idle row cycles columns 0 to 3, one every 8 main-clock frames.
-                IndexX = (int)(TimeMain % 32) / 8;
+                IndexX = (TimeMain % 32) / 8;
             }
             int nowMirrored = Mirrored ? IndexY : -IndexY;
             if(lastMirrored != nowMirrored)

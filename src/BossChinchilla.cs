@@ -55,10 +55,10 @@ namespace Shooting
 
         protected override void TextureCtrl()
         {
-            UnityEngine.Color UC = UnityColor;
+            UnityEngine.Color color = UnityColor;
             // Transparent is stored on a 0 to 255 scale and is converted to Unity's 0 to 1 alpha.
-            UC.a = Transparent / 255f;
-            ColorCtrl.SetColor(UC);
+            color.a = Transparent / 255f;
+            ColorCtrl.SetColor(color);
         }
 
         // やられ演出

@@ -32,7 +32,7 @@ namespace Shooting
             //最初だけ
             if (Time == 149)
             {
-                var story = ObjectManager.Instance.Generate_Story("A2_1.sry");
+                ObjectManager.Instance.Generate_Story("A2_1.sry");
                 DestPoint = PointConvert2Vector2(BoundRect.width / 2, 130f);
                 Time++;//１フレーム飛ばす
             }
@@ -60,7 +60,7 @@ namespace Shooting
             //最初だけ
             if (Time == 1 && !OnSpell)
             {
-                var story = ObjectManager.Instance.Generate_Story("A2_2.sry");
+                ObjectManager.Instance.Generate_Story("A2_2.sry");
                 DestPoint = PointConvert2Vector2(BoundRect.width / 2, 130f);
                 Time++;//１フレーム飛ばす
             }
@@ -82,7 +82,7 @@ namespace Shooting
             //最初だけ
             if (Time == 1 && !OnSpell)
             {
-                var story = ObjectManager.Instance.Generate_Story("A2_3.sry");
+                ObjectManager.Instance.Generate_Story("A2_3.sry");
                 DestPoint = PointConvert2Vector2(BoundRect.width / 2, 130f);
                 Time++;//１フレーム飛ばす
             }
@@ -104,9 +104,9 @@ namespace Shooting
             {
                 DestPoint = PointConvert2Vector2(50f, 50f);
                 Velocity = 7f;
-                var obj = Instantiate(ObjectManager.Instance.BaseObject).AddComponent<SpellCard02_05>();
-                obj.Mirrored = true;
-                obj.MyStart();
+                var spellCard = Instantiate(ObjectManager.Instance.BaseObject).AddComponent<SpellCard02_05>();
+                spellCard.Mirrored = true;
+                spellCard.MyStart();
             }
         }
         //撃破中演出

@@ -114,9 +114,9 @@ namespace Shooting
                     if (!StageData.OnReplay)
                         SteamStatsAndAchievements.Instance.SetAchievement(BXM_Achi.BXM_A7Defeat);
                 }
-                ClearBonus_Touhou ou = UnityEngine.Object.Instantiate(ObjectManager.Instance.StageClearBonus).GetComponent<ClearBonus_Touhou>();
-                ou.Bonus = 10000000 + scoreAdd;
-                ou.MyStart();
+                ClearBonus_Touhou bonus = UnityEngine.Object.Instantiate(ObjectManager.Instance.StageClearBonus).GetComponent<ClearBonus_Touhou>();
+                bonus.Bonus = 10000000 + scoreAdd;
+                bonus.MyStart();
             }
         }
 

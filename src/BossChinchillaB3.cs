@@ -11,7 +11,7 @@ namespace Shooting
         /// The flag latches once the player's y is more than 10 below the boss's; nothing here
         /// clears it.
         /// </summary>
-        private bool CircleFlag;
+        private bool HeightFlag;
 
         public override void Init()
         {
@@ -23,7 +23,7 @@ namespace Shooting
         protected override void Ctrl1()
         {
             if (MyPlane.GamePosition.y < GamePosition.y - 10)
-                CircleFlag = true;
+                HeightFlag = true;
             if (!OnSpell)
             {
                 OnSpell = true;
@@ -59,7 +59,7 @@ namespace Shooting
             base.Ctrl();
             // The achievement needs the flag unset, more than two lives left and no replay,
             // checked once 60 ticks before LifeTime.
-            if (Time == LifeTime - 60 && !CircleFlag && MyPlane.Life > 2 && !StageData.OnReplay)
+            if (Time == LifeTime - 60 && !HeightFlag && MyPlane.Life > 2 && !StageData.OnReplay)
                 SteamStatsAndAchievements.Instance.SetAchievement(BXM_Achi.BXM_B3);
         }
     }

@@ -50,8 +50,8 @@ namespace Shooting
             {
                 if (TimeMain % 102 == 55)
                 {
-                    string foldername = "UserBarrage\\B\\B-8\\01.brg";
-                    CS_Data cs = StageData.LoadCS(foldername);
+                    string filename = "UserBarrage\\B\\B-8\\01.brg";
+                    CS_Data cs = StageData.LoadCS(filename);
                     ObjectManager.Instance.Generate_CSController(cs, GamePosition, true);
                 }
             }

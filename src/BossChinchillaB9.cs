@@ -70,11 +70,11 @@ namespace Shooting
             // child.
             if (Time == 200 + 20)
             {
-                int rectStart = 0;
+                int timeStart = 0;
 
-                // rectStart is an offset added to Time and to every emitter's start time. While it
+                // timeStart is an offset added to Time and to every emitter's start time. While it
                 // stays 0, nothing is shifted.
-                Time = Time + rectStart - 0;
+                Time = Time + timeStart - 0;
 
                 //曲再生
                 BGMPlayer.Instance.ChangeBGMPrefabs("卡农");
@@ -94,33 +94,33 @@ namespace Shooting
                     // two entries.
                     emi.Ctrl();
                     SetBinding(EnemyPlaneList[1], true);
-                    emi.Time = rectStart - 0;
-                    EnemyPlaneList[1].Time += rectStart;
+                    emi.Time = timeStart - 0;
+                    EnemyPlaneList[1].Time += timeStart;
                 }
                 {
                     //弾幕開始
-                    Shooting.Planes.BossA.Boss_ChinchillaShootB9 boss_child_10 = UnityEngine.Object.Instantiate(ObjectManager.Instance.BaseObject).AddComponent<Shooting.Planes.BossA.Boss_ChinchillaShootB9>();
-                    boss_child_10.MyStart();
-                    boss_child_10.Time = rectStart - 0;
+                    Shooting.Planes.BossA.Boss_ChinchillaShootB9 shooter = UnityEngine.Object.Instantiate(ObjectManager.Instance.BaseObject).AddComponent<Shooting.Planes.BossA.Boss_ChinchillaShootB9>();
+                    shooter.MyStart();
+                    shooter.Time = timeStart - 0;
                 }
 
                 //前半配置
                 for (int i = 1; i <= 3; i++)
                 {
                     // The name is built by concatenating "0" and i, giving 01.brg to 03.brg.
-                    string foldername = "UserBarrage\\B\\B-9\\" + 0 + i + ".brg";
-                    CS_Data cs = StageData.LoadCS(foldername);
+                    string filename = "UserBarrage\\B\\B-9\\" + 0 + i + ".brg";
+                    CS_Data cs = StageData.LoadCS(filename);
                     Shooting.Planes.CS.CSEmitterController emi = ObjectManager.Instance.Generate_CSController(cs, GamePosition, undispear: false);
-                    emi.Time = rectStart - 0;
+                    emi.Time = timeStart - 0;
                 }
                 //最後尾
                 {
-                    string foldername = "UserBarrage\\B\\B-9\\04.brg";
-                    CS_Data cs = StageData.LoadCS(foldername);
+                    string filename = "UserBarrage\\B\\B-9\\04.brg";
+                    CS_Data cs = StageData.LoadCS(filename);
                     // Only this last emitter is created with the flag true, unlike 00 to 03, which
                     // use undispear: false.
                     Shooting.Planes.CS.CSEmitterController emi = ObjectManager.Instance.Generate_CSController(cs, GamePosition, true);
-                    emi.Time = rectStart - 0;
+                    emi.Time = timeStart - 0;
                 }
             }
         }

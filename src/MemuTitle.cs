@@ -5,16 +5,16 @@ namespace Shooting
 {
     public class MemuTitle : MonoBehaviour
     {
-        private bool flag = false;
+        private bool loadStarted = false;
         // Update is called once per frame
         void Update()
         {
-            // The flag keeps later presses from starting another load while the scene loads.
-            if (!flag && Input.anyKeyDown)
+            // loadStarted keeps later presses from starting another load while the scene loads.
+            if (!loadStarted && Input.anyKeyDown)
             {
                 SceneManager.LoadSceneAsync("BerilMenuMain");
                 SoundManager.Instance.SoundPlay("se_ok00");
-                flag = true;
+                loadStarted = true;
             }
         }
     }

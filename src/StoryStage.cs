@@ -49,7 +49,7 @@ namespace Shooting
         /// <summary>
         /// Guards against spawning the follow-up scene again on later ticks.
         /// </summary>
-        private bool flag = false;
+        private bool nextStoryStarted = false;
 
         private void Start()
         {
@@ -66,11 +66,11 @@ namespace Shooting
             }
             // Once the first scene is done (StageData.Story is null), the next one starts on the
             // following tick.
-            if (StageData.TimeMain > 60 && StageData.Story == null && !flag)
+            if (StageData.TimeMain > 60 && StageData.Story == null && !nextStoryStarted)
             {
                 var temp = ObjectManager.Instance.Generate_Story("Story1-3.sry");
                 temp.gameObject.AddComponent<StoryActionBeril1_3>();
-                flag = true;
+                nextStoryStarted = true;
             }
         }
     }

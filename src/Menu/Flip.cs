@@ -6,13 +6,13 @@ namespace Shooting.Menu
 
         public int flipTime = 10;
         private int Time = 0;
-        private int fl = 0;
+        private int framesLeft = 0;
         void Update()
         {
             this.Time++;
-            if (fl > 0)
+            if (framesLeft > 0)
             {
-                fl--;
+                framesLeft--;
                 // Each frame turns 360/flipTime degrees: 10 frames of 36 degrees make one full
                 // turn.
                 transform.Rotate(new Vector3(360f / flipTime, 0, 0));
@@ -30,7 +30,7 @@ namespace Shooting.Menu
             {
                 return;
             }
-            fl = flipTime;
+            framesLeft = flipTime;
         }
 
     }

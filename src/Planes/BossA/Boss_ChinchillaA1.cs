@@ -60,7 +60,7 @@ namespace Shooting.Planes.BossA
                 bullet.GamePosition = position;
                 bullet.Velocity = 5f;
                 bullet.Direction = th_rnd;
-                bullet.ColorType = (byte)ColorType;
+                bullet.ColorType = ColorType;
                 bullet.Time1 = 60;
                 bullet.Velocity1 = 2f;
                 bullet.Layer = BarrageData.Layer.All;
@@ -68,7 +68,7 @@ namespace Shooting.Planes.BossA
                 bullet.BeginningEffect = true;
                 bullet.MyStart();
 
-                th_rnd += (Mathf.PI * 2f) / (float)way;
+                th_rnd += (Mathf.PI * 2f) / way;
             }
             SoundManager.Instance.SoundPlay("se_tan00a.wav");
         }
@@ -123,14 +123,14 @@ namespace Shooting.Planes.BossA
                     bullet.GamePosition = position;
                     bullet.Velocity = 5f;
                     bullet.Direction = th_rnd;
-                    bullet.ColorType = (byte)13;
+                    bullet.ColorType = 13;
                     bullet.AngleWithDirection = true;
                     bullet.AngleDegree = 180f;
                     bullet.Time1 = 60;
                     bullet.Velocity1 = 2f;
                     bullet.BeginningEffect = true;
                     bullet.MyStart();
-                    th_rnd += (Mathf.PI * 2) / (float)way;
+                    th_rnd += (Mathf.PI * 2) / way;
                 }
             }
         }
@@ -190,7 +190,7 @@ namespace Shooting.Planes.BossA
                 bullet.BeginningEffect = true;
                 bullet.MyStart();
 
-                th_rnd += (Mathf.PI * 2) / (float)way;
+                th_rnd += (Mathf.PI * 2) / way;
             }
             SoundManager.Instance.SoundPlay("se_tan00a.wav");
         }
@@ -344,7 +344,7 @@ namespace Shooting.Planes.BossA
                 bullet.BeginningEffect = true;
                 bullet.MyStart();
 
-                th_rnd += (Mathf.PI * 2) / (float)way;
+                th_rnd += (Mathf.PI * 2) / way;
             }
             SoundManager.Instance.SoundPlay("se_tan00a.wav");
         }

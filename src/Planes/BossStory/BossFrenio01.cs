@@ -113,8 +113,7 @@ namespace Shooting.Planes.BossStory
                 {
                     if (TimeTotal % 80 == 0)
                     {
-                        UnityEngine.GameObject spellcard = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ObjectManager.Instance.BaseObject);
-                        spellcard.AddComponent<SpellCard05_01>().MyStart();
+                        Instantiate(ObjectManager.Instance.BaseObject).AddComponent<SpellCard05_01>().MyStart();
                     }
                 }
             }
@@ -210,8 +209,7 @@ namespace Shooting.Planes.BossStory
                 }
                 else if (TimeTotal == 3200 - 80)
                 {
-                    UnityEngine.GameObject spellcard = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ObjectManager.Instance.BaseObject);
-                    spellcard.AddComponent<SpellCard05_04>().MyStart();
+                    Instantiate(ObjectManager.Instance.BaseObject).AddComponent<SpellCard05_04>().MyStart();
                 }
             }
         }
@@ -402,8 +400,7 @@ namespace Shooting.Planes.BossStory
             {
                 if (Time == 90)
                 {
-                    UnityEngine.GameObject spellcard = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ObjectManager.Instance.BaseObject);
-                    spellcard.AddComponent<SpellCard05_02>().MyStart();
+                    Instantiate(ObjectManager.Instance.BaseObject).AddComponent<SpellCard05_02>().MyStart();
                 }
             }
         }
@@ -424,8 +421,7 @@ namespace Shooting.Planes.BossStory
             }
             else if (Time == 150)
             {
-                UnityEngine.GameObject spellcard = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ObjectManager.Instance.BaseObject);
-                spellcard.AddComponent<SpellCard05_05>().MyStart();
+                Instantiate(ObjectManager.Instance.BaseObject).AddComponent<SpellCard05_05>().MyStart();
             }
         }
 
@@ -443,8 +439,7 @@ namespace Shooting.Planes.BossStory
             StageData.OnPractice = true;
             ObjectManager.Instance.Generate_EndBoss(new MyColor(255, 192, 203).ToUnityColor(), new MyColor(238, 130, 238).ToUnityColor(), new Shooting.Planes.Effect.EndBoss.EndActionCallBack(() =>
             {
-                UnityEngine.GameObject bonus_o = UnityEngine.Object.Instantiate(ObjectManager.Instance.StageClearBonus);
-                Shooting.Planes.Effect.ClearBonus bonus = bonus_o.GetComponent<Shooting.Planes.Effect.ClearBonus>();
+                Shooting.Planes.Effect.ClearBonus bonus = Instantiate(ObjectManager.Instance.StageClearBonus).GetComponent<Shooting.Planes.Effect.ClearBonus>();
                 // The bonus is Life * 20M + Spell * 5M + BluePoint * 1000. Only the last term is a
                 // long, so the first two are multiplied as ints. For example, 3 lives, 2 spells
                 // and 1000 points give 60M + 10M + 1M = 71M.
@@ -454,7 +449,7 @@ namespace Shooting.Planes.BossStory
                 bonus.Bonus = 5000000 * ((int)Difficulty + 1) + bonus_point;
                 bonus.MyStart();
 
-                Shooting.Planes.Effect.EndStage end = UnityEngine.Object.Instantiate(ObjectManager.Instance.BaseObject).AddComponent<Shooting.Planes.Effect.EndStage>();
+                Shooting.Planes.Effect.EndStage end = Instantiate(ObjectManager.Instance.BaseObject).AddComponent<Shooting.Planes.Effect.EndStage>();
                 end.NextState = null;
                 end.NextInit = false;
                 end.MyStart();

@@ -216,16 +216,16 @@ namespace Shooting.Planes.BossStory
 
         }
 
-        float rdi;
+        float spawnAngle;
         Vector2 p;
         /// <summary>
-        /// edi is the running firing angle. It starts at PI/2 and drifts each frame, so it keeps
-        /// its value across frames.
+        /// fireDirection is the running firing angle. It starts at PI/2 and drifts each frame, so
+        /// it keeps its value across frames.
         /// </summary>
-        float edi = Mathf.PI / 2;
+        float fireDirection = Mathf.PI / 2;
         /// <summary>
-        /// way sets the angle step between ring members as 2*PI/13. The loop below also fires
-        /// exactly 13, so one ring makes a full turn.
+        /// way sets the angle step between ring members as 2*PI/13, and the number fired in one
+        /// ring, so one ring makes a full turn.
         /// </summary>
         int way = 13;
         int r = 20;
@@ -287,8 +287,8 @@ namespace Shooting.Planes.BossStory
                 ObjectManager.Instance.Generate_CSController(c, new Vector2(0, -96f), false, false);
             }
 
-            // This block only runs for Ultra. On other levels r, edi and rdi keep their starting
-            // values.
+            // This block only runs for Ultra. On other levels r, fireDirection and spawnAngle keep
+            // their starting values.
             if (Difficulty == DifficultLevel.Ultra)
             {
                 if (Time > 40)
@@ -355,32 +355,30 @@ namespace Shooting.Planes.BossStory
                     // The base angle turns 5 degrees per frame. It turns one way for s in [0,160)
                     // and the other way for [160,640), then back again.
                     if (s < 160)
-                        edi += Mathf.PI / 36;
+                        fireDirection += Mathf.PI / 36;
                     else if (s < 320)
-                        edi -= Mathf.PI / 36;
+                        fireDirection -= Mathf.PI / 36;
                     else if (s < 640)
-                        edi -= Mathf.PI / 36;
+                        fireDirection -= Mathf.PI / 36;
                     else
-                        edi += Mathf.PI / 36;
+                        fireDirection += Mathf.PI / 36;
 
                     // Adds up to ±1 degree of jitter per frame, on top of the 5-degree steady
                     // turn.
-                    edi += Ran.NextPMDouble() / 180 * Mathf.PI;
+                    fireDirection += Ran.NextPMDouble() / 180 * Mathf.PI;
 
                     if (Time % circle == 0)
                     {
-                        // The loop count is 13, written separately from way. The two must match
-                        // for the ring to close.
-                        for (int i = 0; i < 13; i++)
+                        for (int i = 0; i < way; i++)
                         {
-                            // Each bullet starts on a circle of radius r around the boss. rdi
+                            // Each bullet starts on a circle of radius r around the boss. spawnAngle
                             // keeps advancing across rings.
-                            p = new Vector2(Boss.GamePosition.x + r * Mathf.Cos(rdi), Boss.GamePosition.y + r * Mathf.Sin(rdi));
+                            p = new Vector2(Boss.GamePosition.x + r * Mathf.Cos(spawnAngle), Boss.GamePosition.y + r * Mathf.Sin(spawnAngle));
                             Bullet.Bullet_Touhou_01 bullet = ObjectManager.Instance.Generate_Bullet(BulletType.Bullet_Touhou_01) as Bullet.Bullet_Touhou_01;
                             bullet.TxtureObject = SpriteManager.Instance.GetSprite("ButterFly");
                             bullet.GamePosition = p;
                             bullet.Velocity = v;
-                            bullet.Direction = edi;
+                            bullet.Direction = fireDirection;
                             bullet.ColorType = 4;
                             bullet.Time1 = 20;
                             bullet.Velocity1 = 0;
@@ -406,9 +404,9 @@ namespace Shooting.Planes.BossStory
 
                             };
                             // Each ring member gets the next 1/13 turn in both direction and
-                            // placement. After a full ring, edi has moved 2*PI.
-                            edi += (2 * Mathf.PI / way);
-                            rdi += (2 * Mathf.PI / way);
+                            // placement. After a full ring, fireDirection has moved 2*PI.
+                            fireDirection += (2 * Mathf.PI / way);
+                            spawnAngle += (2 * Mathf.PI / way);
                         }
 
                         SoundManager.Instance.SoundPlay("se_tan00a.wav");
@@ -432,10 +430,10 @@ namespace Shooting.Planes.BossStory
     class SpellCard05_05 : BaseSpellCard
     {
         /// <summary>
-        /// flag changes from 0 to 1 the first time the second script starts, so it cannot start
-        /// twice.
+        /// secondScriptStarted changes from 0 to 1 the first time the second script starts, so it
+        /// cannot start twice.
         /// </summary>
-        int flag = 0;
+        int secondScriptStarted = 0;
 
         public SpellCard05_05()
         {
@@ -508,9 +506,9 @@ namespace Shooting.Planes.BossStory
             // 62.5). Whichever comes first starts the second script.
             if (Boss.HealthPoint < Boss.SpellcardHP * 1.0f / 3 || Time > 45 * 62.5f) 
             {
-                if (flag == 0)
+                if (secondScriptStarted == 0)
                 {
-                    flag = 1;
+                    secondScriptStarted = 1;
 
                     string path;
 

@@ -199,10 +199,6 @@ namespace Shooting.Planes.BossStory
                 WarpController.WarpEnabled = true;
                 WarpController.WarpColor = new Color(0f, 0.4f, 0.7f);
             }
-            else
-            {
-
-            }
         }
 
 

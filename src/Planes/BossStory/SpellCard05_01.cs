@@ -19,7 +19,7 @@ namespace Shooting.Planes.BossStory
             //全身フォト
             ObjectManager.Instance.Generate_FullPic("FaceFrenio1_no", true);
 
-            UnityEngine.GameObject o = UnityEngine.Object.Instantiate(Boss.SpellBackground);
+            Instantiate(Boss.SpellBackground);
         }
 
         public override void Shoot()

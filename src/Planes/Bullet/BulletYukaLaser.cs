@@ -7,7 +7,6 @@ namespace Shooting.Planes.Bullet
         public override void Init()
         {
             base.Init();
-            GamePosition = GamePosition;
             ScaleWidth = 0.05f;
             Active = true;
             LifeTime = 500;

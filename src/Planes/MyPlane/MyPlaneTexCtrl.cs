@@ -74,8 +74,8 @@ namespace Shooting.Planes.MyPlane
                 IndexX = 7;
             }
 
-            string name = Name + IndexY.ToString() + (int)IndexX;
-            MyPlane.TxtureObject = SpriteManager.Instance.GetSprite(name);
+            string spriteName = Name + IndexY.ToString() + (int)IndexX;
+            MyPlane.TxtureObject = SpriteManager.Instance.GetSprite(spriteName);
         }
     }
 }
